@@ -1,0 +1,16 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public class AdaptingEventSystemDragThreshold : MonoBehaviour 
+{
+    [SerializeField] private EventSystem m_EventSystem;
+    [SerializeField] private int m_baseThreshold = 6;
+    private int m_basePPI = 235;
+
+    private void Start()
+    {
+        int MY_PIXEL_THRESHOLD = m_baseThreshold * (int)Screen.dpi / m_basePPI;
+
+        m_EventSystem.pixelDragThreshold = MY_PIXEL_THRESHOLD;
+    }
+}

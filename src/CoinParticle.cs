@@ -1,0 +1,44 @@
+using UnityEngine;
+
+public class CoinParticle : MonoBehaviour
+{
+    private Vector3 m_targetPos;
+
+    [SerializeField]
+    private TrailRenderer m_TrailRenderer;
+
+    public void StartCoin()
+    {
+        float p_scaleAmount = 0.2f;
+
+        transform.localScale = new Vector3(p_scaleAmount, p_scaleAmount, p_scaleAmount);
+        LeanTween.cancel(gameObject);
+    }
+
+    public void MoveCoin(float p_speed = 1.3f, bool _isReward = false)
+    {
+        m_TrailRenderer.Clear();
+        Vector3 p_camPos = Camera.main.ScreenToWorldPoint(new Vector3(0, 0));
+
+        m_TrailRenderer.enabled = true;
+        LeanTween.scale(gameObject, Vector3.zero, p_speed).setLoopPingPong().setLoopCount(2).setEase(LeanTweenType.easeInOutSine);
+
+        if (_isReward)
+        {
+            LeanTween.moveLocal(gameObject, GameScene.instance.m_objCoinGroup.transform.localPosition, p_speed).setEase(LeanTweenType.easeInOutExpo).setOnComplete(DisableCoin);
+            return;
+        }
+
+        LeanTween.move(gameObject,new Vector3(p_camPos.x + Screen.width / 4.5f, p_camPos.y + Screen.height / 5, p_camPos.z), p_speed * 1.25f).setEase(LeanTweenType.easeInQuart).setOnComplete(DisableCoin);
+
+        return;
+    }
+
+    public void DisableCoin()
+    {
+        m_TrailRenderer.enabled = false;
+        gameObject.SetActive(false);
+        GameScene.instance.AnimateCoin(2);
+
+    }
+}

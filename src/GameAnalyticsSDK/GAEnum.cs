@@ -1,0 +1,7 @@
+namespace GameAnalyticsSDK
+{
+    public enum GAGender { Male=1, Female=2 }
+    public enum GAResourceFlowType { Source=1, Sink=2 }
+    public enum GAProgressionStatus { Start=1, Complete=2, Fail=3 }
+    public enum GAErrorSeverity { Debug=1, Info=2, Warning=3, Error=4, Critical=5 }
+}

@@ -1,0 +1,11 @@
+namespace GoogleMobileAds.Api
+{
+	// The resolution type of an in-App purchase
+	public enum PurchaseResolutionType
+	{
+		Failure, 
+		Success, 
+		Cancelled, 
+		InvalidProduct
+	}
+}

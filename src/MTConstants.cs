@@ -1,0 +1,66 @@
+public enum MTENEMY_STATES
+{
+    IDLE,
+    RUN,
+    RUNFAST,
+    DIE,
+}
+
+public enum MTENEMY_ANIM_STATES
+{
+    RUNNING,
+    SKATEBOARD,
+    UMBRELLA,
+    PLACKARD,
+    BIRD,
+    BOSS,
+    SKATEBOARD_UMBRELLA
+}
+
+public enum MTCHAR_STATES
+{
+    IDLE,
+    RUN,
+    RUNSTRAIGHT,
+    STEADY,
+    SWOOP,
+    SWOOPUP,
+    POOPRUN,
+    DIE,
+    SUCCESS
+}
+
+public enum GAME_MODES
+{
+    NORMAL_MODE = 0,
+    ENDLESS_MODE,
+    IMPOSSIBLE_MODE,
+    ZEN_MODE,
+    SPACE_MODE,
+    BOTTLECAP_MODE,
+    FREE_MODE,
+    CAPLEVEL_MODE,
+    TOWER_MODE,
+    CHALLENGE_MODE,
+    CITY_MODE,
+    MARKER_MODE
+}
+
+public enum BANNER_TYPE
+{
+    TOP_BANNER,
+    BOTTOM_BANNER
+}
+
+public enum ADS_TYPE
+{
+    CROSS_PROMOTION = 0,
+    NETWORK
+}
+
+public enum AEGAME_STATE
+{
+    IDLE,
+    HOLD,
+    RESULTS
+}

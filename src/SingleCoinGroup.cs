@@ -1,0 +1,36 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class SingleCoinGroup : ZSingleton<SingleCoinGroup>
+{
+    [SerializeField]
+    private List<CoinParticle> m_listOfCoins = new List<CoinParticle>();
+
+    
+    public void ShowCoin(Vector3 pos)
+    {
+        int index = m_listOfCoins.FindIndex((CoinParticle _c) => !_c.gameObject.activeInHierarchy);
+
+        var coin = m_listOfCoins[index];
+
+        coin.gameObject.SetActive(true);
+
+        var s = ZSingleton<GameModesController>.Instance.m_currentMode == GameModesController.GAME_MODE.ARROW ? 0.15f : 0.5f;
+        coin.transform.localScale = new Vector3(s, s, s);
+        coin.transform.position = pos + new Vector3(1.0f, -2.0f, 0.0f);
+
+        int newHit = GameScene.instance.GetCurrentMode() == GameController.MODE.WAR_ROOM ? 3 : 1;
+        int int10 = PlayerPrefs.GetInt("Hit") + newHit;
+        PlayerPrefs.SetInt("Hit", int10);
+        GameScene.instance.m_currentHits = int10;
+        coin.MoveCoin(0.5f, false);
+    }
+
+    public void NormalizeCoins() 
+    {
+        foreach(var coin in m_listOfCoins)
+        {
+            coin.gameObject.SetActive(false);
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class TouchUIObj : MonoBehaviour 
+{
+    [SerializeField] private Camera m_CameraBasis;
+    [SerializeField] private RectTransform m_StartRect, m_EndRect;
+    [Space]
+    [SerializeField] private RectTransform m_MainRectTransform;
+
+    private void Update()
+    {
+        Vector2 outV2;
+
+        Vector3 v3mousepos = (Vector3)Camera.main.WorldToScreenPoint(Input.mousePosition);
+
+        v3mousepos.x= v3mousepos.x;
+        v3mousepos.y = v3mousepos.y;
+        v3mousepos.z = 0;
+
+        RectTransformUtility.ScreenPointToLocalPointInRectangle(m_MainRectTransform, v3mousepos, m_CameraBasis, out outV2);
+
+        m_EndRect.anchoredPosition = outV2;
+    }
+}
