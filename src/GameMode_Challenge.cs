@@ -157,7 +157,7 @@ public class GameMode_Challenge : GameMode {
     public override void Gamescene_MoveCamera(Vector3 _getBottlePos)
     {
         GameMode_Impossible modeImpossible = (GameMode_Impossible)
-            ZSingleton<GameModesController>.Instance.m_gameModes[(int)GAMEMODES.IMPOSSIBLE];
+            ZSingleton<GameModesController>.Instance.m_gameModes[(int)GameModes.Impossible];
 
         modeImpossible.Gamescene_MoveCamera(_getBottlePos);
     }

@@ -74,7 +74,7 @@ public class GameMode_Impossible : GameMode
     public GameObject SpawnPlatforms(bool isInitial = false)
     {
 		GameObject nextRegisterObject;
-		Vector3 level = ((GameMode_Level)ZSingleton<GameModesController>.Instance.m_gameModes[(int)GAMEMODES.LEVEL]).m_levelTuning[Random.Range(0, 100)];
+		Vector3 level = ((GameMode_Level)ZSingleton<GameModesController>.Instance.m_gameModes[(int)GameModes.Level]).m_levelTuning[Random.Range(0, 100)];
 
 		if (!isInitial) {
 			m_currentPlatformWidth += level.x;
@@ -134,7 +134,7 @@ public class GameMode_Impossible : GameMode
         ZSingleton<GameModesController>.Instance.m_parallaxObj.UpdateBackground(WaterBottle.Instance.transform.position.x);
 
 		GameScene.instance.m_currentPlatform = GameScene.instance.m_targetPlatform;
-		GameObject newPlatform = ((GameMode_Impossible)ZSingleton<GameModesController>.Instance.m_gameModes[(int)GAMEMODES.IMPOSSIBLE]).SpawnPlatforms();
+		GameObject newPlatform = ((GameMode_Impossible)ZSingleton<GameModesController>.Instance.m_gameModes[(int)GameModes.Impossible]).SpawnPlatforms();
 
         WaterBottle.Instance.transform.localEulerAngles = Vector3.zero;
         WaterBottle.Instance.Reset();
@@ -154,7 +154,7 @@ public class GameMode_Impossible : GameMode
 
 			Camera.main.transform.position = setPos;
 
-            if (ZSingleton<GameModesController>.Instance.m_currentMode == (int)GAMEMODES.IMPOSSIBLE)
+            if (ZSingleton<GameModesController>.Instance.m_currentMode == (int)GameModes.Impossible)
             {
                 instance.isChangeModeFromButton = false;
             }

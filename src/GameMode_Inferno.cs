@@ -72,7 +72,7 @@ public class GameMode_Inferno : GameMode {
     }
 
     public override Vector3 Gamescene_GetPlatform(int _getLevel) {
-        int[] getRandoms = ((GameMode_Zen)ZSingleton<GameModesController>.Instance.m_gameModes[(int)GAMEMODES.ZEN_MODE]).m_controlledRandomDefaultValues;
+        int[] getRandoms = ((GameMode_Zen)ZSingleton<GameModesController>.Instance.m_gameModes[(int)GameModes.Zen]).m_controlledRandomDefaultValues;
 
         return _getLevel >= 299 ? m_levelTuning[getRandoms[(_getLevel - 299) % getRandoms.Length]] : m_levelTuning[_getLevel];
     }

@@ -189,7 +189,7 @@ public class GameScene : MonoBehaviour {
 			if (!PlayerPrefs.HasKey(ljLevel.m_saveName)) {
 
 				string l_saveName = ljLevel.m_saveName;
-				int l_defaultValue = ljLevel.m_ModeType == ModeType.Attempts ? 1 : 0;
+				int l_defaultValue = ljLevel.m_ModeType == ModeType.Level ? 1 : 0;
 				PlayerPrefs.SetInt(l_saveName, l_defaultValue);
 			}
 		}
@@ -228,7 +228,7 @@ public class GameScene : MonoBehaviour {
 		m_imgFlipsTopBar.fillAmount = remapValue(m_currentHits, 0, GetCurrentShopPrice(), 0f, 1f);
 
 		m_currentMode = PlayerPrefs.GetInt("Mode");
-		m_currentAttempts = PlayerPrefs.GetInt("Attempts");
+		m_currentAttempts = PlayerPrefs.GetInt("attempts");
 
 		RefreshModeArrowsText();
 
@@ -430,7 +430,7 @@ public class GameScene : MonoBehaviour {
 			return;
 		}
 
-		if (m_currentMode != (int)GameModes.Duck) {
+		if (m_currentMode != (int)GameModes.Shoot) {
 			if (!mouseDown && Input.GetMouseButtonDown(0) && !IsPointerOverUIObject) {
                 startInteractionFunction();
 				m_RewardsButtonRect.gameObject.SetActive(false);
@@ -474,7 +474,7 @@ public class GameScene : MonoBehaviour {
                 case ( (int)GameModes.Marker ) :
                     thrustForce = 700;
                     break;
-                case ( (int)GameModes.Chocolate ) :
+                case ( (int)GameModes.Table ) :
                     thrustForce = 550;
                     break;
                 default:
@@ -494,9 +494,9 @@ public class GameScene : MonoBehaviour {
 
             float torqueForce = 0f;
             switch (m_currentMode) {
-                case ( (int)GameModes.Chocolate ) : torqueForce = 2235f; break;
+                case ( (int)GameModes.Table ) : torqueForce = 2235f; break;
                 case ( (int)GameModes.Lava ) : torqueForce = 0f; break;
-                case ( (int)GameModes.DuckKickball ) : torqueForce = Random.Range (1300, 1800); break;
+                case ( (int)GameModes.Trash ) : torqueForce = Random.Range (1300, 1800); break;
                 default : torqueForce = 1300f; break;
             }
             WaterBottle.Instance.RigidBody2D.AddTorque (torqueForce);
@@ -513,7 +513,7 @@ public class GameScene : MonoBehaviour {
 
     private IEnumerator BottleHoldDelay() {
         switch (m_currentMode) {
-            case (int)GameModes.Time:
+            case (int)GameModes.Endless:
             yield return new WaitForSeconds(0.5f);
             BottleReleasedThenFlip ();
             yield break;
@@ -524,7 +524,7 @@ public class GameScene : MonoBehaviour {
 	public void SimulateFlip() {
 		if (m_eState != GAME_STATE.IDLE) { return; }
 
-		if (m_currentMode == (int)GameModes.GoingCrazy || m_currentMode == (int)GameModes.DuckKickball || m_currentMode == (int)GameModes.VSHighStacker || m_currentMode == (int)GameModes.VSTimeBomb) {
+		if (m_currentMode == (int)GameModes.Target || m_currentMode == (int)GameModes.Trash || m_currentMode == (int)GameModes.Kick || m_currentMode == (int)GameModes.ThreeDimension) {
 			ZSingleton<GameModesController>.Instance.GetCurrentMode.Gamescene_SimulateFlip();
 			return;
 		}
@@ -534,15 +534,15 @@ public class GameScene : MonoBehaviour {
 		Vector3 nextPlatformPos = Vector3.one;
 		Vector3 bottlePos = Vector3.one;
 		switch (m_currentMode) {
-		case (int)GameModes.Kickball :
-		case (int)GameModes.Duck :
+		case (int)GameModes.Voice :
+		case (int)GameModes.Shoot :
 			break;
 		case (int)GameModes.Drone  : 
 			Vector3 l_newPos = ((GameMode_Drone)ZSingleton<GameModesController>.Instance.m_gameModes[(int)GameModes.Drone]).m_droneController.transform.position;
 			l_newPos.y += 10;
 			m_objectBottle.transform.localPosition =l_newPos; 
 			break;
-		case (int)GameModes.Basketball  : 
+		case (int)GameModes.Tower  : 
 			m_objectBottle.transform.localPosition = new Vector3 (19.2f, 47.8f, m_objectBottle.transform.localPosition.z); break;
 		case (int)GameModes.Stack  : 
 			nextPlatformPos = m_targetPlatform.transform.localPosition;
@@ -562,11 +562,11 @@ public class GameScene : MonoBehaviour {
 			nextPlatformPos.z = m_objectBottle.transform.position.z;
 			m_objectBottle.transform.localPosition= nextPlatformPos; 
 			break;
-		case (int)GameModes.City  : 
-		case (int)GameModes.Climb  : 
+		case (int)GameModes.BottleCap  : 
+		case (int)GameModes.Free  : 
 		case (int)GameModes.Marker  : 
-		case (int)GameModes.Chocolate  :
-			case (int)GameModes.Time  :
+		case (int)GameModes.Table  :
+			case (int)GameModes.Endless  :
 			Vector3 l_raisedPos = m_objectBottle.transform.localPosition;
 			l_raisedPos.y += 10;
 			m_objectBottle.transform.localPosition = l_raisedPos;
@@ -714,7 +714,7 @@ public class GameScene : MonoBehaviour {
             m_currentAds = 0;
             ZSingleton<ZAdsMgr>.Instance.ShowInsterstitial();
 
-            if( m_currentMode != (int)GameModes.Daily ){
+            if( m_currentMode != (int)GameModes.Challenge ){
                 LeanTween.delayedCall(1.75f, CheckForNewTrophyThenSetupLevel);
             }
 
@@ -723,17 +723,17 @@ public class GameScene : MonoBehaviour {
         } else if( CanShowRewardInLevel() && ZRewardsMgr.instance.WillShowRewardSuccess() ){
             ZRewardsMgr.instance.ShowRewardSuccess();
             
-            if( m_currentMode != (int)GameModes.Daily ){
+            if( m_currentMode != (int)GameModes.Challenge ){
                 if( ZRewardsMgr.instance.m_currentRewardType == REWARD_TYPES.SHOW_DAILY_REWARDS ){
                     LeanTween.delayedCall(1f, SetupLevel);
                 } else {
                     LeanTween.delayedCall(1.75f, CheckForNewTrophyThenSetupLevel);
                 }
             }
-        } else if ( m_currentMode == (int)GameModes.Duck ) {
+        } else if ( m_currentMode == (int)GameModes.Shoot ) {
             LeanTween.delayedCall(2.25f, CheckForNewTrophyThenSetupLevel);
         } else{
-            if( m_currentMode != (int)GameModes.Daily ){
+            if( m_currentMode != (int)GameModes.Challenge ){
                 LeanTween.delayedCall(1f, CheckForNewTrophyThenSetupLevel);
             }
         }
@@ -753,7 +753,7 @@ public class GameScene : MonoBehaviour {
 		int tryCount = PlayerPrefs.GetInt("Attempts" + m_currentMode);
 		PlayerPrefs.SetInt("Attempts" + m_currentMode, tryCount + 1);
 
-		if (ZSingleton<GameModesController>.Instance.GetCurrentMode.m_ModeType == ModeType.Attempts) {
+		if (ZSingleton<GameModesController>.Instance.GetCurrentMode.m_ModeType == ModeType.Level) {
 			m_textTries2.color = Color.black;
 			if (m_currentAttempts == 0) {
 				m_textTries2.text = string.Empty;
@@ -782,7 +782,7 @@ public class GameScene : MonoBehaviour {
 		}
 
 		// reset rigidbody
-		if( GetCurrentMode() == (int)GameModes.VSHighStacker ){
+		if( GetCurrentMode() == (int)GameModes.Kick ){
 			WaterBottle.Instance.RigidBody2D.bodyType = RigidbodyType2D.Dynamic;
 		}
 	}
@@ -812,7 +812,7 @@ public class GameScene : MonoBehaviour {
 
 	public bool isCameraStatic(){
 		int getMode = GetMode();
-		return getMode == (int)GameModes.Climb || getMode == (int)GameModes.City || getMode == (int)GameModes.Basketball || getMode == (int)GameModes.Time || getMode == (int)GameModes.Marker || getMode == (int)GameModes.Drone || getMode == (int)GameModes.Chocolate;
+		return getMode == (int)GameModes.Free || getMode == (int)GameModes.BottleCap || getMode == (int)GameModes.Tower || getMode == (int)GameModes.Endless || getMode == (int)GameModes.Marker || getMode == (int)GameModes.Drone || getMode == (int)GameModes.Table;
 	}
 
 	public void AnimateCoin(int p_numberOfLoops = 2) {
@@ -831,7 +831,7 @@ public class GameScene : MonoBehaviour {
 	public void Score(int score) {
 		m_TrophyBadgeTutorialObj.SetActive(false);
 		m_ePrevState = GAME_STATE.IDLE;
-		if (m_currentMode == (int)GameModes.Zen || m_currentMode == (int)GameModes.Cliff || m_currentMode == (int)GameModes.Bottle || m_currentMode == (int)GameModes.Daily || m_currentMode == (int)GameModes.Rocket || m_currentMode == (int)GameModes.Match) {
+		if (m_currentMode == (int)GameModes.Zen || m_currentMode == (int)GameModes.Space || m_currentMode == (int)GameModes.CapLevel || m_currentMode == (int)GameModes.Challenge || m_currentMode == (int)GameModes.City || m_currentMode == (int)GameModes.Inferno) {
 			m_currentScore += score;
 			m_textScore.text = string.Empty + m_currentScore;
 			m_textScoreShadow.text = string.Empty + m_currentScore;
@@ -845,18 +845,18 @@ public class GameScene : MonoBehaviour {
 			UpdateCamera();
 
             ScoreTextTween();
-		} else if (m_currentMode == (int)GameModes.Kickball || m_currentMode == (int)GameModes.Duck || m_currentMode == (int)GameModes.VSHighStacker || m_currentMode == (int)GameModes.Stack || m_currentMode == (int)GameModes.Level || m_currentMode == (int)GameModes.Triple || m_currentMode == (int)GameModes.GoingCrazy) {
+		} else if (m_currentMode == (int)GameModes.Voice || m_currentMode == (int)GameModes.Shoot || m_currentMode == (int)GameModes.Kick || m_currentMode == (int)GameModes.Stack || m_currentMode == (int)GameModes.Level || m_currentMode == (int)GameModes.Impossible || m_currentMode == (int)GameModes.Target) {
 			m_currentScore += score;
 			m_textScore.text = string.Empty + m_currentScore;
 			m_textScoreShadow.text = string.Empty + m_currentScore;
 			m_currentLevel = m_currentScore;
-		} else if (m_currentMode == (int)GameModes.Time || m_currentMode == (int)GameModes.City || m_currentMode == (int)GameModes.Climb || m_currentMode == (int)GameModes.Basketball || m_currentMode == (int)GameModes.Marker || m_currentMode == (int)GameModes.Drone || m_currentMode == (int)GameModes.Chocolate || m_currentMode == (int)GameModes.Lava || m_currentMode == (int)GameModes.Fidget || m_currentMode == (int)GameModes.DuckKickball || m_currentMode == (int)GameModes.VSTimeBomb){
+		} else if (m_currentMode == (int)GameModes.Endless || m_currentMode == (int)GameModes.BottleCap || m_currentMode == (int)GameModes.Free || m_currentMode == (int)GameModes.Tower || m_currentMode == (int)GameModes.Marker || m_currentMode == (int)GameModes.Drone || m_currentMode == (int)GameModes.Table || m_currentMode == (int)GameModes.Lava || m_currentMode == (int)GameModes.Fidget || m_currentMode == (int)GameModes.Trash || m_currentMode == (int)GameModes.ThreeDimension){
 			m_currentScore += score;
 			m_textScore.text = string.Empty + m_currentScore;
 			m_textScoreShadow.text = string.Empty + m_currentScore;
 			m_currentLevel = m_currentScore;
 			m_eState = GAME_STATE.IDLE;
-		} else if (m_currentMode == (int)GameModes.Inferno) {
+		} else if (m_currentMode == (int)GameModes.Matrix) {
             int _getTotalRotation = m_objectBottle.GetComponent<CheckTotalRotation> ().finalRotation;
 
 			if (_getTotalRotation > 1) {
@@ -882,36 +882,36 @@ public class GameScene : MonoBehaviour {
 		}
 
 		bool l_foundTrophy = false;
-		if (m_currentMode != (int) GameModes.Time) {
+		if (m_currentMode != (int) GameModes.Endless) {
 			l_foundTrophy = CheckForTrophy ();
 		}
         if (!l_foundTrophy || m_winTrophyNoInterrupt) {
-            if (m_currentMode != (int)GameModes.Daily) {
-                var _getDragonMode = (GameMode_Shoot )ZSingleton<GameModesController>.Instance.m_gameModes[(int)GameModes.Duck];
+            if (m_currentMode != (int)GameModes.Challenge) {
+                var _getDragonMode = (GameMode_Shoot )ZSingleton<GameModesController>.Instance.m_gameModes[(int)GameModes.Shoot];
 
                 m_textTries2.text = string.Empty;
-                if (m_currentMode == (int)GameModes.Duck) {
+                if (m_currentMode == (int)GameModes.Shoot) {
                     m_objectBottle.transform.position = _getDragonMode.m_DuckBodyObj.transform.position;
                 }
 
                 bool l_isTime = false;
                 switch (m_currentMode) {
-                    case ( (int)GameModes.Time ) :
+                    case ( (int)GameModes.Endless ) :
                         if ((m_currentScore % 5) == 0) {
                             l_isTime = true;
                         }
                         break;
                     case ( (int)GameModes.Lava ) :
                     case ( (int)GameModes.Fidget ) :
-                    case ( (int)GameModes.Duck ) :
-                    case ( (int)GameModes.VSHighStacker ) :
-                    case ( (int)GameModes.Climb ) :
+                    case ( (int)GameModes.Shoot ) :
+                    case ( (int)GameModes.Kick ) :
+                    case ( (int)GameModes.Free ) :
                         if ((m_currentScore % 3) == 0) {
                             l_isTime = true;
                         }
                         break;
-                    case ( (int)GameModes.Chocolate ) : {break;}
-                    case ( (int)GameModes.Inferno ) : {
+                    case ( (int)GameModes.Table ) : {break;}
+                    case ( (int)GameModes.Matrix ) : {
                         WaterBottle _getWaterBottle = WaterBottle.Instance;
                         int _getTotalRotation = _getWaterBottle.gameObject.GetComponent<CheckTotalRotation>().finalRotation;
                         l_isTime = _getTotalRotation > 1 ? true : false;
@@ -924,12 +924,12 @@ public class GameScene : MonoBehaviour {
                 }
 
                 if (l_isTime) {
-                    ZSingleton<SingleCoinGroup>.Instance.ShowCoin (m_currentMode == ((int)GameModes.Duck) ? _getDragonMode.transform.position : m_objectBottle.transform.position + new Vector3(1f, 3f, 0f));
+                    ZSingleton<SingleCoinGroup>.Instance.ShowCoin (m_currentMode == ((int)GameModes.Shoot) ? _getDragonMode.transform.position : m_objectBottle.transform.position + new Vector3(1f, 3f, 0f));
                 }
             }
         }
 
-		if (ZSingleton<GameModesController>.Instance.GetCurrentMode.m_ModeType == ModeType.Attempts) {
+		if (ZSingleton<GameModesController>.Instance.GetCurrentMode.m_ModeType == ModeType.Level) {
 			int l_attempt = PlayerPrefs.GetInt("Attempts" + m_currentMode);
 			l_attempt++;
 
@@ -949,19 +949,19 @@ public class GameScene : MonoBehaviour {
 					ZSingleton<ZPlatformCenterMgr>.Instance.PostAchievementWithCondition(l_countPerfect >= 10, "ACHIEVEMENT_ID_03");
 					break;
 
-					case (int)GameModes.Cliff:
+					case (int)GameModes.Space:
 					ZSingleton<ZPlatformCenterMgr>.Instance.PostAchievementWithCondition(l_countPerfect >= 4, "ACHIEVEMENT_ID_04");
 					break;
 
-					case (int)GameModes.Bottle:
+					case (int)GameModes.CapLevel:
 					ZSingleton<ZPlatformCenterMgr>.Instance.PostAchievementWithCondition(l_countPerfect >= 2, "ACHIEVEMENT_ID_05");
 					break;
 
-					case (int)GameModes.Rocket:
+					case (int)GameModes.City:
 					ZSingleton<ZPlatformCenterMgr>.Instance.PostAchievementWithCondition(l_countPerfect >= 5, "ACHIEVEMENT_ID_06");
 					break;
 
-					case (int)GameModes.Match:
+					case (int)GameModes.Inferno:
 					ZSingleton<ZPlatformCenterMgr>.Instance.PostAchievementWithCondition(l_countPerfect >= 3, "ACHIEVEMENT_ID_07");
 					break;
 				}
@@ -978,7 +978,7 @@ public class GameScene : MonoBehaviour {
 		PlayerPrefs.SetInt(m_totalSuccessPref, PlayerPrefs.GetInt(m_totalSuccessPref) + 1);
 		int l_count = PlayerPrefs.GetInt(m_totalSuccessPref);
 
-		if (m_currentMode != (int)GameModes.Duck && m_currentMode != (int)GameModes.Kickball) {
+		if (m_currentMode != (int)GameModes.Shoot && m_currentMode != (int)GameModes.Voice) {
 			string l_key = "UniversalTotalFlips";
 			PlayerPrefs.SetInt(l_key, PlayerPrefs.GetInt(l_key) + 1);
 
@@ -988,19 +988,19 @@ public class GameScene : MonoBehaviour {
 			}
 		}
 		switch (m_currentMode) {
-			case (int)GameModes.Time:
+			case (int)GameModes.Endless:
 			ZSingleton<ZPlatformCenterMgr>.Instance.PostAchievemenIncremented("ACHIEVEMENT_ID_08", l_count, 2500);
 			break;
 
-			case (int)GameModes.Triple:
+			case (int)GameModes.Impossible:
 			ZSingleton<ZPlatformCenterMgr>.Instance.PostAchievemenIncremented("ACHIEVEMENT_ID_09", l_count, 1000);
 			break;
 
-			case (int)GameModes.City:
+			case (int)GameModes.BottleCap:
 			ZSingleton<ZPlatformCenterMgr>.Instance.PostAchievemenIncremented("ACHIEVEMENT_ID_10", l_count, 500);
 			break;
 
-			case (int)GameModes.Climb:
+			case (int)GameModes.Free:
 			ZSingleton<ZPlatformCenterMgr>.Instance.PostAchievemenIncremented("ACHIEVEMENT_ID_11", l_count, 2000);
 			break;
 
@@ -1008,7 +1008,7 @@ public class GameScene : MonoBehaviour {
 			ZSingleton<ZPlatformCenterMgr>.Instance.PostAchievemenIncremented("ACHIEVEMENT_ID_12", l_count, 2500);
 			break;
 
-			case (int)GameModes.Chocolate:
+			case (int)GameModes.Table:
 			ZSingleton<ZPlatformCenterMgr>.Instance.PostAchievemenIncremented("ACHIEVEMENT_ID_13", l_count, 3000);
 			break;
 
@@ -1024,7 +1024,7 @@ public class GameScene : MonoBehaviour {
 			ZSingleton<ZPlatformCenterMgr>.Instance.PostAchievemenIncremented("ACHIEVEMENT_ID_16", l_count, 2000);
 			break;
 
-			case (int)GameModes.Duck:
+			case (int)GameModes.Shoot:
 			ZSingleton<ZPlatformCenterMgr>.Instance.PostAchievemenIncremented("ACHIEVEMENT_ID_17", l_count, 1000);
 			break;
 		}
@@ -1035,11 +1035,11 @@ public class GameScene : MonoBehaviour {
 		}
 		m_isMasterFlip = false;
 
-		if (m_currentMode == (int)GameModes.Level || m_currentMode == (int)GameModes.Triple || m_currentMode == (int)GameModes.Zen || m_currentMode == (int)GameModes.Daily || m_currentMode == (int)GameModes.Cliff || m_currentMode == (int)GameModes.Bottle || m_currentMode == (int)GameModes.Match) {
+		if (m_currentMode == (int)GameModes.Level || m_currentMode == (int)GameModes.Impossible || m_currentMode == (int)GameModes.Zen || m_currentMode == (int)GameModes.Challenge || m_currentMode == (int)GameModes.Space || m_currentMode == (int)GameModes.CapLevel || m_currentMode == (int)GameModes.Inferno) {
 			ZSingleton<GameModesController>.Instance.m_parallaxObj.UpdateBackground(m_objectBottle.transform.position.x);
 		}
 
-		if( m_currentMode != (int)GameModes.Duck ){
+		if( m_currentMode != (int)GameModes.Shoot ){
             ZSingleton<ZAudioMgr>.Instance.PlaySFX(m_audioScore);
 			m_objectParticlePerfect.GetComponent<ParticleSystem>().Clear();
 			m_objectParticlePerfect.transform.position = WaterBottle.Instance.gameObject.transform.position;
@@ -1097,7 +1097,7 @@ public class GameScene : MonoBehaviour {
 	public void CheckUnlockItem() {
         if (RewardsCoinAnimation.Instance.IsAnimating) { return; }
 
-		if (m_currentMode == (int)GameModes.Daily) { return; }
+		if (m_currentMode == (int)GameModes.Challenge) { return; }
 		if (m_eState == GAME_STATE.SHOP) { return; }
 
 		if (CanUnlockNextBottle) {
@@ -1190,7 +1190,7 @@ public class GameScene : MonoBehaviour {
 				ZSingleton<ZPlatformCenterMgr>.Instance.PostAchievemenIncremented("ACHIEVEMENT_ID_25", m_currentScore, 250);
 				ZSingleton<ZPlatformCenterMgr>.Instance.PostAchievemenIncremented("ACHIEVEMENT_ID_26", m_currentScore, 1000);
 				break;
-			case ((int)GameModes.Time) :
+			case ((int)GameModes.Endless) :
 				if (m_currentScore >= 500) {
 					ZSingleton<ZPlatformCenterMgr>.Instance.PostUnlockAchievement("ACHIEVEMENT_ID_27");
 				} else if (m_currentScore >= 100) {
@@ -1199,7 +1199,7 @@ public class GameScene : MonoBehaviour {
 					ZSingleton<ZPlatformCenterMgr>.Instance.PostUnlockAchievement("ACHIEVEMENT_ID_29");
 				}
 				break;
-			case ((int)GameModes.Triple) :
+			case ((int)GameModes.Impossible) :
 				if (m_currentScore >= 100) {
 					ZSingleton<ZPlatformCenterMgr>.Instance.PostUnlockAchievement("ACHIEVEMENT_ID_30");
 				} else if (m_currentScore >= 40) {
@@ -1213,12 +1213,12 @@ public class GameScene : MonoBehaviour {
 				ZSingleton<ZPlatformCenterMgr>.Instance.PostAchievemenIncremented("ACHIEVEMENT_ID_34", m_currentScore, 500);
 				ZSingleton<ZPlatformCenterMgr>.Instance.PostAchievemenIncremented("ACHIEVEMENT_ID_35", m_currentScore, 1000);
 				break;
-			case ((int)GameModes.Cliff) :
+			case ((int)GameModes.Space) :
 				ZSingleton<ZPlatformCenterMgr>.Instance.PostAchievemenIncremented("ACHIEVEMENT_ID_36", m_currentScore, 30);
 				ZSingleton<ZPlatformCenterMgr>.Instance.PostAchievemenIncremented("ACHIEVEMENT_ID_37", m_currentScore, 200);
 				ZSingleton<ZPlatformCenterMgr>.Instance.PostAchievemenIncremented("ACHIEVEMENT_ID_38", m_currentScore, 1000);
 				break;
-			case ((int)GameModes.City) :
+			case ((int)GameModes.BottleCap) :
 				if (m_currentScore >= 50) {
 					ZSingleton<ZPlatformCenterMgr>.Instance.PostUnlockAchievement("ACHIEVEMENT_ID_39");
 				} else if (m_currentScore >= 15) {
@@ -1227,7 +1227,7 @@ public class GameScene : MonoBehaviour {
 					ZSingleton<ZPlatformCenterMgr>.Instance.PostUnlockAchievement("ACHIEVEMENT_ID_41");
 				}
 				break;
-			case ((int)GameModes.Climb) :
+			case ((int)GameModes.Free) :
 				if (m_currentScore >= 500) {
 					ZSingleton<ZPlatformCenterMgr>.Instance.PostUnlockAchievement("ACHIEVEMENT_ID_42");
 				} else if (m_currentScore >= 300) {
@@ -1236,12 +1236,12 @@ public class GameScene : MonoBehaviour {
 					ZSingleton<ZPlatformCenterMgr>.Instance.PostUnlockAchievement("ACHIEVEMENT_ID_44");
 				}
 				break;
-			case ((int)GameModes.Bottle) :
+			case ((int)GameModes.CapLevel) :
 				ZSingleton<ZPlatformCenterMgr>.Instance.PostAchievemenIncremented("ACHIEVEMENT_ID_45", m_currentScore, 25);
 				ZSingleton<ZPlatformCenterMgr>.Instance.PostAchievemenIncremented("ACHIEVEMENT_ID_46", m_currentScore, 150);
 				ZSingleton<ZPlatformCenterMgr>.Instance.PostAchievemenIncremented("ACHIEVEMENT_ID_47", m_currentScore, 500);
 				break;
-			case ((int)GameModes.Basketball) :
+			case ((int)GameModes.Tower) :
 				if (m_currentScore >= 5) {
 					ZSingleton<ZPlatformCenterMgr>.Instance.PostUnlockAchievement("ACHIEVEMENT_ID_48");
 				} else if (m_currentScore >= 2) {
@@ -1250,9 +1250,9 @@ public class GameScene : MonoBehaviour {
 					ZSingleton<ZPlatformCenterMgr>.Instance.PostUnlockAchievement("ACHIEVEMENT_ID_50");
 				}
 				break;
-			case ((int)GameModes.Daily) :
+			case ((int)GameModes.Challenge) :
 				break;
-			case ((int)GameModes.Rocket) :
+			case ((int)GameModes.City) :
 				ZSingleton<ZPlatformCenterMgr>.Instance.PostAchievemenIncremented("ACHIEVEMENT_ID_51", m_currentScore, 50);
 				ZSingleton<ZPlatformCenterMgr>.Instance.PostAchievemenIncremented("ACHIEVEMENT_ID_52", m_currentScore, 250);
 				ZSingleton<ZPlatformCenterMgr>.Instance.PostAchievemenIncremented("ACHIEVEMENT_ID_53", m_currentScore, 1000);
@@ -1275,7 +1275,7 @@ public class GameScene : MonoBehaviour {
 					ZSingleton<ZPlatformCenterMgr>.Instance.PostUnlockAchievement("ACHIEVEMENT_ID_59");
 				}
 				break;
-			case ((int)GameModes.Chocolate) :
+			case ((int)GameModes.Table) :
 				if (m_currentScore >= 500) {
 					ZSingleton<ZPlatformCenterMgr>.Instance.PostUnlockAchievement("ACHIEVEMENT_ID_60");
 				} else if (m_currentScore >= 250) {
@@ -1302,7 +1302,7 @@ public class GameScene : MonoBehaviour {
 					ZSingleton<ZPlatformCenterMgr>.Instance.PostUnlockAchievement("ACHIEVEMENT_ID_68");
 				}
 				break;
-			case ((int)GameModes.Match) :
+			case ((int)GameModes.Inferno) :
 				ZSingleton<ZPlatformCenterMgr>.Instance.PostAchievemenIncremented("ACHIEVEMENT_ID_69", m_currentScore, 30);
 				ZSingleton<ZPlatformCenterMgr>.Instance.PostAchievemenIncremented("ACHIEVEMENT_ID_70", m_currentScore, 200);
 				ZSingleton<ZPlatformCenterMgr>.Instance.PostAchievemenIncremented("ACHIEVEMENT_ID_71", m_currentScore, 1000);
@@ -1316,7 +1316,7 @@ public class GameScene : MonoBehaviour {
 					ZSingleton<ZPlatformCenterMgr>.Instance.PostUnlockAchievement("ACHIEVEMENT_ID_74");
 				}
 				break;
-			case ((int)GameModes.Kickball) :
+			case ((int)GameModes.Voice) :
 				if (m_currentScore >= 75) {
 					ZSingleton<ZPlatformCenterMgr>.Instance.PostUnlockAchievement("ACHIEVEMENT_ID_75");
 				} else if (m_currentScore >= 40) {
@@ -1325,7 +1325,7 @@ public class GameScene : MonoBehaviour {
 					ZSingleton<ZPlatformCenterMgr>.Instance.PostUnlockAchievement("ACHIEVEMENT_ID_77");
 				}
 				break;
-			case ((int)GameModes.Duck) :
+			case ((int)GameModes.Shoot) :
 				if (m_currentScore >= 500) {
 					ZSingleton<ZPlatformCenterMgr>.Instance.PostUnlockAchievement("ACHIEVEMENT_ID_78");
 				} else if (m_currentScore >= 300) {
@@ -1338,7 +1338,7 @@ public class GameScene : MonoBehaviour {
 	}
 
 	public int GetLevel() {
-		return (m_currentMode == (int)GameModes.Triple || m_currentMode == (int)GameModes.Drone || m_currentMode == (int)GameModes.Inferno) ? m_currentScore : m_currentLevel;
+		return (m_currentMode == (int)GameModes.Impossible || m_currentMode == (int)GameModes.Drone || m_currentMode == (int)GameModes.Matrix) ? m_currentScore : m_currentLevel;
 	}
 
 	public void Play() {
@@ -1447,7 +1447,7 @@ public class GameScene : MonoBehaviour {
 
 		string modeScriptText = string.Empty;
 
-		if (m_currentMode == (int)GameModes.Daily ) {
+		if (m_currentMode == (int)GameModes.Challenge ) {
 			modeScriptText = ((GameMode_Challenge)ZSingleton<GameModesController>.Instance.GetCurrentMode).m_currentTries == 0 || m_currentLevel == 1 ? "HIGHSCORE" : "SCORE";
 
 		} else if (getModeType == ModeType.HighScore ) {
@@ -1964,11 +1964,11 @@ public class GameScene : MonoBehaviour {
 
         m_objectFloorObject.transform.position = new Vector3 (m_objectBottle.transform.position.x, m_objectFloorObject.transform.position.y, m_objectFloorObject.transform.position.z);
 
-		if (ZSingleton<GameModesController>.Instance.GetCurrentMode.m_ModeType == ModeType.Attempts) {
+		if (ZSingleton<GameModesController>.Instance.GetCurrentMode.m_ModeType == ModeType.Level) {
 			int l_count = PlayerPrefs.GetInt("Attempts" + m_currentMode);
 			m_textTries2.text = l_count == 0 ? string.Empty : "TRIES " + l_count.ToString();
-		} else if (m_currentMode == (int)GameModes.Daily) {
-			((GameMode_Challenge)ZSingleton<GameModesController>.Instance.m_gameModes[(int)GameModes.Daily]).RefreshChallengeUI();
+		} else if (m_currentMode == (int)GameModes.Challenge) {
+			((GameMode_Challenge)ZSingleton<GameModesController>.Instance.m_gameModes[(int)GameModes.Challenge]).RefreshChallengeUI();
 		} else {
 			m_textTries2.text = string.Empty;
 		}
@@ -2189,7 +2189,7 @@ public class GameScene : MonoBehaviour {
 
 		int l_currLevel = m_currentLevel;
 		if (m_ModeSelectController.gameObject.activeInHierarchy) {
-			l_currLevel = (ModeType.Attempts == ZSingleton<GameModesController>.Instance.GetCurrentMode.m_ModeType) ? 1 : 0;
+			l_currLevel = (ModeType.Level == ZSingleton<GameModesController>.Instance.GetCurrentMode.m_ModeType) ? 1 : 0;
 		}
 		for (int i = 0; i < l_currLevel; i++) {
 			width += GetPlatform(i).x;
@@ -2206,7 +2206,7 @@ public class GameScene : MonoBehaviour {
         int l_currLevel = m_currentLevel;
 
 		if (m_ModeSelectController.gameObject.activeInHierarchy) {
-			l_currLevel = (ModeType.Attempts == ZSingleton<GameModesController>.Instance.GetCurrentMode.m_ModeType) ? 1 : 0;
+			l_currLevel = (ModeType.Level == ZSingleton<GameModesController>.Instance.GetCurrentMode.m_ModeType) ? 1 : 0;
         }
 
         Vector3 posYScale = GetPlatform(l_currLevel);
@@ -2274,7 +2274,7 @@ public class GameScene : MonoBehaviour {
 		int l_currLevel = m_currentLevel;
         int l_targetLevel = m_currentLevel + 1;
 		if (m_ModeSelectController.gameObject.activeInHierarchy) {
-			l_currLevel = (ModeType.Attempts == ZSingleton<GameModesController>.Instance.GetCurrentMode.m_ModeType) ? 1 : 0;
+			l_currLevel = (ModeType.Level == ZSingleton<GameModesController>.Instance.GetCurrentMode.m_ModeType) ? 1 : 0;
             l_targetLevel = l_currLevel + 1;
         }
 
@@ -2284,7 +2284,7 @@ public class GameScene : MonoBehaviour {
         GameObject obj = SpawnObject (Mathf.FloorToInt (posYScale.z), new Vector2 (trueWidth, posYScale.y));
 		obj.GetComponent<PlatformObject>().currentNumber = l_targetLevel;
 
-		if (m_currentMode == (int)GameModes.Match) {
+		if (m_currentMode == (int)GameModes.Inferno) {
 			obj.GetComponent<PlatformObject>().isMoving = MOVESTATES.MOVELEFTRIGHT;
 		} else {
 			obj.GetComponent<PlatformObject>().isMoving = MOVESTATES.STATIC;
@@ -2417,7 +2417,7 @@ public class GameScene : MonoBehaviour {
 		string l_saveName = ZSingleton<GameModesController>.Instance.GetCurrentMode.m_saveName;
 		m_currentScore = m_currentLevel;
 
-		if (m_currentMode == (int)GameModes.Daily) {
+		if (m_currentMode == (int)GameModes.Challenge) {
 			setScoreText = PlayerPrefs.GetInt(l_saveName).ToString();
 		} else if (m_currentMode == (int)GameModes.Lava) {
 			m_textScore.text = string.Empty + PlayerPrefs.GetInt(l_saveName);
@@ -2585,15 +2585,15 @@ public class GameScene : MonoBehaviour {
     }
 
     public void gameplayFixView() {
-	    bool m_isCameraFixModes = (m_currentMode ==(int)GameModes.Time || m_currentMode ==(int)GameModes.City || m_currentMode ==(int)GameModes.Climb || m_currentMode ==(int)GameModes.Basketball
-		                       || m_currentMode ==(int)GameModes.Marker|| m_currentMode == (int)GameModes.Drone || m_currentMode == (int) GameModes.Chocolate
-		                       || m_currentMode == (int) GameModes.Fidget || m_currentMode == (int) GameModes.Stack || m_currentMode == (int)GameModes.Kickball
-		                       || m_currentMode == (int) GameModes.Duck || m_currentMode == (int) GameModes.VSHighStacker || m_currentMode == (int) GameModes.DuckKickball);
+	    bool m_isCameraFixModes = (m_currentMode ==(int)GameModes.Endless || m_currentMode ==(int)GameModes.BottleCap || m_currentMode ==(int)GameModes.Free || m_currentMode ==(int)GameModes.Tower
+		                       || m_currentMode ==(int)GameModes.Marker|| m_currentMode == (int)GameModes.Drone || m_currentMode == (int) GameModes.Table
+		                       || m_currentMode == (int) GameModes.Fidget || m_currentMode == (int) GameModes.Stack || m_currentMode == (int)GameModes.Voice
+		                       || m_currentMode == (int) GameModes.Shoot || m_currentMode == (int) GameModes.Kick || m_currentMode == (int) GameModes.Trash);
 
 	    float ogHeight = Screen.height / 3 + 700f;
 	    float fixedRatio = m_isCameraFixModes ? (float) Screen.width/(float) Screen.height : Mathf.Clamp(Screen.width, 500f, 650f) / ogHeight;
 
-	    if (m_currentMode != (int)GameModes.Basketball && m_currentMode != (int) GameModes.Time && m_currentMode != (int) GameModes.Inferno) {
+	    if (m_currentMode != (int)GameModes.Tower && m_currentMode != (int) GameModes.Endless && m_currentMode != (int) GameModes.Matrix) {
 		    Camera.main.orthographicSize = m_refModeWidth / fixedRatio / m_refOrthoSize;
 	    }
     }
@@ -2608,7 +2608,7 @@ public class GameScene : MonoBehaviour {
 
     public void CheckHitAchievement() {
 		switch (m_currentMode) {
-		case (int)GameModes.Basketball:
+		case (int)GameModes.Tower:
 			PlayerPrefs.SetInt("TowerHits", PlayerPrefs.GetInt("TowerHits") + 1);
 			ZSingleton<ZPlatformCenterMgr>.Instance.PostAchievemenIncremented("ACHIEVEMENT_ID_84", PlayerPrefs.GetInt("TowerHits"), 2000);
 			break;

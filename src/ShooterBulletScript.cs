@@ -85,7 +85,7 @@ public class ShooterBulletScript : MonoBehaviour
 
                 ZSingleton<ZAudioMgr>.Instance.PlaySFX(AudioClips.rocketBoom, 1f);
 
-                GameMode_Shoot _shootScene = (GameMode_Shoot)ZSingleton<GameModesController>.Instance.m_gameModes[(int)gameMode.shoot];
+                GameMode_Shoot _shootScene = (GameMode_Shoot)ZSingleton<GameModesController>.Instance.m_gameModes[(int)GameModes.Shoot];
                 _shootScene.m_ShooterObj.canShoot = true;
                 _shootScene.CreateDuckDeadObj(m_Colliders[0].transform.position);
                 GameScene.instance.Score(1);

@@ -70,7 +70,7 @@ public class ShooterObjScript : MonoBehaviour
             // itself.
             if (!m_enemiesInit)
             {
-                GameMode_Shoot _shootScene = (GameMode_Shoot)ZSingleton<GameModesController>.Instance.m_gameModes[(int)gameMode.shoot];
+                GameMode_Shoot _shootScene = (GameMode_Shoot)ZSingleton<GameModesController>.Instance.m_gameModes[(int)GameModes.Shoot];
                 _shootScene.InitEnemies();
                 m_enemiesInit = true;
             }

@@ -355,7 +355,7 @@ public class WaterBottle : MonoBehaviour {
         GameScene.instance.Score(1);
         Instance.Reset();
 
-        if (ZSingleton<GameModesController>.Instance.m_currentMode == (int)GameModesController.GAME_MODES.Throwy){
+        if (ZSingleton<GameModesController>.Instance.m_currentMode == (int)GameModes.Kick){
             Transform _transformY = ((GameMode_Throwy)ZSingleton<GameModesController>.Instance.GetCurrentMode).m_platformObject;
             Vector3 _setPosition = _transformY.position;
             _setPosition.y += 2.85f; // offset it from the middle of the platform.
@@ -389,9 +389,9 @@ public class WaterBottle : MonoBehaviour {
 
         ZSingleton<ZAudioMgr>.Instance.StopSFX(m_audioHit);
 
-        if (GameScene.instance.GetCurrentMode() == (int)GameModesController.GAME_MODES.Fidget){
+        if (GameScene.instance.GetCurrentMode() == (int)GameModes.Fidget){
 
-            FidgetSpinnerPlatform _gameMode_fidget = ((GameMode_Fidget)ZSingleton<GameModesController>.Instance.m_gameModes[(int)GameModesController.GAME_MODES.Fidget]).m_fidgetController;
+            FidgetSpinnerPlatform _gameMode_fidget = ((GameMode_Fidget)ZSingleton<GameModesController>.Instance.m_gameModes[(int)GameModes.Fidget]).m_fidgetController;
             GameObject _targetPlatform = _gameMode_fidget.targetPlatform;
 
             transform.SetParent(_targetPlatform.transform);
@@ -479,7 +479,7 @@ public class WaterBottle : MonoBehaviour {
 
         isFullFlip = false;
 
-        m_voiceCollidersParent.SetActive(GameScene.instance.GetCurrentMode() == (int)GameModesController.GAME_MODES.Voice);
+        m_voiceCollidersParent.SetActive(GameScene.instance.GetCurrentMode() == (int)GameModes.Voice);
 
         switch ( GameScene.instance.GetCurrentMode() ) {
             case 17: // Hero Mode
@@ -526,7 +526,7 @@ public class WaterBottle : MonoBehaviour {
     void OnCollisionEnter2D ( Collision2D coll )
     {
 
-        if(GameScene.instance.GetCurrentMode() == (int)GameModesController.GAME_MODES.Voice && !GameScene.instance.bottleDead){
+        if(GameScene.instance.GetCurrentMode() == (int)GameModes.Voice && !GameScene.instance.bottleDead){
             return;
         }
         LeanTween.cancel(gameObject);
@@ -604,7 +604,7 @@ public class WaterBottle : MonoBehaviour {
 
                     if ( coll.gameObject.GetComponent<PlatformObject>().currentNumber > GameScene.instance.GetLevel() ) {
 
-                        if ( coll.gameObject.GetComponent<PlatformObject>().isMoving != PlatformTypes.NONE ) {
+                        if ( coll.gameObject.GetComponent<PlatformObject>().isMoving != MOVESTATES.STATIC ) {
                             LeanTween.cancel( coll.gameObject );
                         }
 
@@ -671,7 +671,7 @@ public class WaterBottle : MonoBehaviour {
                 
             } break;
             case("Safe"):{
-                if (GameScene.instance.GetCurrentMode() == (int)GameModesController.GAME_MODES.Voice){
+                if (GameScene.instance.GetCurrentMode() == (int)GameModes.Voice){
                     coll.GetComponent<VoicePipeObj>().scoreFunction();
                 }
             }break;

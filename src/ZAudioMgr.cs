@@ -24,7 +24,7 @@ public class ZAudioMgr : ZSingleton<ZAudioMgr>
 
         // Clips are loaded in enum order so the list index equals the enum value, e.g. buttonDown
         // comes from Audio/buttonDown; a missing file leaves a null entry.
-        for (int i = 0; i < (int)AudioClips.totalAudioClips; i++)
+        for (int i = 0; i < (int)AudioClips.Length; i++)
         {
             AudioClip newAudioClip = Resources.Load<AudioClip>("Audio/" + ((AudioClips)i).ToString());
             m_Audioclips.Add(newAudioClip);

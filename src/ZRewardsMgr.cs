@@ -13,6 +13,7 @@ public struct DownloadGameStruct{
    public string m_GameName;
 
    public string m_AndroidLink;
+   public string m_AppleLink;
 }
 
 public class ZRewardsMgr: MonoBehaviour {

@@ -205,7 +205,7 @@ public class ZUnlockManager : ZSingleton<ZUnlockManager>
 }
 
 /// <summary>
-/// Sound clip indices; Length = 14 equals the number of clips listed, so it can size or bound a
+/// Sound clip indices; Length = 17 equals the number of clips listed, so it can size or bound a
 /// loop over them.
 /// </summary>
 public enum AudioClips
@@ -224,7 +224,10 @@ public enum AudioClips
     throwBottle = 11,
     bottleDead = 12,
     BottleHit = 13,
-    Length = 14,
+    fastJump = 14,
+    stackJump = 15,
+    throwyAngle = 16,
+    Length = 17,
 }
 
 [Serializable]
@@ -233,6 +236,15 @@ enum CONTROL_TYPE
     HOLD,
     FLIP,
     NO_INPUT,
+}
+
+/// <summary>
+/// Camera levels; the value indexes GameMode_Level.m_cameraSizes and m_cameraHeights, like
+/// GameScene.GetCameraLevel (0 to 3). Tall is the last and widest.
+/// </summary>
+public enum CameraSize
+{
+    Tall = 3,
 }
 
 public enum CityPrefabs
@@ -360,6 +372,16 @@ public enum REWARD_TYPES
     SHOW_DAILY_REWARDS,
 }
 
+/// <summary>
+/// Indices the shop's buttons pass to ShopScene.ButtonCallback.
+/// </summary>
+public enum ShopButtonsOption
+{
+    GotMoney,
+    SpecialBottle,
+    Choose,
+}
+
 public enum StackMode_BlockSpeed
 {
     Normal,
@@ -440,16 +462,4 @@ public static class Constants
 	public const string leaderboard_highscore_leaderboard_quick= "YOUR_QUICK_LEADERBOARD_ID";
 	
 	public const string leaderboard_highscore_leaderboard_endless= "YOUR_ENDLESS_LEADERBOARD_ID";
-}
-
-/// <summary>
-/// Holds a game's name and icon with separate Android and Apple links.
-/// </summary>
-[Serializable]
-public struct DownloadGameStruct
-{
-    public string m_GameName;
-    public Sprite m_gameIcon;
-    public string m_AndroidLink;
-    public string m_AppleLink;
 }

@@ -1,0 +1,21 @@
+// Stand-in for UnityEngine.UI.Text (Unity engine): a label keeping its text, colour and font size.
+namespace UnityEngine.UI
+{
+    public class Text : MaskableGraphic
+    {
+        string m_Text = "";
+        int m_FontSize = 14;
+
+        public virtual string text
+        {
+            get { return m_Text; }
+            set { m_Text = value ?? ""; }
+        }
+
+        public int fontSize
+        {
+            get { return m_FontSize; }
+            set { m_FontSize = value; }
+        }
+    }
+}

@@ -1,0 +1,216 @@
+// Stand-in for UnityEngine.MonoBehaviour, Coroutine and the yield instructions (Unity engine):
+// script components with coroutines and timed invokes, run by the stand-in's frame loop (Host).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class MonoBehaviour : Behaviour
+    {
+        [NonSerialized] internal bool m_awoken;
+        [NonSerialized] internal bool m_started;
+        [NonSerialized] internal List<Coroutine> m_coroutines = new List<Coroutine>();
+        [NonSerialized] internal List<Host.InvokeEntry> m_invokes = new List<Host.InvokeEntry>();
+
+        public bool useGUILayout { get; set; }
+
+        public static void print(object message)
+        {
+            Debug.Log(message);
+        }
+
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            return Host.StartRoutine(this, routine, null);
+        }
+
+        public Coroutine StartCoroutine(string methodName)
+        {
+            return StartCoroutine(methodName, null);
+        }
+
+        public Coroutine StartCoroutine(string methodName, object value)
+        {
+            IEnumerator routine = Host.CallRoutine(this, methodName, value);
+            if (routine == null)
+            {
+                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+                return null;
+            }
+            return Host.StartRoutine(this, routine, methodName);
+        }
+
+        public void StopCoroutine(string methodName)
+        {
+            foreach (Coroutine c in m_coroutines.ToArray())
+            {
+                if (c.m_methodName == methodName)
+                {
+                    c.Stop();
+                }
+            }
+        }
+
+        public void StopCoroutine(IEnumerator routine)
+        {
+            foreach (Coroutine c in m_coroutines.ToArray())
+            {
+                if (c.m_root == routine)
+                {
+                    c.Stop();
+                }
+            }
+        }
+
+        public void StopCoroutine(Coroutine routine)
+        {
+            if (routine != null)
+            {
+                routine.Stop();
+            }
+        }
+
+        public void StopAllCoroutines()
+        {
+            foreach (Coroutine c in m_coroutines.ToArray())
+            {
+                c.Stop();
+            }
+        }
+
+        public void Invoke(string methodName, float time)
+        {
+            m_invokes.Add(new Host.InvokeEntry(methodName, Time.time + time, -1f));
+        }
+
+        public void InvokeRepeating(string methodName, float time, float repeatRate)
+        {
+            m_invokes.Add(new Host.InvokeEntry(methodName, Time.time + time, repeatRate));
+        }
+
+        public void CancelInvoke()
+        {
+            m_invokes.Clear();
+        }
+
+        public void CancelInvoke(string methodName)
+        {
+            m_invokes.RemoveAll(e => e.method == methodName);
+        }
+
+        public bool IsInvoking(string methodName)
+        {
+            return m_invokes.Exists(e => e.method == methodName);
+        }
+
+        public bool IsInvoking()
+        {
+            return m_invokes.Count > 0;
+        }
+    }
+
+    public class YieldInstruction
+    {
+    }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal MonoBehaviour m_owner;
+        internal string m_methodName;
+        internal IEnumerator m_root;
+        internal readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
+        internal object m_wait;
+        internal float m_waitUntil;
+        internal bool m_done;
+        internal int m_lastFrame;
+
+        internal void Stop()
+        {
+            m_done = true;
+            m_owner.m_coroutines.Remove(this);
+        }
+    }
+
+    public abstract class CustomYieldInstruction : IEnumerator
+    {
+        public abstract bool keepWaiting { get; }
+
+        public object Current
+        {
+            get { return null; }
+        }
+
+        public bool MoveNext()
+        {
+            return keepWaiting;
+        }
+
+        public virtual void Reset()
+        {
+        }
+    }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float m_seconds;
+
+        public WaitForSeconds(float seconds)
+        {
+            m_seconds = seconds;
+        }
+    }
+
+    public sealed class WaitForEndOfFrame : YieldInstruction
+    {
+    }
+
+    public sealed class WaitForFixedUpdate : YieldInstruction
+    {
+    }
+
+    public class WaitForSecondsRealtime : CustomYieldInstruction
+    {
+        private readonly float m_until;
+
+        public WaitForSecondsRealtime(float time)
+        {
+            m_until = Time.unscaledTime + time;
+        }
+
+        public override bool keepWaiting
+        {
+            get { return Time.unscaledTime < m_until; }
+        }
+    }
+
+    public sealed class WaitUntil : CustomYieldInstruction
+    {
+        private readonly Func<bool> m_predicate;
+
+        public WaitUntil(Func<bool> predicate)
+        {
+            m_predicate = predicate;
+        }
+
+        public override bool keepWaiting
+        {
+            get { return !m_predicate(); }
+        }
+    }
+
+    public sealed class WaitWhile : CustomYieldInstruction
+    {
+        private readonly Func<bool> m_predicate;
+
+        public WaitWhile(Func<bool> predicate)
+        {
+            m_predicate = predicate;
+        }
+
+        public override bool keepWaiting
+        {
+            get { return m_predicate(); }
+        }
+    }
+}

@@ -1,0 +1,111 @@
+// Stand-in for UnityEngine's asset classes TextAsset, Texture, Texture2D, Sprite, AudioClip and Mesh
+// (Unity engine): no art here, so each is a blank placeholder holding only what callers read.
+using System;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        readonly string m_text;
+
+        public TextAsset(string text)
+        {
+            m_text = text ?? "";
+        }
+
+        TextAsset() : this("")
+        {
+        }
+
+        public string text { get { return m_text; } }
+    }
+
+    public class Texture : Object
+    {
+        public int width { get; set; }
+        public int height { get; set; }
+
+        internal Texture()
+        {
+        }
+    }
+
+    public class Texture2D : Texture
+    {
+        internal Texture2D()
+        {
+        }
+
+        internal Texture2D(int width, int height)
+        {
+            this.width = width;
+            this.height = height;
+        }
+    }
+
+    public class Sprite : Object
+    {
+        internal Texture2D texture;
+        internal Rect rect;
+
+        Sprite()
+        {
+        }
+
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
+        {
+            Sprite sprite = new Sprite();
+            sprite.texture = texture;
+            sprite.rect = rect;
+            sprite.name = texture != null ? texture.name : "";
+            return sprite;
+        }
+    }
+
+    public class AudioClip : Object
+    {
+        // Samples per channel; a blank clip has none and lasts no time.
+        internal float[] data = new float[0];
+        internal int samples;
+        internal int frequency = 44100;
+        internal int channels = 1;
+
+        AudioClip()
+        {
+        }
+
+        internal float length { get { return frequency > 0 ? (float)samples / frequency : 0f; } }
+
+        // A mono clip of that many silent samples (the microphone records into one).
+        internal static AudioClip CreateInternal(string name, int samples, int frequency)
+        {
+            AudioClip clip = new AudioClip();
+            clip.name = name;
+            clip.samples = samples;
+            clip.frequency = frequency;
+            clip.data = new float[samples];
+            return clip;
+        }
+
+        // Copies samples from offsetSamples on, wrapping round the end.
+        internal bool GetData(float[] data, int offsetSamples)
+        {
+            if (this.data.Length == 0)
+            {
+                return false;
+            }
+            for (int i = 0; i < data.Length; i++)
+            {
+                data[i] = this.data[(offsetSamples + i) % this.data.Length];
+            }
+            return true;
+        }
+    }
+
+    public class Mesh : Object
+    {
+        internal Mesh()
+        {
+        }
+    }
+}
