@@ -35,6 +35,33 @@ public abstract class GameTestBase : IDisposable
 		Host.Run(seconds);
 	}
 
+	// The splash has passed and the game scene has started (home screen).
+	protected static void StartGame()
+	{
+		Wait(2.2f);
+	}
+
+	// What the example's `swipe` does: down, a few moves, up (screen pixels).
+	protected static void Swipe(float x1, float y1, float x2, float y2)
+	{
+		for (int i = 0; i <= 4; i++)
+		{
+			Host.Pointer(true, x1 + (x2 - x1) * i / 4f, y1 + (y2 - y1) * i / 4f);
+			Host.Frame();
+		}
+		Host.Pointer(false, x2, y2);
+		Host.Frame();
+	}
+
+	protected static T Find<T>() where T : UnityEngine.Object
+	{
+		foreach (T found in Host.All<T>())
+		{
+			return found;
+		}
+		return null;
+	}
+
 	protected static void NoErrors()
 	{
 		Assert.Empty(Host.Errors);
