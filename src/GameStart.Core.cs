@@ -39,7 +39,7 @@ public static partial class GameStart
 
 	// The bottle's mass: with the game's flick force (400 per world unit of drag) a swipe of about
 	// 13 world units lands on the next platform.
-	const float BottleMass = 3f;
+	const float BottleMass = 1.5f;
 
 	static partial void BuildCore()
 	{

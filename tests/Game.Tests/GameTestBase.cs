@@ -35,6 +35,16 @@ public abstract class GameTestBase : IDisposable
 		Host.Run(seconds);
 	}
 
+	// Runs frames until the condition holds; fails after `seconds`.
+	protected static void WaitFor(Func<bool> condition, float seconds)
+	{
+		for (int i = 0; i < seconds * 60f && !condition(); i++)
+		{
+			Host.Frame();
+		}
+		Assert.True(condition());
+	}
+
 	// The splash has passed and the game scene has started (home screen).
 	protected static void StartGame()
 	{

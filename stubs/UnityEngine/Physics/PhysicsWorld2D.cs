@@ -85,6 +85,8 @@ namespace UnityEngine
         static readonly Dictionary<Pair, Contact> s_contacts = new Dictionary<Pair, Contact>();
         static readonly List<Shape> s_shapes = new List<Shape>();
         static readonly List<Rigidbody2D> s_bodies = new List<Rigidbody2D>();
+        // The boxes each body rested on (contact normal against gravity) during the step.
+        static readonly Dictionary<Rigidbody2D, List<Box2>> s_supports = new Dictionary<Rigidbody2D, List<Box2>>();
         static readonly Dictionary<Rigidbody2D, List<Shape>> s_bodyShapes =
             new Dictionary<Rigidbody2D, List<Shape>>(ReferenceEqualityComparer.Instance);
 
@@ -170,6 +172,7 @@ namespace UnityEngine
                 dt = 0.02f;
             }
             Collect();
+            s_supports.Clear();
             ApplyEffectors();
 
             // Forces and torques of the step become velocity; then the sub-step count is chosen so
@@ -544,10 +547,12 @@ namespace UnityEngine
             if (moveA)
             {
                 Push(a.body, nx * depth * shareA, ny * depth * shareA, nx, ny, enter, bounce);
+                NoteSupport(a.body, b.box, nx, ny);
             }
             if (moveB)
             {
                 Push(b.body, -nx * depth * shareB, -ny * depth * shareB, -nx, -ny, enter, bounce);
+                NoteSupport(b.body, a.box, -nx, -ny);
             }
         }
 
@@ -621,6 +626,11 @@ namespace UnityEngine
                     rb.m_restSteps = 0;
                     continue;
                 }
+                if (rb.m_supported && SlideOffEdge(rb))
+                {
+                    rb.m_restSteps = 0;
+                    continue;
+                }
                 Vector2 v = rb.velocity;
                 if (rb.m_supported && Length(v.x, v.y) < RestSpeed && Math.Abs(rb.angularVelocity) < RestSpin)
                 {
@@ -634,6 +644,84 @@ namespace UnityEngine
                 {
                     Settle(rb);
                 }
+            }
+        }
+
+        static void NoteSupport(Rigidbody2D rb, Box2 other, float nx, float ny)
+        {
+            float ux, uy;
+            Up(rb, out ux, out uy);
+            if (nx * ux + ny * uy < 0.5f)
+            {
+                return;
+            }
+            List<Box2> list;
+            if (!s_supports.TryGetValue(rb, out list))
+            {
+                list = new List<Box2>();
+                s_supports[rb] = list;
+            }
+            list.Add(other);
+        }
+
+        // A body whose centre of mass is beyond the edge of everything it rests on does not stay
+        // there: it is moved off that edge along the surface, and gravity takes it.
+        static bool SlideOffEdge(Rigidbody2D rb)
+        {
+            List<Box2> supports;
+            if (!s_supports.TryGetValue(rb, out supports) || supports.Count == 0)
+            {
+                return false;
+            }
+            float upX, upY;
+            Up(rb, out upX, out upY);
+            float tx = upY, ty = -upX;
+            float cx, cy;
+            CenterOfMass(rb, out cx, out cy);
+            float c = cx * tx + cy * ty;
+            float nearest = float.PositiveInfinity, shift = 0f;
+            foreach (Box2 box in supports)
+            {
+                float min, max;
+                Extent(box, tx, ty, out min, out max);
+                if (c >= min && c <= max)
+                {
+                    return false;
+                }
+                float gap = c < min ? min - c : c - max;
+                if (gap < nearest)
+                {
+                    nearest = gap;
+                    float bodyMin = float.PositiveInfinity, bodyMax = float.NegativeInfinity;
+                    foreach (Shape s in s_bodyShapes[rb])
+                    {
+                        if (s.trigger || !s.usable)
+                        {
+                            continue;
+                        }
+                        float smin, smax;
+                        Extent(s.box, tx, ty, out smin, out smax);
+                        bodyMin = Math.Min(bodyMin, smin);
+                        bodyMax = Math.Max(bodyMax, smax);
+                    }
+                    shift = c < min ? min - bodyMax - 0.05f : max - bodyMin + 0.05f;
+                }
+            }
+            MoveBody(rb, tx * shift, ty * shift, 0f, 0f, 0f);
+            return true;
+        }
+
+        static void Extent(Box2 box, float tx, float ty, out float min, out float max)
+        {
+            min = float.PositiveInfinity;
+            max = float.NegativeInfinity;
+            for (int i = 0; i < 4; i++)
+            {
+                float x, y;
+                box.Corner(i, out x, out y);
+                float d = x * tx + y * ty;
+                min = Math.Min(min, d);
+                max = Math.Max(max, d);
             }
         }
 

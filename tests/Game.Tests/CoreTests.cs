@@ -1,0 +1,114 @@
+// The core jobs in Level mode, through the start's scene: start-up, privacy, home, play, flip,
+// land and score, best, miss, retry, tries, coins and the mode arrows.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class CoreTests : GameTestBase
+{
+	// A swipe that lands the bottle upright on the next platform from a fresh start; a short one
+	// lands it on its side; a straight-up one brings it back onto its own platform.
+	public static void LandingSwipe() { Swipe(540, 500, 590, 690); }
+	static void ShortSwipe() { Swipe(540, 500, 570, 620); }
+
+	static GameScene Game { get { return GameScene.instance; } }
+
+	[Fact]
+	public void FirstLaunchShowsThePrivacyPanelAndAcceptingItIsRemembered()
+	{
+		StartGame();
+		Assert.Equal(1, PlayerPrefs.GetInt("birdbought0"));
+		Assert.Equal("common", PlayerPrefs.GetString("currentRarity"));
+		ZPrivacyMgr privacy = Find<ZPrivacyMgr>();
+		Assert.True(privacy.gameObject.activeInHierarchy);
+		privacy.buttonCallback(0);
+		privacy.buttonCallback(1);
+		Assert.Equal(1, PlayerPrefs.GetInt("PrivacyOk"));
+		Assert.False(privacy.gameObject.activeInHierarchy);
+		NoErrors();
+	}
+
+	[Fact]
+	public void PlayFromHomeStartsLevelModeWithItsTutorial()
+	{
+		StartGame();
+		Assert.Equal(GAME_STATE.START, Game.m_eState);
+		Game.Play();
+		Wait(0.5f);
+		Assert.Equal(GAME_STATE.IDLE, Game.m_eState);
+		Assert.Equal("LEVEL MODE", Game.m_textTries2.text);
+		Assert.True(Game.m_objectTutorialArrow.activeSelf);
+		NoErrors();
+	}
+
+	[Fact]
+	public void ALandingSwipeScoresSavesTheBestAndPaysACoin()
+	{
+		StartGame();
+		Game.Play();
+		Wait(0.5f);
+		LandingSwipe();
+		Wait(3f);
+		Assert.Equal("2", Game.m_textScore.text);
+		Assert.Equal(2, PlayerPrefs.GetInt("BestLevel"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Hit"));
+		Assert.Equal(1, PlayerPrefs.GetInt("PerfectTries0"));
+		Assert.False(Game.m_objectMiss.activeSelf);
+		NoErrors();
+	}
+
+	[Fact]
+	public void AMissShowsAMissWordCountsATryAndRetriesByItself()
+	{
+		StartGame();
+		Game.Play();
+		Wait(0.5f);
+		ShortSwipe();
+		WaitFor(() => Game.m_objectMiss.activeSelf, 2f);
+		Assert.Contains(Game.m_textMiss.text, new[] { "Miss!", "Woops!", "Oh no!", "No!", "Argh!", "Nooo!", "Ow!", "Too Bad!", "D'oh!", "Ouch!", "Aww!", "Almost!", "Bam!", "Pow!" });
+		Assert.Equal(1, PlayerPrefs.GetInt("Attempts0"));
+		Assert.Equal(1, PlayerPrefs.GetInt("attempts"));
+		Wait(2f);
+		Assert.Equal(GAME_STATE.IDLE, Game.m_eState);
+		Assert.False(Game.m_objectMiss.activeSelf);
+		Assert.Equal(0, WaterBottle.Instance.isFlipped);
+		Assert.Equal("TRIES 1", Game.m_textTries2.text);
+		NoErrors();
+	}
+
+	[Fact]
+	public void LandingBackOnTheSamePlatformIsAMissAndTriesAddUp()
+	{
+		StartGame();
+		Game.Play();
+		Wait(0.5f);
+		Swipe(540, 500, 540, 640);
+		Wait(3f);
+		Assert.Equal(1, PlayerPrefs.GetInt("Attempts0"));
+		ShortSwipe();
+		Wait(3f);
+		Assert.Equal("TRIES 2", Game.m_textTries2.text);
+		LandingSwipe();
+		Wait(3f);
+		Assert.Equal(0, PlayerPrefs.GetInt("Attempts0"));
+		NoErrors();
+	}
+
+	[Fact]
+	public void TheArrowsChangeTheModeAndItsLabels()
+	{
+		StartGame();
+		Game.SwitchMode(true);
+		Wait(0.2f);
+		Assert.Equal(1, PlayerPrefs.GetInt("Mode"));
+		Assert.Equal("IMPOSSIBLE", Game.m_textNextMode.text);
+		Assert.Equal("LEVEL", Game.m_textPrevMode.text);
+		Assert.Equal("HIGHSCORE", Game.m_textLevel.text);
+		Game.SwitchMode(false);
+		Game.SwitchMode(false);
+		Wait(0.2f);
+		Assert.Equal(24, PlayerPrefs.GetInt("Mode"));
+		Assert.Equal("LEVEL", Game.m_textNextMode.text);
+		NoErrors();
+	}
+}
