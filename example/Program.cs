@@ -84,6 +84,9 @@ public static class Program
 			case "mic":
 				Host.MicLevel = F(w[1]);
 				break;
+			case "internet":
+				Host.InternetReachable = w[1] != "off";
+				break;
 			case "answer":
 				Host.DialogAnswer = w.Length > 1 ? string.Join(" ", w.Skip(1)) : null;
 				break;
