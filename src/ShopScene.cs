@@ -157,6 +157,9 @@ public class ShopScene : MonoBehaviour
 			case (int)ShopButtonsOption.SpecialBottle:
 				if (GameScene.instance.CanUnlockNextBottle)
 				{
+					// CheckUnlockItem does nothing in the SHOP state, so the state the shop was opened
+					// from is put back first; the chest then closes the shop and reopens it when done.
+					GameScene.instance.m_eState = GameScene.instance.m_ePrevState;
 					GameScene.instance.CheckUnlockItem();	
 				}
 				else
