@@ -1,0 +1,148 @@
+/*
+ * The start, scene 1, the menus part: the mode-select list (its 25 entries generated from a
+ * template), the settings screen with its music and sound toggles, the credits screen, the corner
+ * button, the cheat panel, the legacy unlock screen (key P) and the menu layout pieces GameScene
+ * swaps. Every screen that claims the corner button or freezes play starts inactive.
+ */
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class GameStart
+{
+	static partial void BuildMenus()
+	{
+		// Menu layout pieces: the bottom bar with one menu button and one in-game button (the
+		// swappable list alternates menu, in-game), and the two top panels the badge rect moves
+		// between.
+		GameObject l_bottom = UIObj("BottomButtons", s_canvas);
+		Set(s_gameScene, "m_BottomButtonsPanel", l_bottom);
+		Set(s_gameScene, "m_SwappableMenuButtons", new GameObject[] { UIObj("MenuButton", l_bottom.transform), UIObj("GameButton", l_bottom.transform) });
+		s_gameScene.m_BgTopUi = Rect("BgTopUi", s_canvas);
+		s_gameScene.m_TopPanelRect = Rect("TopPanel", s_canvas);
+
+		// The corner button: its sprites in UpperLeftButtonSpr order (Settings, Return, Home).
+		GameObject l_corner = UIObj("UpperLeftButton", s_canvas);
+		UpperLeftButtonObj l_cornerObj = l_corner.AddComponent<UpperLeftButtonObj>();
+		Set(l_cornerObj, "m_ImageComponent", l_corner.AddComponent<Image>());
+		Set(l_cornerObj, "m_ButtonSprites", new Sprite[] { Spr("cornerSettings"), Spr("cornerReturn"), Spr("cornerHome") });
+		Set(s_gameScene, "m_UpperLeftButton", l_cornerObj);
+
+		MenusModeSelect();
+
+		// Settings and its two toggles.
+		GameObject l_settings = UIObj("Settings", s_canvas);
+		l_settings.SetActive(false);
+		SettingsController l_settingsCtrl = l_settings.AddComponent<SettingsController>();
+		Set(l_settingsCtrl, "m_MusicToggle", MenusToggle("MusicToggle", "MusicOn", l_settings.transform));
+		Set(l_settingsCtrl, "m_SoundsToggle", MenusToggle("SoundToggle", "SoundOn", l_settings.transform));
+		s_gameScene.m_SettingsObject = l_settingsCtrl;
+
+		GameObject l_credits = UIObj("Credits", s_canvas);
+		l_credits.SetActive(false);
+		s_gameScene.m_CreditsObject = l_credits.AddComponent<CreditsController>();
+
+		// The cheat panel and its toggle (three fingers; left off: m_cheatEnabled false).
+		GameObject l_cheatPanel = UIObj("CheatPanel", s_canvas);
+		l_cheatPanel.SetActive(false);
+		Set(UIObj("Cheater", s_canvas).AddComponent<CheaterObj>(), "m_cheatUi", l_cheatPanel);
+
+		MenusLegacyUnlock();
+	}
+
+	// The mode list: the controller (inactive), its panel, scroll view and title, and the entry
+	// template; GenerateModeButtons then clones the template once per mode.
+	static void MenusModeSelect()
+	{
+		GameObject l_select = UIObj("ModeSelect", s_canvas);
+		l_select.SetActive(false);
+		ModeSelectController l_ctrl = l_select.AddComponent<ModeSelectController>();
+		s_gameScene.m_ModeSelectController = l_ctrl;
+		RectTransform l_panel = Rect("ModesPanel", l_select.transform);
+		ScrollRect l_scroll = Comp<ScrollRect>("Scroll", l_panel);
+		RectTransform l_items = Rect("Items", l_scroll.transform);
+		Set(l_ctrl, "m_ModesPanelRect", l_panel);
+		Set(l_ctrl, "m_ScrollRect", l_scroll);
+		Set(l_ctrl, "m_ModeItemsRect", l_items);
+		Set(l_ctrl, "m_ModeNameTxt", Txt("ModeName", l_panel));
+		Set(l_ctrl, "m_ModeButtons", new ModeSelectBtnStruct[s_mode.Length]);
+
+		GameObject l_entry = UIObj("ModeEntry", l_select.transform);
+		ModeSelectButton l_button = l_entry.AddComponent<ModeSelectButton>();
+		Set(l_button, "m_outerImg", Img("Outer", l_entry.transform));
+		Set(l_button, "m_InnerImg", Img("Inner", l_entry.transform));
+		Set(l_button, "m_ModeNameTxt", Txt("Name", l_entry.transform));
+		Set(l_button, "m_trophiesCountText", Txt("Trophies", l_entry.transform));
+		Set(l_button, "m_StatsText", Txt("Best", l_entry.transform));
+		Set(l_button, "m_BadgeImage", Img("Badge", l_entry.transform));
+		Set(l_button, "m_SelectedGfx", UIObj("Selected", l_entry.transform));
+		Image l_icon = Img("Icon", l_entry.transform);
+		ModeIconAnimObj l_anim = l_icon.gameObject.AddComponent<ModeIconAnimObj>();
+		Set(l_anim, "m_ImageComponent", l_icon);
+		Set(l_button, "m_ModeAnimObj", l_anim);
+		Set(l_ctrl, "m_ReferenceModeObject", l_entry);
+
+		// GenerateModeButtons finds the mode list with FindObjectOfType, which sees active objects
+		// only, and the scene is still inactive: an active stand-by controller holding the same
+		// modes answers that one look-up and is then removed.
+		GameObject l_lookup = new GameObject("ModeListLookup");
+		l_lookup.AddComponent<GameModesController>().m_gameModes = new List<GameMode>(s_mode);
+		l_ctrl.GenerateModeButtons();
+		Object.DestroyImmediate(l_lookup);
+
+		// Each entry named after its mode, so that `click ModeSelectButton@<Mode>.ModeButtonCallback`
+		// picks it.
+		for (int i = 0; i < l_items.childCount; i++)
+		{
+			l_items.GetChild(i).name = ((GameModes)i).ToString();
+		}
+	}
+
+	// A settings toggle writing the pref p_pref: a knob (moved by m_switchedOffset) and an inner
+	// image, each coloured off/on.
+	static SettingToggle MenusToggle(string p_name, string p_pref, Transform p_parent)
+	{
+		GameObject l_go = UIObj(p_name, p_parent);
+		SettingToggle l_toggle = l_go.AddComponent<SettingToggle>();
+		Image l_knob = Img("Knob", l_go.transform);
+		Set(l_toggle, "m_playerPref", p_pref);
+		Set(l_toggle, "m_ToggleSwitcherRect", l_knob.rectTransform);
+		Set(l_toggle, "m_switchedOffset", 30f);
+		Set(l_toggle, "m_toggleSwitcherImg", l_knob);
+		Set(l_toggle, "m_toggleInnerImg", Img("Inner", l_go.transform));
+		Set(l_toggle, "m_toggleColorsTop", new Color[] { Color.black, Color.white });
+		Set(l_toggle, "m_toggleColorsInner", new Color[] { Color.black, Color.white });
+		return l_toggle;
+	}
+
+	// ZUnlockManager (active: its Update listens for P) and its screen (inactive): the gift, the
+	// items (ShowUnlock(1, 1) reveals child 1), the texts and buttons.
+	static void MenusLegacyUnlock()
+	{
+		GameObject l_mgrObj = UIObj("LegacyUnlock", s_canvas);
+		ZUnlockManager l_mgr = l_mgrObj.AddComponent<ZUnlockManager>();
+		GameObject l_screen = UIObj("UnlockScreen", l_mgrObj.transform);
+		l_screen.SetActive(false);
+		l_mgr.m_rootUnlock = l_screen;
+		l_mgr.m_unlockBackgroundImage = Img("Background", l_screen.transform).gameObject;
+		l_mgr.m_rootUnlockObject = Obj("Items", l_screen.transform);
+		Obj("Item0", l_mgr.m_rootUnlockObject.transform);
+		Obj("Item1", l_mgr.m_rootUnlockObject.transform);
+		l_mgr.m_objectGift = Obj("Gift", l_screen.transform);
+		l_mgr.m_objectGift.AddComponent<SpriteRenderer>();
+		l_mgr.m_objectCelebrationParticle = Particles("Celebration", l_screen.transform).gameObject;
+		l_mgr.m_objectPanindaButton = UIObj("UnlockButton", l_screen.transform);
+		l_mgr.m_objectCloseButton = UIObj("CloseButton", l_screen.transform);
+		l_mgr.m_objectUnlockPlayButton = UIObj("PlayButton", l_screen.transform);
+		l_mgr.m_objectShareUnlock = UIObj("ShareButton", l_screen.transform);
+		l_mgr.m_textUnlockText = Txt("Price", l_screen.transform);
+		l_mgr.m_textPaninda = Txt("UnlockLabel", l_screen.transform);
+		l_mgr.m_textUnlock = Txt("Title", l_screen.transform);
+		l_mgr.m_textItemUnlocked = Txt("ItemUnlocked", l_screen.transform);
+		l_mgr.m_currentUnlockImage = Spr("unlockImage");
+		l_mgr.m_audioSwoosh = Clip("unlockSwoosh");
+		l_mgr.m_audioWinSpacey = Clip("unlockWinSpacey");
+		l_mgr.m_audioSuccess = Clip("unlockSuccess");
+		l_mgr.m_audioButton = Clip("unlockButton");
+	}
+}

@@ -1,0 +1,341 @@
+// Menus and screens (issue 12): mode select, the corner button, settings, credits, popups, the back
+// key, the update log, the cheats, the debug keys and the legacy unlock screen, each driven through
+// the start's scene as a player (or the phone) would.
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class MenusTests : GameTestBase
+{
+	static GameScene Scene
+	{
+		get { return GameScene.instance; }
+	}
+
+	static void Home()
+	{
+		Wait(2.2f);
+		Wait(0.5f);
+	}
+
+	static void Escape()
+	{
+		Host.Key(KeyCode.Escape);
+		Host.Frame(FrameTime);
+	}
+
+	static T Find<T>(string p_name) where T : Component
+	{
+		foreach (T c in Host.All<T>())
+		{
+			if (c.name == p_name)
+			{
+				return c;
+			}
+		}
+		return null;
+	}
+
+	// What the stand-ins log (OpenURL, Debug.Log) during p_action.
+	static string Logged(System.Action p_action)
+	{
+		StringWriter l_out = new StringWriter();
+		Host.Output = l_out;
+		p_action();
+		Host.Output = TextWriter.Null;
+		return l_out.ToString();
+	}
+
+	[Fact]
+	public void ModeSelectPicksAModeByItsEntryAndClosesHome()
+	{
+		Home();
+		Scene.ShowModeSelect();
+		Wait(0.5f);
+		Assert.Equal(GAME_STATE.MODE_SELECT, Scene.m_eState);
+		Assert.Equal(25, Scene.m_ModeSelectController.GetComponentsInChildren<ModeSelectButton>().Length);
+
+		Find<ModeSelectButton>("Zen").ModeButtonCallback();
+		Wait(0.5f);
+		Assert.Equal(3, Scene.GetCurrentMode());
+		Assert.Equal(3, PlayerPrefs.GetInt("Mode"));
+		Assert.True(Find<ModeSelectButton>("Zen").SelectedGfx.activeSelf);
+		Assert.False(Find<ModeSelectButton>("Level").SelectedGfx.activeSelf);
+
+		Scene.UpperLeftButton.ButtonPressed();
+		Wait(0.2f);
+		Assert.False(Scene.m_ModeSelectController.gameObject.activeSelf);
+		Assert.Equal(GAME_STATE.START, Scene.m_eState);
+		NoErrors();
+	}
+
+	[Fact]
+	public void ModeSelectOpenedDuringPlayReturnsToPlay()
+	{
+		Home();
+		Scene.Play();
+		Wait(0.5f);
+		Scene.ShowModeSelect();
+		Wait(0.5f);
+		Escape();
+		Wait(0.2f);
+		Assert.False(Scene.m_ModeSelectController.gameObject.activeSelf);
+		Assert.Equal(GAME_STATE.IDLE, Scene.m_eState);
+		NoErrors();
+	}
+
+	[Fact]
+	public void CornerButtonOpensSettingsAtHomeAndGoesHomeDuringPlay()
+	{
+		Home();
+		Scene.UpperLeftButton.ButtonPressed();
+		Wait(0.2f);
+		Assert.True(Scene.m_SettingsObject.gameObject.activeSelf);
+		Assert.Equal("SETTINGS", Scene.m_textModeBanner.text);
+		Scene.UpperLeftButton.ButtonPressed();
+		Wait(0.2f);
+		Assert.False(Scene.m_SettingsObject.gameObject.activeSelf);
+		Assert.Equal(string.Empty, Scene.m_textModeBanner.text);
+
+		Scene.Play();
+		Wait(0.5f);
+		Assert.Equal(GAME_STATE.IDLE, Scene.m_eState);
+		Scene.UpperLeftButton.ButtonPressed();
+		Wait(0.2f);
+		Assert.Equal(GAME_STATE.START, Scene.m_eState);
+		NoErrors();
+	}
+
+	// A one-second looping music clip, so that a playing source shows as playing (a blank clip
+	// plays for no time).
+	static void GiveMusic(AudioSource p_source)
+	{
+		p_source.clip = (AudioClip)typeof(AudioClip).GetMethod("CreateInternal", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { "music", 44100, 44100 });
+		p_source.loop = true;
+	}
+
+	[Fact]
+	public void MusicToggleWritesThePrefAndReachesEveryBgmObj()
+	{
+		Home();
+		// A second music object beside the scene's own: the toggle reaches them all.
+		GameObject l_extra = new GameObject("ExtraMusic");
+		typeof(BgmObj).GetField("m_AudioSource", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(l_extra.AddComponent<BgmObj>(), l_extra.AddComponent<AudioSource>());
+		BgmObj[] l_all = Object.FindObjectsOfType<BgmObj>();
+		Assert.True(l_all.Length >= 2);
+		foreach (BgmObj l_bgm in l_all)
+		{
+			GiveMusic(l_bgm.GetComponent<AudioSource>());
+		}
+		Wait(0.1f);
+		Assert.True(l_extra.GetComponent<AudioSource>().isPlaying);
+
+		Scene.UpperLeftButton.ButtonPressed();
+		Wait(0.2f);
+		Find<SettingToggle>("MusicToggle").ToggleChange();
+		Assert.Equal(0, PlayerPrefs.GetInt("MusicOn"));
+		Assert.False(Scene.m_MusicOn);
+		foreach (BgmObj l_bgm in l_all)
+		{
+			Assert.False(l_bgm.GetComponent<AudioSource>().isPlaying);
+		}
+
+		Find<SettingToggle>("MusicToggle").ToggleChange();
+		Assert.Equal(1, PlayerPrefs.GetInt("MusicOn"));
+		foreach (BgmObj l_bgm in l_all)
+		{
+			Assert.True(l_bgm.GetComponent<AudioSource>().isPlaying);
+		}
+		NoErrors();
+	}
+
+	[Fact]
+	public void SoundToggleWritesThePrefAndSilencesEffects()
+	{
+		Home();
+		Scene.UpperLeftButton.ButtonPressed();
+		Wait(0.2f);
+		Find<SettingToggle>("SoundToggle").ToggleChange();
+		Assert.Equal(0, PlayerPrefs.GetInt("SoundOn"));
+		Assert.False(Scene.m_SoundOn);
+		AudioClip l_effect = Resources.Load<AudioClip>("Art/menusTestEffect");
+		ZAudioMgr.Instance.PlaySFX(l_effect, false);
+		Assert.DoesNotContain(ZAudioMgr.Instance.GetComponents<AudioSource>(), s => s.clip == l_effect);
+
+		Find<SettingToggle>("SoundToggle").ToggleChange();
+		Assert.True(Scene.m_SoundOn);
+		ZAudioMgr.Instance.PlaySFX(l_effect, false);
+		Assert.Contains(ZAudioMgr.Instance.GetComponents<AudioSource>(), s => s.clip == l_effect);
+		NoErrors();
+	}
+
+	[Fact]
+	public void SettingsFaqAndPrivacyLink()
+	{
+		Home();
+		Scene.UpperLeftButton.ButtonPressed();
+		Wait(0.2f);
+		Assert.Contains("Show FAQ", Logged(() => Scene.m_SettingsObject.ButtonCallback(0)));
+		Assert.Contains("OpenURL https://studio.example/privacy-policy/", Logged(() => Scene.m_SettingsObject.ButtonCallback(1)));
+		NoErrors();
+	}
+
+	[Fact]
+	public void CreditsOpenTheirSocialLinksAndCloseWithTheCornerButton()
+	{
+		Home();
+		Scene.menuButtonCallback(1);
+		Wait(0.2f);
+		Assert.True(Scene.m_CreditsObject.gameObject.activeSelf);
+		Assert.Equal("CREDITS", Scene.m_textModeBanner.text);
+		Assert.Contains("OpenURL https://twitter.com/samplestudio", Logged(() => Scene.m_CreditsObject.ButtonCallback(1)));
+		Assert.Contains("OpenURL https://www.youtube.com/SampleStudio", Logged(() => Scene.m_CreditsObject.ButtonCallback(4)));
+		Scene.UpperLeftButton.ButtonPressed();
+		Wait(0.2f);
+		Assert.False(Scene.m_CreditsObject.gameObject.activeSelf);
+		Scene.UpperLeftButton.ButtonPressed();
+		Wait(0.2f);
+		Assert.True(Scene.m_SettingsObject.gameObject.activeSelf);
+		NoErrors();
+	}
+
+	[Fact]
+	public void PopupsFreezeTimeExceptTheChangeLogAndCloseReleasesIt()
+	{
+		Home();
+		Scene.InitiatePopUp(PopUps.NoAdsAvailable);
+		Assert.Equal(0f, Time.timeScale);
+		float l_time = Time.time;
+		Wait(0.5f);
+		Assert.Equal(l_time, Time.time);
+		Scene.PopupObject.ClosePopup();
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(Scene.PopupObject.gameObject.activeSelf);
+
+		Scene.InitiatePopUp(PopUps.ShowChangeLog);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.True(Scene.PopupObject.m_PopupWindows[(int)PopUps.ShowChangeLog].activeSelf);
+		Assert.False(Scene.PopupObject.m_PopupWindows[(int)PopUps.NoAdsAvailable].activeSelf);
+		NoErrors();
+	}
+
+	[Fact]
+	public void EscapeClosesTheTopmostScreenFirstThenQuitsFromHome()
+	{
+		Home();
+		Scene.UpperLeftButton.ButtonPressed();
+		Wait(0.2f);
+		Scene.menuButtonCallback(1);
+		Wait(0.2f);
+		Scene.InitiatePopUp(PopUps.NoAdsAvailable);
+
+		Escape();
+		Assert.False(Scene.PopupObject.gameObject.activeSelf);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.True(Scene.m_CreditsObject.gameObject.activeSelf);
+		Escape();
+		Assert.False(Scene.m_CreditsObject.gameObject.activeSelf);
+		Assert.True(Scene.m_SettingsObject.gameObject.activeSelf);
+		Escape();
+		Assert.False(Scene.m_SettingsObject.gameObject.activeSelf);
+		Assert.False(Host.QuitRequested);
+		Escape();
+		Assert.True(Host.QuitRequested);
+		NoErrors();
+	}
+
+	[Fact]
+	public void EscapeDuringPlayGoesHome()
+	{
+		Home();
+		Scene.Play();
+		Wait(0.5f);
+		Escape();
+		Assert.Equal(GAME_STATE.START, Scene.m_eState);
+		Assert.False(Host.QuitRequested);
+		NoErrors();
+	}
+
+	[Fact]
+	public void ResumeRestoresTime()
+	{
+		Home();
+		Time.timeScale = 0f;
+		Scene.Resume();
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(ZGameMgr.instance.isPause);
+		NoErrors();
+	}
+
+	[Fact]
+	public void UpdateLogShowsOnAMajorVersionBumpWithoutFreezing()
+	{
+		PlayerPrefs.SetFloat("UpdateVersion", 0f);
+		Home();
+		Assert.True(Scene.PopupObject.gameObject.activeSelf);
+		Assert.True(Scene.PopupObject.m_PopupWindows[(int)PopUps.ShowChangeLog].activeSelf);
+		Assert.Equal(1f, PlayerPrefs.GetFloat("UpdateVersion"));
+		Assert.Equal(1f, Time.timeScale);
+		NoErrors();
+	}
+
+	[Fact]
+	public void ModeTutorialShowsOnPlayAndHidesOnTheFirstPress()
+	{
+		Home();
+		Scene.ForceChangeMode((int)GameModes.Shoot);
+		Scene.Play();
+		Wait(1f);
+		Assert.True(Scene.m_newTutorialPanels[1].activeSelf);
+		Host.Pointer(true, 540f, 900f);
+		Host.Frame(FrameTime);
+		Assert.False(Scene.m_newTutorialPanels[1].activeSelf);
+		NoErrors();
+	}
+
+	[Fact]
+	public void CheatsAddCoinsChangeModeAndSimulateAFlip()
+	{
+		Home();
+		int l_hits = PlayerPrefs.GetInt("Hit");
+		Scene.menuButtonCallback(99);
+		Wait(1f);
+		Assert.Equal(l_hits + 10000, PlayerPrefs.GetInt("Hit"));
+
+		Scene.ForceChangeMode(1);
+		Assert.Equal(1, Scene.GetCurrentMode());
+		Scene.ForceChangeMode(0);
+		Scene.Play();
+		Wait(0.5f);
+		int l_level = Scene.GetLevel();
+		Scene.SimulateFlip();
+		Wait(4f);
+		Assert.Equal(l_level + 1, Scene.GetLevel());
+		NoErrors();
+	}
+
+	[Fact]
+	public void KeyPOpensTheLegacyUnlockScreenThroughToPlay()
+	{
+		Home();
+		ZUnlockManager l_unlock = Object.FindObjectOfType<ZUnlockManager>();
+		Host.Key(KeyCode.P);
+		Host.Frame(FrameTime);
+		Assert.True(l_unlock.m_rootUnlock.activeSelf);
+		Assert.Equal("UNLOCK NOW!", l_unlock.m_textPaninda.text);
+		Assert.Equal("1 FLIPS", l_unlock.m_textUnlockText.text);
+
+		l_unlock.UnlockBirdAnim();
+		Wait(5f);
+		Assert.Equal("UNLOCKED!", l_unlock.m_textPaninda.text);
+		Assert.True(l_unlock.m_rootUnlockObject.transform.GetChild(1).gameObject.activeSelf);
+		Assert.False(l_unlock.m_rootUnlockObject.transform.GetChild(0).gameObject.activeSelf);
+		Assert.True(l_unlock.m_objectUnlockPlayButton.activeSelf);
+
+		l_unlock.PlayFromUnlock();
+		Assert.False(l_unlock.m_rootUnlock.activeSelf);
+		Assert.Equal(GAME_STATE.IDLE, Scene.m_eState);
+		NoErrors();
+	}
+}
