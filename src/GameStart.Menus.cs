@@ -82,16 +82,16 @@ public static partial class GameStart
 		Set(l_button, "m_ModeAnimObj", l_anim);
 		Set(l_ctrl, "m_ReferenceModeObject", l_entry);
 
-		// GenerateModeButtons finds the mode list with FindObjectOfType, which sees active objects
-		// only, and the scene is still inactive: an active stand-by controller holding the same
-		// modes answers that one look-up and is then removed.
-		GameObject l_lookup = new GameObject("ModeListLookup");
-		l_lookup.AddComponent<GameModesController>().m_gameModes = new List<GameMode>(s_mode);
-		l_ctrl.GenerateModeButtons();
-		Object.DestroyImmediate(l_lookup);
+	}
 
-		// Each entry named after its mode, so that `click ModeSelectButton@<Mode>.ModeButtonCallback`
-		// picks it.
+	// The mode list's entries, generated once the scene is active (GenerateModeButtons finds the
+	// modes with FindObjectOfType), each named after its mode so that
+	// `click ModeSelectButton@<Mode>.ModeButtonCallback` picks it.
+	static partial void AfterActivation()
+	{
+		ModeSelectController l_ctrl = s_gameScene.m_ModeSelectController;
+		l_ctrl.GenerateModeButtons();
+		Transform l_items = l_ctrl.transform.Find("ModesPanel/Scroll/Items");
 		for (int i = 0; i < l_items.childCount; i++)
 		{
 			l_items.GetChild(i).name = ((GameModes)i).ToString();

@@ -29,6 +29,7 @@ public static partial class GameStart
 	static partial void BuildMenus();
 	static partial void BuildIap();
 	static partial void FinishScene();
+	static partial void AfterActivation();
 
 	static partial void BuildGameSceneContent()
 	{
@@ -51,6 +52,7 @@ public static partial class GameStart
 		FinishScene();
 
 		s_root.SetActive(true);
+		AfterActivation();
 	}
 
 	// The bottle ids every part of the scene shows (shop items, bottle groups, chest groups).

@@ -72,6 +72,7 @@ namespace UnityEngine
             InternetReachable = true;
             s_nextFrame.Clear();
             Time.Reset();
+            Random.Seed(1);
             s_fixedAccumulator = 0f;
             if (dataDir != null)
             {

@@ -3,8 +3,14 @@ namespace UnityEngine
 {
     public static class Random
     {
-        static readonly System.Random s_random = new System.Random();
+        static System.Random s_random = new System.Random(1);
         const int k_steps = 1 << 24;
+
+        // The host starts each run from the same seed, so that a run can be replayed.
+        internal static void Seed(int seed)
+        {
+            s_random = new System.Random(seed);
+        }
 
         // 0..1, both ends included.
         static float Unit()
