@@ -286,12 +286,14 @@ public static partial class GameStart
 			level.m_levelTuning[i] = new Vector3(12f + (i % 3), -12f + (i % 4), i % 9);
 		}
 
+		// The background chunks: wide enough that the next one is placed before the bottle
+		// passes the current one's far edge; triggers, so that nothing lands on them.
 		ParallaxBg parallax = Comp<ParallaxBg>("Parallax", s_world);
 		parallax.m_cityModels = new List<GameObject>();
 		for (int i = 0; i < 2; i++)
 		{
 			GameObject city = Obj("City" + i, parallax.transform);
-			Box(city, 40f, 20f).enabled = false;
+			Box(city, 400f, 20f).isTrigger = true;
 			parallax.m_cityModels.Add(city);
 		}
 		parallax.m_brickWalls = new List<GameObject>();

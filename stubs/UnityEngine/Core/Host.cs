@@ -73,6 +73,8 @@ namespace UnityEngine
             s_nextFrame.Clear();
             Time.Reset();
             Random.Seed(1);
+            Input.Reset();
+            Physics.gravity = new Vector3(0f, -9.81f, 0f);
             s_fixedAccumulator = 0f;
             if (dataDir != null)
             {

@@ -80,6 +80,16 @@ namespace UnityEngine
             s_keysDown.Add(k);
         }
 
+        // Nothing held or pressed: a new run of the host.
+        internal static void Reset()
+        {
+            s_held = false;
+            s_downThisFrame = false;
+            s_upThisFrame = false;
+            s_releasePending = false;
+            s_keysDown.Clear();
+        }
+
         // Called by the host after each frame.
         internal static void EndFrame()
         {
