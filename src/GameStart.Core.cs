@@ -204,7 +204,7 @@ public static partial class GameStart
 		body.mass = BottleMass;
 		body.gravityScale = 8f;
 		body.isKinematic = true;
-		BoxCollider2D bodyCollider = Box(go, 1.77f, 4.39f);
+		BoxCollider2D bodyCollider = Box(go, 0.7f, 4.39f);
 		go.AddComponent<CheckTotalRotation>();
 
 		GameObject pivot = Obj("BottleHolder", go.transform);

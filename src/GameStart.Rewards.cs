@@ -250,7 +250,13 @@ public static partial class GameStart
 		l_mgr.m_rewardInApp = RewardsData(REWARD_TYPES.INAPP, "BUY COINS", 0, 600, 600, l_green);
 		l_mgr.m_rewardDownloadForBottle = RewardsData(REWARD_TYPES.DOWNLOADGAMEBOTTLE, "GET GAME", 0, 300, 600, l_orange);
 
-		Set(l_mgr, "m_DownloadGamesList", new DownloadGameStruct[0]);
+		// One game of the studio to offer with GET GAME.
+		DownloadGameStruct l_game = new DownloadGameStruct();
+		l_game.m_GameName = "OUR OTHER GAME";
+		l_game.m_gameIcon = Spr("OtherGameIcon");
+		l_game.m_AndroidLink = "https://store.example/android/other-game";
+		l_game.m_AppleLink = "https://store.example/ios/other-game";
+		Set(l_mgr, "m_DownloadGamesList", new DownloadGameStruct[] { l_game });
 		Set(l_mgr, "listOfModesToPrioritize", new List<GameModes> { GameModes.Endless, GameModes.Free });
 		Set(l_mgr, "listOfModesSecondPriority", new List<GameModes> { GameModes.Zen, GameModes.Space });
 		l_mgr.m_objectShop = s_gameScene.m_objectShop;

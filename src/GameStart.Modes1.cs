@@ -1,0 +1,156 @@
+/*
+ * The start, scene 1, modes 1 to 12: the own pieces of Endless .. Drone on the mode objects that
+ * the core made. The fixed platforms carry a number no score reaches, so that every landing on
+ * them counts; Impossible gets its platform list, Zen its two index sequences into the Level
+ * table, City its wind, its tuning rows and its own city background, Marker its holder and
+ * material, Drone its field and the drone. Space, CapLevel and Challenge play on the Level table
+ * and the shared objects, so they have nothing of their own.
+ */
+using System.Collections.Generic;
+using UnityEngine;
+
+public static partial class GameStart
+{
+	// Height of a standing bottle's pivot above the surface it stands on.
+	const float Modes1SpawnHeight = 2.25f;
+
+	static partial void BuildModes1To12()
+	{
+		// Endless, BottleCap and Marker flip in place under a camera fixed at (-1.8, 0); BottleCap
+		// starts at its fixed point (4.1, -7). BottleCap's platform has no field: it is a child of
+		// the mode, so it is there while the mode is on.
+		Set(s_mode[1], "m_platformObject", Modes1Platform("EndlessPlatform", s_mode[1].transform, 4.1f, -7f, 8f));
+		Modes1Platform("BottleCapPlatform", s_mode[5].transform, 4.1f, -7f, 8f);
+
+		// Impossible draws prefab indexes 0..8: the first nine platform prefabs of the core.
+		GameMode_Impossible l_impossible = (GameMode_Impossible)s_mode[2];
+		l_impossible.m_platforms = s_gameScene.m_listPlatformPrefabObjects.GetRange(0, 9).ToArray();
+
+		// Zen: rows of the Level table, from level 2 on, and from level 299 on (the latter also
+		// serves Level and Inferno there).
+		GameMode_Zen l_zen = (GameMode_Zen)s_mode[3];
+		l_zen.m_controlledRandomValues = new int[] { 3, 1, 4, 2 };
+		l_zen.m_controlledRandomDefaultValues = new int[] { 5, 2, 6, 3 };
+
+		// Free: one platform as wide as the view; the bottle starts above its spawn point, and after
+		// a landing where it last landed.
+		Set(s_mode[6], "m_freePlatform", Modes1Platform("FreePlatform", s_mode[6].transform, -0.8f, -7f, 34f));
+
+		// Tower: the top of the tower is the platform (the debug drop falls on it from 10 above);
+		// the body below it is a Die part on the Casino layer, which counts a hit when struck.
+		PlatformObject l_towerTop = Modes1Platform("TowerTop", s_mode[8].transform, 19.2f, 37.8f, 5f);
+		Set(s_mode[8], "m_EiffelTower", l_towerTop);
+		GameObject l_towerBody = Obj("TowerBody", s_mode[8].transform);
+		l_towerBody.transform.position = new Vector3(19.2f, 37.8f - Modes1SpawnHeight - 25f, 0f);
+		Box(l_towerBody, 3f, 46f);
+		l_towerBody.tag = "Die";
+		l_towerBody.layer = LayerMask.NameToLayer("Casino");
+
+		Modes1City((GameMode_City)s_mode[10]);
+
+		// Marker: its table, the marker holder beside the bottle's visuals under the turning pivot
+		// (shown instead of them), and a material that does not bounce.
+		GameMode_Marker l_marker = (GameMode_Marker)s_mode[11];
+		Set(l_marker, "m_markerTable", Modes1Platform("MarkerTable", l_marker.transform, 4.1f, -7f, 8f));
+		GameObject l_markerHolder = Obj("MarkerHolder", s_gameScene.m_objectBottleHolder.transform);
+		l_markerHolder.SetActive(false);
+		Set(l_marker, "m_markerHolder", l_markerHolder);
+		Set(l_marker, "m_markerPhysics2D", new PhysicsMaterial2D("Marker"));
+
+		Modes1Drone((GameMode_Drone)s_mode[12]);
+	}
+
+	// A fixed platform: a box with its spawn point (a standing bottle's pivot) at (x, spawnY), and a
+	// PlatformObject whose number no score reaches.
+	static PlatformObject Modes1Platform(string name, Transform parent, float x, float spawnY, float width)
+	{
+		GameObject l_obj = Obj(name, parent);
+		l_obj.transform.position = new Vector3(x, spawnY - Modes1SpawnHeight - 1f, 0f);
+		Box(l_obj, width, 2f);
+		PlatformObject l_platform = l_obj.AddComponent<PlatformObject>();
+		l_platform.currentNumber = 1000000;
+		l_platform.spawnArea = Obj("spawnArea", l_obj.transform, 0f, 1f + Modes1SpawnHeight);
+		return l_platform;
+	}
+
+	// City: the wind (a trigger zone over the whole view that moves with the camera and pushes
+	// what flies through it, its particles and their two places, and the wind UI: an arrow and the
+	// strength), a tuning row per level (city prop, gap to the next, height, wind: light, so that
+	// it bends the flight without blowing the bottle off the screen), and its own city background
+	// (two blocks whose boxes only give their width: triggers, so the bottle passes through them).
+	static void Modes1City(GameMode_City city)
+	{
+		GameObject l_wind = Obj("WindManager", city.transform);
+		l_wind.SetActive(false);
+		WindManager l_windMgr = l_wind.AddComponent<WindManager>();
+		GameObject l_zone = Obj("WindZone", l_wind.transform, 0f, 10f);
+		BoxCollider2D l_zoneBox = Box(l_zone, 80f, 80f);
+		l_zoneBox.isTrigger = true;
+		Set(l_windMgr, "m_windZone", l_zone.AddComponent<AreaEffector2D>());
+		Set(l_windMgr, "m_windParticles", Obj("WindParticles", l_wind.transform).transform);
+		Set(l_windMgr, "m_leafParticles", Obj("LeafParticles", l_wind.transform).transform);
+		Set(l_windMgr, "m_rightPos", Obj("RightPos", l_wind.transform, 20f, 10f).transform);
+		Set(l_windMgr, "m_leftPos", Obj("LeftPos", l_wind.transform, -20f, 10f).transform);
+		GameObject l_windUi = UIObj("WindUI", s_canvas);
+		l_windUi.SetActive(false);
+		Set(l_windMgr, "m_WindUiParent", l_windUi);
+		Set(l_windMgr, "m_directionIcon", UIObj("WindArrow", l_windUi.transform).transform);
+		Set(l_windMgr, "m_windText", Txt("WindText", l_windUi.transform));
+		city.m_WindManager = l_windMgr;
+
+		Set(city, "m_LevelTuning", new CityModeLevel[] {
+			Modes1CityRow(CityPrefabs.BENCH, 14f, -10f, 0.1f, WindDirection.LEFT),
+			Modes1CityRow(CityPrefabs.CAR, 14f, -10f, 0.2f, WindDirection.RIGHT),
+			Modes1CityRow(CityPrefabs.HYDRANT, 14f, -10f, 0.1f, WindDirection.LEFT),
+			Modes1CityRow(CityPrefabs.TABLE, 14f, -10f, 0.2f, WindDirection.RIGHT),
+		});
+
+		GameObject l_parallax = Obj("CityParallax", city.transform);
+		l_parallax.SetActive(false);
+		ParallaxBg l_bg = l_parallax.AddComponent<ParallaxBg>();
+		l_bg.m_cityModels = new List<GameObject>();
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject l_block = Obj("CityBlock" + i, l_parallax.transform);
+			Box(l_block, 60f, 10f).isTrigger = true;
+			l_bg.m_cityModels.Add(l_block);
+		}
+		l_bg.m_brickWalls = new List<GameObject>();
+		l_bg.m_brickFloors = new List<GameObject>();
+		l_bg.m_brickEdges = new List<GameObject>();
+		l_bg.m_brickSolidColor = new List<GameObject>();
+		Set(city, "m_cityParallaxObj", l_bg);
+	}
+
+	static CityModeLevel Modes1CityRow(CityPrefabs prop, float gap, float height, float wind, WindDirection side)
+	{
+		CityModeLevel l_row = new CityModeLevel();
+		l_row.obj = prop;
+		l_row.x = gap;
+		l_row.y = height;
+		l_row.windIntensity = wind;
+		l_row.direction = side;
+		return l_row;
+	}
+
+	// Drone: the field the bottle starts from, below the drone's lowest turn (y -10); its number
+	// is 0, so a bottle that comes back down on it has missed. The drone is a weightless heavy body
+	// that its controller moves; the bottle lands on it.
+	static void Modes1Drone(GameMode_Drone drone)
+	{
+		PlatformObject l_field = Modes1Platform("DroneField", drone.transform, -4f, -14f, 8f);
+		l_field.currentNumber = 0;
+		Set(drone, "m_droneField", l_field);
+		GameObject l_drone = Obj("Drone", drone.transform);
+		l_drone.transform.position = new Vector3(10f, 0f, 0f);
+		Rigidbody2D l_body = l_drone.AddComponent<Rigidbody2D>();
+		l_body.gravityScale = 0f;
+		l_body.mass = 1000f;
+		Box(l_drone, 10f, 1.5f);
+		l_drone.AddComponent<PlatformObject>().currentNumber = 1000000;
+		DroneController l_ctrl = l_drone.AddComponent<DroneController>();
+		Set(l_ctrl, "m_rigidBody2D", l_body);
+		l_ctrl.m_hitSfx = Clip("droneHit");
+		drone.m_droneController = l_ctrl;
+	}
+}
