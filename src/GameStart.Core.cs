@@ -204,7 +204,10 @@ public static partial class GameStart
 		body.mass = BottleMass;
 		body.gravityScale = 8f;
 		body.isKinematic = true;
-		BoxCollider2D bodyCollider = Box(go, 0.7f, 4.39f);
+		// The body: narrower than every side collider the modes set, and clear of the bottom one,
+		// so that a landing touches with the bottom collider alone.
+		BoxCollider2D bodyCollider = Box(go, 0.7f, 4.1f);
+		bodyCollider.offset = new Vector2(0f, 0.145f);
 		go.AddComponent<CheckTotalRotation>();
 
 		GameObject pivot = Obj("BottleHolder", go.transform);

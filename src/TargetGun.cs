@@ -99,12 +99,16 @@ public class TargetGun : MonoBehaviour
 
     private void Aim()
     {
-        Vector3 l_gunPos = Camera.main.WorldToScreenPoint(m_TurretTransform.position);
-        Vector3 l_diff = Input.mousePosition - l_gunPos;
+        // The pointer's spot on the range: from the (orthographic) camera along its view down to
+        // the gun's height, so that the turret turns toward what the pointer covers.
+        Vector3 l_spot = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        Vector3 l_view = Camera.main.transform.forward;
+        l_spot += l_view * ((m_TurretTransform.position.y - l_spot.y) / l_view.y);
+        Vector3 l_diff = l_spot - m_TurretTransform.position;
 
-        // 0 degrees is straight up the screen, down the range; a pointer to the right turns the
-        // turret right, up to m_maxAimAngle either way.
-        float l_angle = Mathf.Atan2(l_diff.x, l_diff.y) * Mathf.Rad2Deg;
+        // 0 degrees is straight down the range; a spot to the right turns the turret right, up
+        // to m_maxAimAngle either way.
+        float l_angle = Mathf.Atan2(l_diff.x, l_diff.z) * Mathf.Rad2Deg;
         m_TurretTransform.localEulerAngles = new Vector3(0f, Mathf.Clamp(l_angle, -m_maxAimAngle, m_maxAimAngle), 0f);
     }
 

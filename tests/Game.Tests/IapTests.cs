@@ -336,4 +336,21 @@ public class IapTests : GameTestBase
 		Assert.Contains("OpenURL https://store.example/developer", l_log);
 		NoErrors();
 	}
+
+	[Fact]
+	public void TheGetGameOfferOpensTheOtherGamesPageOnce()
+	{
+		Home();
+		Scene.SwitchMode(true);
+		Wait(0.5f);
+		Scene.Play();
+		Find<ZRewardsMgr>().m_currentCrossPromoTime = 0f;
+		Swipe(540, 400, 540, 600);
+		WaitFor(() => Scene.m_objectMiss.activeSelf, 3f);
+		Assert.Equal("GET GAME", Find<ZRewardsMgr>().m_text.text);
+		Assert.Equal("OUR OTHER GAME", Find<ZRewardsMgr>().m_textDisplay.text);
+		Assert.Contains("OpenURL https://store.example/android/other-game", Logged(() => Find<ZRewardsMgr>().ActionButton()));
+		Assert.Equal(1, PlayerPrefs.GetInt(ZRewardsMgr.m_gamesPref + "0"));
+		NoErrors();
+	}
 }
