@@ -8,7 +8,7 @@ public class CoreTests : GameTestBase
 {
 	// A swipe that lands the bottle upright on the next platform from a fresh start; a short one
 	// lands it on its side; a straight-up one brings it back onto its own platform.
-	public static void LandingSwipe() { Swipe(540, 500, 590, 690); }
+	internal static void LandingSwipe() { Swipe(540, 500, 590, 690); }
 	static void ShortSwipe() { Swipe(540, 500, 570, 620); }
 
 	static GameScene Game { get { return GameScene.instance; } }

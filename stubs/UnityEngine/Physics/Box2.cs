@@ -168,4 +168,34 @@ namespace UnityEngine
             }
         }
     }
+
+    // Two colliders in either order: the key of a contact.
+    internal struct ColliderPair<T> : IEquatable<ColliderPair<T>> where T : class
+    {
+        readonly T m_a;
+        readonly T m_b;
+
+        internal ColliderPair(T a, T b)
+        {
+            m_a = a;
+            m_b = b;
+        }
+
+        public bool Equals(ColliderPair<T> o)
+        {
+            return (ReferenceEquals(m_a, o.m_a) && ReferenceEquals(m_b, o.m_b))
+                || (ReferenceEquals(m_a, o.m_b) && ReferenceEquals(m_b, o.m_a));
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is ColliderPair<T> && Equals((ColliderPair<T>)obj);
+        }
+
+        public override int GetHashCode()
+        {
+            return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(m_a)
+                ^ System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(m_b);
+        }
+    }
 }

@@ -51,38 +51,9 @@ namespace UnityEngine
             internal Collision2D forB;
         }
 
-        struct Pair : IEquatable<Pair>
-        {
-            readonly Collider2D m_a;
-            readonly Collider2D m_b;
-
-            internal Pair(Collider2D a, Collider2D b)
-            {
-                m_a = a;
-                m_b = b;
-            }
-
-            public bool Equals(Pair o)
-            {
-                return (ReferenceEquals(m_a, o.m_a) && ReferenceEquals(m_b, o.m_b))
-                    || (ReferenceEquals(m_a, o.m_b) && ReferenceEquals(m_b, o.m_a));
-            }
-
-            public override bool Equals(object obj)
-            {
-                return obj is Pair && Equals((Pair)obj);
-            }
-
-            public override int GetHashCode()
-            {
-                return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(m_a)
-                    ^ System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(m_b);
-            }
-        }
-
         static readonly Action s_step = Step;
         static readonly Action s_clear = Clear;
-        static readonly Dictionary<Pair, Contact> s_contacts = new Dictionary<Pair, Contact>();
+        static readonly Dictionary<ColliderPair<Collider2D>, Contact> s_contacts = new Dictionary<ColliderPair<Collider2D>, Contact>();
         static readonly List<Shape> s_shapes = new List<Shape>();
         static readonly List<Rigidbody2D> s_bodies = new List<Rigidbody2D>();
         // The boxes each body rested on (contact normal against gravity) during the step.
@@ -366,7 +337,7 @@ namespace UnityEngine
                     }
                     float nx, ny;
                     float sep = Box2.Separation(a.box, b.box, out nx, out ny);
-                    Pair key = new Pair(a.col, b.col);
+                    ColliderPair<Collider2D> key = new ColliderPair<Collider2D>(a.col, b.col);
                     Contact contact;
                     bool existing = s_contacts.TryGetValue(key, out contact);
                     if (trigger)
@@ -419,14 +390,14 @@ namespace UnityEngine
                     }
                 }
             }
-            List<Pair> gone = null;
-            foreach (KeyValuePair<Pair, Contact> kv in s_contacts)
+            List<ColliderPair<Collider2D>> gone = null;
+            foreach (KeyValuePair<ColliderPair<Collider2D>, Contact> kv in s_contacts)
             {
                 if (!kv.Value.seen)
                 {
                     if (gone == null)
                     {
-                        gone = new List<Pair>();
+                        gone = new List<ColliderPair<Collider2D>>();
                     }
                     gone.Add(kv.Key);
                 }
@@ -435,7 +406,7 @@ namespace UnityEngine
             {
                 return;
             }
-            foreach (Pair p in gone)
+            foreach (ColliderPair<Collider2D> p in gone)
             {
                 Contact c = s_contacts[p];
                 s_contacts.Remove(p);

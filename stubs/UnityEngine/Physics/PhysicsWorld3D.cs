@@ -29,38 +29,9 @@ namespace UnityEngine
             internal bool seen;
         }
 
-        struct Pair : IEquatable<Pair>
-        {
-            readonly Collider m_a;
-            readonly Collider m_b;
-
-            internal Pair(Collider a, Collider b)
-            {
-                m_a = a;
-                m_b = b;
-            }
-
-            public bool Equals(Pair o)
-            {
-                return (ReferenceEquals(m_a, o.m_a) && ReferenceEquals(m_b, o.m_b))
-                    || (ReferenceEquals(m_a, o.m_b) && ReferenceEquals(m_b, o.m_a));
-            }
-
-            public override bool Equals(object obj)
-            {
-                return obj is Pair && Equals((Pair)obj);
-            }
-
-            public override int GetHashCode()
-            {
-                return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(m_a)
-                    ^ System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(m_b);
-            }
-        }
-
         static readonly Action s_step = Step;
         static readonly Action s_clear = Clear;
-        static readonly Dictionary<Pair, Contact> s_contacts = new Dictionary<Pair, Contact>();
+        static readonly Dictionary<ColliderPair<Collider>, Contact> s_contacts = new Dictionary<ColliderPair<Collider>, Contact>();
         static readonly List<Shape> s_shapes = new List<Shape>();
         static readonly List<Rigidbody> s_bodies = new List<Rigidbody>();
         static readonly Dictionary<Rigidbody, List<Shape>> s_bodyShapes =
@@ -204,7 +175,7 @@ namespace UnityEngine
                     {
                         continue;
                     }
-                    Pair key = new Pair(a.col, b.col);
+                    ColliderPair<Collider> key = new ColliderPair<Collider>(a.col, b.col);
                     Contact contact;
                     bool existing = s_contacts.TryGetValue(key, out contact);
                     if (trigger)
@@ -249,21 +220,21 @@ namespace UnityEngine
                     }
                 }
             }
-            List<Pair> gone = null;
-            foreach (KeyValuePair<Pair, Contact> kv in s_contacts)
+            List<ColliderPair<Collider>> gone = null;
+            foreach (KeyValuePair<ColliderPair<Collider>, Contact> kv in s_contacts)
             {
                 if (!kv.Value.seen)
                 {
                     if (gone == null)
                     {
-                        gone = new List<Pair>();
+                        gone = new List<ColliderPair<Collider>>();
                     }
                     gone.Add(kv.Key);
                 }
             }
             if (gone != null)
             {
-                foreach (Pair p in gone)
+                foreach (ColliderPair<Collider> p in gone)
                 {
                     s_contacts.Remove(p);
                 }
