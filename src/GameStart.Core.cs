@@ -212,17 +212,7 @@ public static partial class GameStart
 
 		GameObject pivot = Obj("BottleHolder", go.transform);
 		GameObject visuals = Obj("Bottle", pivot.transform);
-		GameObject[] groups = new GameObject[3];
-		int[] counts = { CommonBottles, RareBottles, SpecialBottles };
-		string[] rarities = { "common", "rare", "special" };
-		for (int r = 0; r < 3; r++)
-		{
-			groups[r] = Obj(rarities[r], visuals.transform);
-			for (int i = 0; i < counts[r]; i++)
-			{
-				Shape(rarities[r] + "_" + i, groups[r].transform);
-			}
-		}
+		GameObject[] groups = BottleGroups(visuals.transform);
 
 		BoxCollider2D bottom = Box(Obj("BottomCollider", pivot.transform), 1.77f, 0.61f);
 		bottom.offset = new Vector2(0f, -1.89f);
@@ -380,20 +370,21 @@ public static partial class GameStart
 		Set(menu, "m_objBrickGround", Shape("BrickGround", room.transform).GetComponent<Renderer>());
 		Set(menu, "m_objGround", Shape("Ground", room.transform).GetComponent<Renderer>());
 		Set(menu, "m_objWall", Shape("Wall", room.transform).GetComponent<Renderer>());
-		int[] counts = { CommonBottles, RareBottles, SpecialBottles };
-		string[] rarities = { "common", "rare", "special" };
-		GameObject[] groups = new GameObject[3];
-		for (int r = 0; r < 3; r++)
-		{
-			groups[r] = Obj(rarities[r], room.transform);
-			for (int i = 0; i < counts[r]; i++)
-			{
-				Shape(rarities[r] + "_" + i, groups[r].transform);
-			}
-		}
+		GameObject[] groups = BottleGroups(room.transform);
 		menu.m_objCommonBottle = groups[0];
 		menu.m_objRareBottle = groups[1];
 		Set(menu, "m_objSpecialBottle", groups[2]);
 		s_gameScene.m_objMainMenuScene = menu;
+	}
+
+	// The common, rare and special bottle groups, in that order.
+	static GameObject[] BottleGroups(Transform parent)
+	{
+		return new[]
+		{
+			BottleGroup("common", CommonBottles, parent),
+			BottleGroup("rare", RareBottles, parent),
+			BottleGroup("special", SpecialBottles, parent)
+		};
 	}
 }

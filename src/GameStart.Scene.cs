@@ -172,6 +172,18 @@ public static partial class GameStart
 		return box;
 	}
 
+	// A group of bottles of one rarity: one child with a Renderer per bottle id, named
+	// "<rarity>_<id>".
+	internal static GameObject BottleGroup(string rarity, int count, Transform parent)
+	{
+		GameObject group = Obj(rarity, parent);
+		for (int i = 0; i < count; i++)
+		{
+			Shape(rarity + "_" + i, group.transform);
+		}
+		return group;
+	}
+
 	// A prefab template, inactive in the scene (under s_prefabs), registered for
 	// Resources.Load("Prefabs/" + name).
 	internal static GameObject Prefab(string name)

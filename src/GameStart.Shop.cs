@@ -90,10 +90,7 @@ public static partial class GameStart
 		Transform l_spin = Obj("Bottle", l_preview.transform).transform;
 		Set(l_shop, "m_PreviewObj", l_preview);
 		Set(l_shop, "m_PreviewBottleTrans", l_spin);
-		Set(l_shop, "m_bottleRarityTransform", new Transform[] {
-			ShopBottles("common", CommonBottles, l_spin).transform,
-			ShopBottles("rare", RareBottles, l_spin).transform,
-			ShopBottles("special", SpecialBottles, l_spin).transform });
+		Set(l_shop, "m_bottleRarityTransform", System.Array.ConvertAll(BottleGroups(l_spin), g => g.transform));
 
 		// One item per bottle, and a collection strip per rarity counting its items.
 		List<ShopItemScript> l_all = new List<ShopItemScript>();
@@ -171,8 +168,8 @@ public static partial class GameStart
 		l_loot.m_objToUnlock = Obj("NewBottle", l_room.transform);
 		l_loot.m_objToUnlock.AddComponent<ZRotator>();
 		l_loot.m_objToUnlockTrail = Obj("Trail", l_loot.m_objToUnlock.transform);
-		l_loot.m_objCommonGrp = ShopBottles("common", CommonBottles, l_loot.m_objToUnlock.transform);
-		l_loot.m_objRareGrp = ShopBottles("rare", RareBottles, l_loot.m_objToUnlock.transform);
+		l_loot.m_objCommonGrp = BottleGroup("common", CommonBottles, l_loot.m_objToUnlock.transform);
+		l_loot.m_objRareGrp = BottleGroup("rare", RareBottles, l_loot.m_objToUnlock.transform);
 		l_loot.m_objParticleDust = Particles("Dust", l_room.transform).gameObject;
 		l_loot.m_particleImpact = Particles("Impact", l_room.transform).gameObject;
 		l_loot.m_objExplosion = Particles("Explosion", l_room.transform).gameObject;
@@ -212,16 +209,6 @@ public static partial class GameStart
 	}
 
 	// A group with one bottle (a mesh) per id of one rarity: child i is id i.
-	static GameObject ShopBottles(string p_rarity, int p_count, Transform p_parent)
-	{
-		GameObject l_group = Obj(p_rarity, p_parent);
-		for (int i = 0; i < p_count; i++)
-		{
-			Shape(p_rarity + "_" + i, l_group.transform);
-		}
-		return l_group;
-	}
-
 	// A chest half with its rare look (child 0) and its common look (child 1).
 	static GameObject ShopChestHalf(string p_name, Transform p_parent)
 	{
