@@ -87,6 +87,15 @@ public static class Program
 			case "internet":
 				Host.InternetReachable = w[1] != "off";
 				break;
+			case "cpu":
+				Host.ProcessorFrequency = int.Parse(w[1]);
+				break;
+			case "find":
+				foreach (Transform t in Host.All<Transform>().Where(t => t.name == w[1]))
+				{
+					Console.WriteLine(PathOf(t) + ": " + (t.gameObject.activeInHierarchy ? "active at " + t.position : "inactive"));
+				}
+				break;
 			case "answer":
 				Host.DialogAnswer = w.Length > 1 ? string.Join(" ", w.Skip(1)) : null;
 				break;

@@ -49,6 +49,7 @@ public static partial class GameStart
 		BuildModes();
 		BuildPlatformPrefabs();
 		BuildHud();
+		BuildTouchLines();
 		BuildMainMenuRoom();
 	}
 
@@ -154,17 +155,14 @@ public static partial class GameStart
 		coin.SetActive(false);
 		s_gameScene.m_objectCoin = coin;
 
+		// The tutorial arrow bobs over the target.
 		GameObject arrow = Obj("TutorialArrow", s_world);
-		arrow.AddComponent<ZJumper>();
+		ZJumper jumper = arrow.AddComponent<ZJumper>();
+		Set(jumper, "duration", 0.5f);
+		Set(jumper, "positionChange", new Vector3(0f, 1.5f, 0f));
+		Set(jumper, "easeType", LeanTweenType.easeInOutQuad);
 		arrow.SetActive(false);
 		s_gameScene.m_objectTutorialArrow = arrow;
-		GameObject hand = Obj("TutorialHand", s_world);
-		hand.AddComponent<SpriteRenderer>();
-		TutorialHandAnimator handAnim = hand.AddComponent<TutorialHandAnimator>();
-		handAnim.m_spriteDown = Spr("handDown");
-		handAnim.m_spriteUp = Spr("handUp");
-		hand.SetActive(false);
-		s_gameScene.m_scriptTutorialHand = handAnim;
 
 		GameObject particle = Obj("PerfectParticle", s_world);
 		particle.AddComponent<ParticleSystem>();
@@ -353,6 +351,13 @@ public static partial class GameStart
 		s_gameScene.m_objectTutorial = UIObj("Tutorial", s_canvas);
 		s_gameScene.m_objectTextTutorial = UIObj("TutorialText", s_gameScene.m_objectTutorial.transform);
 		Txt("Text", s_gameScene.m_objectTextTutorial.transform).text = "SWIPE UP TO FLIP";
+		GameObject hand = Obj("TutorialHand", s_gameScene.m_objectTutorial.transform);
+		hand.AddComponent<SpriteRenderer>();
+		TutorialHandAnimator handAnim = hand.AddComponent<TutorialHandAnimator>();
+		handAnim.m_spriteDown = Spr("handDown");
+		handAnim.m_spriteUp = Spr("handUp");
+		hand.SetActive(false);
+		s_gameScene.m_scriptTutorialHand = handAnim;
 		s_gameScene.m_objectTutorial.SetActive(false);
 		s_gameScene.m_objectNoInternet = UIObj("NoInternet", s_canvas);
 		Txt("Text", s_gameScene.m_objectNoInternet.transform).text = "NO INTERNET CONNECTION";
@@ -360,6 +365,35 @@ public static partial class GameStart
 		s_gameScene.m_btnInGameShare = UIObj("InGameShare", s_canvas);
 		s_gameScene.m_btnInGameShare.SetActive(false);
 		Set(s_gameScene, "m_iPhoneXResolutionAffects", new RectTransform[0]);
+	}
+
+	// The aim while the player drags in play: UI circles from the touch start to the finger, and a
+	// world line between two end points; hidden until a press.
+	static void BuildTouchLines()
+	{
+		GameObject ui = UIObj("TouchLineUI", s_canvas);
+		TouchLineRendererUI uiLine = ui.AddComponent<TouchLineRendererUI>();
+		uiLine.m_canvas = s_canvas.GetComponent<Canvas>();
+		uiLine.m_objInitialTouch = Img("InitialTouch", ui.transform).gameObject;
+		uiLine.m_objCurrentTouch = Img("CurrentTouch", ui.transform).gameObject;
+		uiLine.m_listObjCircle = new List<GameObject>();
+		for (int i = 0; i < 5; i++)
+		{
+			uiLine.m_listObjCircle.Add(Img("Circle" + i, ui.transform).gameObject);
+		}
+
+		GameObject world = Obj("TouchLine", s_world);
+		world.AddComponent<LineRenderer>().enabled = false;
+		TouchLineRenederer worldLine = world.AddComponent<TouchLineRenederer>();
+		worldLine.m_objInitTouch = Obj("InitTouch", world.transform);
+		worldLine.m_objCurTouch = Obj("CurTouch", world.transform);
+		foreach (Transform point in new[] { ui.transform, world.transform })
+		{
+			foreach (Transform child in point)
+			{
+				child.gameObject.SetActive(false);
+			}
+		}
 	}
 
 	static void BuildMainMenuRoom()

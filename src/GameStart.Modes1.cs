@@ -87,8 +87,12 @@ public static partial class GameStart
 		BoxCollider2D l_zoneBox = Box(l_zone, 80f, 80f);
 		l_zoneBox.isTrigger = true;
 		Set(l_windMgr, "m_windZone", l_zone.AddComponent<AreaEffector2D>());
-		Set(l_windMgr, "m_windParticles", Obj("WindParticles", l_wind.transform).transform);
-		Set(l_windMgr, "m_leafParticles", Obj("LeafParticles", l_wind.transform).transform);
+		GameObject l_windParticles = Obj("WindParticles", l_wind.transform);
+		GameObject l_leafParticles = Obj("LeafParticles", l_wind.transform);
+		Set(l_windMgr, "m_windParticles", l_windParticles.transform);
+		Set(l_windMgr, "m_leafParticles", l_leafParticles.transform);
+		// A slow phone shows neither the wind's particles nor the landing dust.
+		Set(Obj("LowEndFilter", s_world).AddComponent<FilterLowEndObj>(), "m_filteredObjects", new GameObject[] { l_windParticles, l_leafParticles, s_bottle.m_objectDustParticle });
 		Set(l_windMgr, "m_rightPos", Obj("RightPos", l_wind.transform, 20f, 10f).transform);
 		Set(l_windMgr, "m_leftPos", Obj("LeftPos", l_wind.transform, -20f, 10f).transform);
 		GameObject l_windUi = UIObj("WindUI", s_canvas);

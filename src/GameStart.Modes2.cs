@@ -464,8 +464,8 @@ public static partial class GameStart
 		Set(threeD, "m_parallaxObj", l_parallax);
 		Set(threeD, "m_parallaxOffset", 80f);
 		Set(threeD, "m_perspectiveSizes", new float[] { 60f, 65f, 70f, 75f });
-		Set(threeD, "m_LowEndLights", new GameObject[0]);
-		Set(threeD, "m_HighEndLights", new GameObject[0]);
+		Set(threeD, "m_LowEndLights", new GameObject[] { Comp<Light>("LowEndLight", threeD.transform).gameObject });
+		Set(threeD, "m_HighEndLights", new GameObject[] { Comp<Light>("HighEndLight", threeD.transform).gameObject });
 		Set(threeD, "m_levelTuning", new threeDimensionMode_Level[] {
 			Modes2Level3D(0f, 9f, threeDimensionMode_Objects.Box),
 			Modes2Level3D(2f, 10f, threeDimensionMode_Objects.Ladder),

@@ -6,9 +6,8 @@ using Xunit;
 
 public class CoreTests : GameTestBase
 {
-	// A swipe that lands the bottle upright on the next platform from a fresh start; a short one
-	// lands it on its side; a straight-up one brings it back onto its own platform.
-	internal static void LandingSwipe() { Swipe(540, 500, 590, 690); }
+	// A short swipe lands the bottle on its side; a straight-up one brings it back onto its own
+	// platform.
 	static void ShortSwipe() { Swipe(540, 500, 570, 620); }
 
 	static GameScene Game { get { return GameScene.instance; } }
@@ -109,6 +108,70 @@ public class CoreTests : GameTestBase
 		Wait(0.2f);
 		Assert.Equal(24, PlayerPrefs.GetInt("Mode"));
 		Assert.Equal("LEVEL", Game.m_textNextMode.text);
+		NoErrors();
+	}
+
+	[Fact]
+	public void TheFirstPressHidesTheTutorialHandArrowAndText()
+	{
+		StartGame();
+		Game.Play();
+		Wait(0.5f);
+		GameObject l_hand = Game.m_scriptTutorialHand.gameObject;
+		Vector3 l_arrowAt = Game.m_objectTutorialArrow.transform.position;
+		Wait(0.2f);
+		Assert.NotEqual(l_arrowAt, Game.m_objectTutorialArrow.transform.position);
+		Assert.True(l_hand.activeInHierarchy);
+		Assert.True(Game.m_objectTextTutorial.activeInHierarchy);
+		Host.Pointer(true, 540, 500);
+		Host.Frame();
+		Assert.False(l_hand.activeInHierarchy);
+		Assert.False(Game.m_objectTutorialArrow.activeSelf);
+		Assert.False(Game.m_objectTextTutorial.activeInHierarchy);
+		NoErrors();
+	}
+
+	[Fact]
+	public void ADragInPlayShowsTheAimFromTheTouchToTheFinger()
+	{
+		StartGame();
+		TouchLineRendererUI l_aim = Find<TouchLineRendererUI>();
+		Host.Pointer(true, 540, 500);
+		Host.Frame();
+		Assert.False(l_aim.m_objInitialTouch.activeSelf);
+		Host.Pointer(false, 540, 500);
+		Host.Frame();
+		Game.Play();
+		Wait(0.5f);
+		Host.Pointer(true, 540, 500);
+		Host.Frame();
+		Host.Pointer(true, 560, 600);
+		Host.Frame();
+		Assert.Equal(new Vector3(540, 500, 0), l_aim.m_objInitialTouch.transform.position);
+		Assert.Equal(new Vector3(560, 600, 0), l_aim.m_objCurrentTouch.transform.position);
+		Assert.Equal(new Vector3(550, 550, 0), l_aim.m_listObjCircle[2].transform.position);
+		TouchLineRenederer l_line = Find<TouchLineRenederer>();
+		Assert.True(l_line.m_objCurTouch.transform.position.y > l_line.m_objInitTouch.transform.position.y);
+		Host.Pointer(false, 560, 600);
+		Host.Frame();
+		Assert.False(l_aim.m_listObjCircle[2].activeSelf);
+		Assert.False(l_line.m_objCurTouch.activeSelf);
+		NoErrors();
+	}
+
+	[Fact]
+	public void ASlowPhoneGetsTheLowQualityTier()
+	{
+		Host.ProcessorFrequency = 1000;
+		Assert.Contains("Quality level 0", Logged(StartGame));
+		Assert.False(Game.m_isHighEnd);
+		Assert.False(WaterBottle.Instance.m_objectDustParticle.activeSelf);
+		Game.ForceChangeMode((int)GameModes.ThreeDimension);
+		Game.Play();
+		Wait(0.5f);
+		Light[] l_lights = Host.All<Light>().Where(l => l.name.EndsWith("EndLight")).ToArray();
+		Assert.True(l_lights.Single(l => l.name == "HighEndLight").gameObject.activeSelf);
+		Assert.False(l_lights.Single(l => l.name == "LowEndLight").gameObject.activeSelf);
 		NoErrors();
 	}
 }

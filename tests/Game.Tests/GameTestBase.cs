@@ -63,6 +63,46 @@ public abstract class GameTestBase : IDisposable
 		Host.Frame();
 	}
 
+	// The game scene, loaded with these prefs set while the splash shows.
+	protected static void Start(params (string key, int value)[] p_prefs)
+	{
+		foreach ((string key, int value) in p_prefs)
+		{
+			PlayerPrefs.SetInt(key, value);
+		}
+		Wait(2.5f);
+	}
+
+	// The home screen, with the privacy policy accepted.
+	protected static void Home()
+	{
+		StartGame();
+		Find<ZPrivacyMgr>().buttonCallback(1);
+		Wait(0.5f);
+	}
+
+	// A swipe that lands the bottle upright on the next platform from a fresh start.
+	protected static void LandingSwipe()
+	{
+		Swipe(540, 500, 590, 690);
+	}
+
+	// What the stand-ins log (OpenURL, Debug.Log, the SDKs) while p_action runs.
+	protected static string Logged(Action p_action)
+	{
+		StringWriter l_log = new StringWriter();
+		Host.Output = l_log;
+		try
+		{
+			p_action();
+		}
+		finally
+		{
+			Host.Output = TextWriter.Null;
+		}
+		return l_log.ToString();
+	}
+
 	protected static T Find<T>() where T : UnityEngine.Object
 	{
 		foreach (T found in Host.All<T>())

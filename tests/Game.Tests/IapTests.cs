@@ -24,36 +24,6 @@ public class IapTests : GameTestBase
 		get { return GameScene.instance; }
 	}
 
-	// The home screen, with the privacy policy accepted.
-	static void Home()
-	{
-		StartGame();
-		Find<ZPrivacyMgr>().buttonCallback(1);
-		Wait(0.5f);
-	}
-
-	// What the stand-ins log while p_action runs.
-	static string Logged(Action p_action)
-	{
-		StringWriter l_log = new StringWriter();
-		Host.Output = l_log;
-		try
-		{
-			p_action();
-		}
-		finally
-		{
-			Host.Output = TextWriter.Null;
-		}
-		return l_log.ToString();
-	}
-
-	// The core's swipe that lands the bottle upright on the next platform from a fresh start.
-	static void LandingSwipe()
-	{
-		Swipe(540, 500, 590, 690);
-	}
-
 	// A swipe straight up that drops the bottle back on its own platform, and the wait for the retry.
 	static void Miss()
 	{

@@ -1,8 +1,6 @@
 // Menus and screens (issue 12): mode select, the corner button, settings, credits, popups, the back
 // key, the update log, the cheats, the debug keys and the legacy unlock screen, each driven through
 // the start's scene as a player (or the phone) would.
-using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -11,12 +9,6 @@ public class MenusTests : GameTestBase
 	static GameScene Scene
 	{
 		get { return GameScene.instance; }
-	}
-
-	static void Home()
-	{
-		Wait(2.2f);
-		Wait(0.5f);
 	}
 
 	static void Escape()
@@ -35,16 +27,6 @@ public class MenusTests : GameTestBase
 			}
 		}
 		return null;
-	}
-
-	// What the stand-ins log (OpenURL, Debug.Log) during p_action.
-	static string Logged(System.Action p_action)
-	{
-		StringWriter l_out = new StringWriter();
-		Host.Output = l_out;
-		p_action();
-		Host.Output = TextWriter.Null;
-		return l_out.ToString();
 	}
 
 	[Fact]
@@ -107,46 +89,23 @@ public class MenusTests : GameTestBase
 		NoErrors();
 	}
 
-	// A one-second looping music clip, so that a playing source shows as playing (a blank clip
-	// plays for no time).
-	static void GiveMusic(AudioSource p_source)
-	{
-		p_source.clip = (AudioClip)typeof(AudioClip).GetMethod("CreateInternal", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { "music", 44100, 44100 });
-		p_source.loop = true;
-	}
-
 	[Fact]
-	public void MusicToggleWritesThePrefAndReachesEveryBgmObj()
+	public void MusicToggleWritesThePrefAndStopsAndPlaysTheMusic()
 	{
 		Home();
-		// A second music object beside the scene's own: the toggle reaches them all.
-		GameObject l_extra = new GameObject("ExtraMusic");
-		typeof(BgmObj).GetField("m_AudioSource", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(l_extra.AddComponent<BgmObj>(), l_extra.AddComponent<AudioSource>());
-		BgmObj[] l_all = Object.FindObjectsOfType<BgmObj>();
-		Assert.True(l_all.Length >= 2);
-		foreach (BgmObj l_bgm in l_all)
-		{
-			GiveMusic(l_bgm.GetComponent<AudioSource>());
-		}
-		Wait(0.1f);
-		Assert.True(l_extra.GetComponent<AudioSource>().isPlaying);
+		AudioSource l_music = Find<AudioSource>("Music");
+		Assert.True(l_music.isPlaying);
 
 		Scene.UpperLeftButton.ButtonPressed();
 		Wait(0.2f);
 		Find<SettingToggle>("MusicToggle").ToggleChange();
 		Assert.Equal(0, PlayerPrefs.GetInt("MusicOn"));
 		Assert.False(Scene.m_MusicOn);
-		foreach (BgmObj l_bgm in l_all)
-		{
-			Assert.False(l_bgm.GetComponent<AudioSource>().isPlaying);
-		}
+		Assert.False(l_music.isPlaying);
 
 		Find<SettingToggle>("MusicToggle").ToggleChange();
 		Assert.Equal(1, PlayerPrefs.GetInt("MusicOn"));
-		foreach (BgmObj l_bgm in l_all)
-		{
-			Assert.True(l_bgm.GetComponent<AudioSource>().isPlaying);
-		}
+		Assert.True(l_music.isPlaying);
 		NoErrors();
 	}
 

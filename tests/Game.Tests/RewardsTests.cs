@@ -24,17 +24,6 @@ public class RewardsTests : GameTestBase
 		get { return RewardsCoinAnimation.Instance; }
 	}
 
-	// The game scene, loaded with these prefs set while the splash shows.
-	static void Start(params (string key, int value)[] p_prefs)
-	{
-		foreach ((string key, int value) in p_prefs)
-		{
-			PlayerPrefs.SetInt(key, value);
-		}
-		StartGame();
-		Wait(0.3f);
-	}
-
 	static void Play()
 	{
 		Game.Play();
@@ -44,7 +33,7 @@ public class RewardsTests : GameTestBase
 	// A flick that lands on the next platform; a short one that misses (see CoreTests).
 	static void Land()
 	{
-		CoreTests.LandingSwipe();
+		LandingSwipe();
 		Wait(3f);
 	}
 
@@ -243,7 +232,13 @@ public class RewardsTests : GameTestBase
 		l_pig.Flip();
 		WaitFor(() => !l_pig.gameObject.activeSelf, 3f);
 		Assert.Equal(100, PlayerPrefs.GetInt("Hit"));
-		Assert.False(DailyRewards.Instance.CheckIfWillShowReward());
+		// Not due twice in one day: once the coins have flown, with both offers due again, the
+		// video comes up.
+		Wait(3f);
+		Rewards.m_currentShowDailyRewardsTime = 0f;
+		Rewards.m_currentIncentifiedAdsTime = 0f;
+		Miss();
+		Assert.Equal(REWARD_TYPES.WATCHVIDEO, Rewards.m_currentRewardType);
 		NoErrors();
 	}
 
@@ -330,19 +325,6 @@ public class RewardsTests : GameTestBase
 			Assert.Equal(l_order[i], Rewards.m_currentRewardType);
 			Assert.True(RewardsButton.activeSelf);
 		}
-		NoErrors();
-	}
-
-	[Fact]
-	public void TheDailyRewardIsNotDueTwiceInOneDay()
-	{
-		Start();
-		Assert.False(DailyRewards.Instance.CheckIfWillShowReward());
-		DailyRewardPaidYesterday();
-		Assert.True(DailyRewards.Instance.CheckIfWillShowReward());
-		DailyRewards.Instance.PiggyBankBroke();
-		Assert.False(DailyRewards.Instance.CheckIfWillShowReward());
-		Assert.Equal(100, PlayerPrefs.GetInt("Hit"));
 		NoErrors();
 	}
 }

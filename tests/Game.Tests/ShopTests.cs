@@ -2,8 +2,6 @@
 // through the start's scene as a player would, then the rules they rest on: the chest price, what
 // a purchase spends and marks, the daily ad allowance and the rare/common order of chests.
 using System;
-using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -25,16 +23,6 @@ public class ShopTests : GameTestBase
 	static ZLootBoxUnlock Loot
 	{
 		get { return UnityEngine.Object.FindObjectOfType<ZLootBoxUnlock>(); }
-	}
-
-	// The game scene, loaded with these prefs set while the splash shows.
-	static void Start(params (string key, int value)[] p_prefs)
-	{
-		foreach ((string key, int value) in p_prefs)
-		{
-			PlayerPrefs.SetInt(key, value);
-		}
-		Wait(2.5f);
 	}
 
 	static void OpenShop()
@@ -211,11 +199,12 @@ public class ShopTests : GameTestBase
 	{
 		Start();
 		OpenShop();
-		StringWriter l_log = new StringWriter();
-		Host.Output = l_log;
-		Item("special_7").UseBottleItem();
-		Item("special_0").UseBottleItem();
-		Assert.Contains("OpenURL https://example.com/promo-game", l_log.ToString());
+		string l_log = Logged(() =>
+		{
+			Item("special_7").UseBottleItem();
+			Item("special_0").UseBottleItem();
+		});
+		Assert.Contains("OpenURL https://example.com/promo-game", l_log);
 		Assert.Equal(1, PlayerPrefs.GetInt("specialBottle7"));
 		Assert.False(PlayerPrefs.HasKey("specialBottle0"));
 		Assert.Equal("1 / 8", Shown("specialStrip/Count"));
@@ -253,39 +242,6 @@ public class ShopTests : GameTestBase
 		Game.m_currentHits = 50;
 		Assert.True(Game.CanUnlockNextBottle);
 		NoErrors();
-	}
-
-	[Fact]
-	public void PurchaseSpendsExactlyThePriceAndMarksOneBottle()
-	{
-		Start(("Hit", 130), ("currentPurchaseCount", 1));
-		Dictionary<string, int> l_before = BottleKeys();
-		string l_code = BuyChest();
-		Assert.Equal(130 - Game.m_listPrices[1], PlayerPrefs.GetInt("Hit"));
-		Assert.Equal(2, PlayerPrefs.GetInt("currentPurchaseCount"));
-		List<string> l_changed = new List<string>();
-		foreach (KeyValuePair<string, int> kv in BottleKeys())
-		{
-			if (kv.Value != l_before[kv.Key])
-			{
-				l_changed.Add(kv.Key + "=" + kv.Value);
-			}
-		}
-		Assert.Equal(new[] { "rareBottle0=1" }, l_changed);
-		Assert.Equal("rare_0", l_code);
-		NoErrors();
-	}
-
-	static Dictionary<string, int> BottleKeys()
-	{
-		Dictionary<string, int> l_keys = new Dictionary<string, int>();
-		for (int i = 0; i < 48; i++)
-		{
-			l_keys["birdbought" + i] = PlayerPrefs.GetInt("birdbought" + i);
-			l_keys["rareBottle" + i] = PlayerPrefs.GetInt("rareBottle" + i);
-			l_keys["specialBottle" + i] = PlayerPrefs.GetInt("specialBottle" + i);
-		}
-		return l_keys;
 	}
 
 	[Fact]

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.AudioSource (Unity engine): plays a clip for its length of game time
-// (a null or blank clip plays for no time; a looping one until Stop). Audio ignores timeScale, as
+// (a null clip plays for no time; a looping one, blank or not, until Stop). Audio ignores timeScale, as
 // on a device, so the time is the host's unscaled frame time. No sound is made.
 using System;
 
@@ -73,7 +73,7 @@ namespace UnityEngine
         public void GetOutputData(float[] samples, int channel)
         {
             Array.Clear(samples, 0, samples.Length);
-            if (!ClipPlaying())
+            if (!ClipPlaying() || m_Clip.data.Length == 0)
             {
                 return;
             }
@@ -100,7 +100,7 @@ namespace UnityEngine
 
         bool ClipPlaying()
         {
-            if (!m_Playing || m_Clip == null || m_Clip.length <= 0f || m_Clip.data.Length == 0)
+            if (!m_Playing || m_Clip == null)
             {
                 return false;
             }

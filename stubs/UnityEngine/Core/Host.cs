@@ -15,6 +15,7 @@ namespace UnityEngine
         public static float MicLevel;
         public static string DialogAnswer;
         public static bool InternetReachable = true;
+        public static int ProcessorFrequency = 2000;
         public static int LoadedScene = -1;
         public static System.IO.TextWriter Output = Console.Out;
 
@@ -70,6 +71,7 @@ namespace UnityEngine
             MicLevel = 0f;
             DialogAnswer = null;
             InternetReachable = true;
+            ProcessorFrequency = 2000;
             s_nextFrame.Clear();
             Time.Reset();
             Random.Seed(1);

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine's device statics (Unity engine): NetworkReachability, RuntimePlatform,
-// SleepTimeout, Screen, SystemInfo and QualitySettings, as a 1080 x 1920 Android phone.
+// SleepTimeout, Screen, SystemInfo and QualitySettings, as a 1080 x 1920 Android phone whose
+// processor speed the host sets. The quality level is logged.
 namespace UnityEngine
 {
     public enum NetworkReachability
@@ -33,16 +34,14 @@ namespace UnityEngine
     public sealed class SystemInfo
     {
         // MHz.
-        public static int processorFrequency { get { return 2000; } }
+        public static int processorFrequency { get { return Host.ProcessorFrequency; } }
     }
 
     public sealed class QualitySettings
     {
-        internal static int s_level = 1;
-
         public static void SetQualityLevel(int index)
         {
-            s_level = index;
+            Host.Log("Quality level " + index);
         }
     }
 }
