@@ -53,10 +53,6 @@ public static partial class GameStart
 		BuildMainMenuRoom();
 	}
 
-	static partial void FinishScene()
-	{
-	}
-
 	static void BuildCameraAndWorld()
 	{
 		GameObject cam = Obj("Main Camera", s_world);
@@ -77,8 +73,17 @@ public static partial class GameStart
 		s_cameraLava.m_floorObject = lava;
 
 		GameObject events = Obj("EventSystem", s_root.transform);
-		events.AddComponent<EventSystem>();
+		Set(events.AddComponent<AdaptingEventSystemDragThreshold>(), "m_EventSystem", events.AddComponent<EventSystem>());
 		events.AddComponent<CustomStandaloneInputModule>();
+
+		// Backdrops that follow the camera: the sky (its texture scrolls) on it, the skyline below
+		// it at a fixed height.
+		GameObject sky = Shape("Sky", s_world);
+		sky.AddComponent<StickToCam>();
+		sky.AddComponent<UVUnwrap>().m_material = sky.GetComponent<Renderer>().material;
+		GameObject skyline = Shape("Skyline", s_world);
+		skyline.transform.position = new Vector3(0f, -10f, 20f);
+		skyline.AddComponent<objStickToCamera>();
 	}
 
 	static void BuildManagers()
@@ -152,6 +157,7 @@ public static partial class GameStart
 		GameObject coin = Obj("BonusCoin", s_world);
 		coin.tag = "Coin";
 		Box(coin, 2f, 2f).isTrigger = true;
+		Obj("Glow", coin.transform).AddComponent<SpriteRenderer>().gameObject.AddComponent<ZBlinker>().alphavalue = 0.3f;
 		coin.SetActive(false);
 		s_gameScene.m_objectCoin = coin;
 
@@ -278,20 +284,26 @@ public static partial class GameStart
 		}
 
 		// The background chunks: wide enough that the next one is placed before the bottle
-		// passes the current one's far edge; triggers, so that nothing lands on them.
-		ParallaxBg parallax = Comp<ParallaxBg>("Parallax", s_world);
-		parallax.m_cityModels = new List<GameObject>();
+		// passes the current one's far edge.
+		s_modesController.m_parallaxObj = CityBackground("Parallax", s_world, "City", 400f, 20f);
+	}
+
+	// A background of two city blocks (triggers, so that nothing lands on them) and no bricks.
+	static ParallaxBg CityBackground(string name, Transform parent, string block, float width, float height)
+	{
+		ParallaxBg background = Comp<ParallaxBg>(name, parent);
+		background.m_cityModels = new List<GameObject>();
 		for (int i = 0; i < 2; i++)
 		{
-			GameObject city = Obj("City" + i, parallax.transform);
-			Box(city, 400f, 20f).isTrigger = true;
-			parallax.m_cityModels.Add(city);
+			GameObject city = Obj(block + i, background.transform);
+			Box(city, width, height).isTrigger = true;
+			background.m_cityModels.Add(city);
 		}
-		parallax.m_brickWalls = new List<GameObject>();
-		parallax.m_brickFloors = new List<GameObject>();
-		parallax.m_brickEdges = new List<GameObject>();
-		parallax.m_brickSolidColor = new List<GameObject>();
-		s_modesController.m_parallaxObj = parallax;
+		background.m_brickWalls = new List<GameObject>();
+		background.m_brickFloors = new List<GameObject>();
+		background.m_brickEdges = new List<GameObject>();
+		background.m_brickSolidColor = new List<GameObject>();
+		return background;
 	}
 
 	// 36 platform prefabs: 0..15 the generic platforms, 16..33 the city props, 34 unused, 35 the
@@ -343,10 +355,19 @@ public static partial class GameStart
 
 		s_gameScene.m_imgOverlay = Img("Overlay", s_canvas);
 		s_gameScene.m_objMasterFlipBanner = UIObj("MasterFlipBanner", s_canvas);
+		ZObjectAnimator bannerGlow = Comp<SpriteRenderer>("Glow", s_gameScene.m_objMasterFlipBanner.transform).gameObject.AddComponent<ZObjectAnimator>();
+		bannerGlow.animType = ANIM_TYPE.LOOP_ALPHA_INOUT;
+		bannerGlow.value = 0.5f;
+		bannerGlow.time = 0.5f;
 		s_gameScene.m_objectMiss = UIObj("Miss", s_canvas);
 		s_gameScene.m_textMiss = Txt("TextMiss", s_gameScene.m_objectMiss.transform);
+		ZObjectAnimator missIcon = Img("Icon", s_gameScene.m_objectMiss.transform).gameObject.AddComponent<ZObjectAnimator>();
+		missIcon.animType = ANIM_TYPE.SHAKE_ONCE;
+		missIcon.value = 10f;
+		missIcon.time = 0.2f;
 		s_gameScene.m_objectMiss.SetActive(false);
 		s_gameScene.m_objectSuccess = UIObj("Success", s_canvas);
+		Comp<SpriteRenderer>("Glow", s_gameScene.m_objectSuccess.transform).gameObject.AddComponent<ZFlyAnimator>();
 		s_gameScene.m_objectSuccess.SetActive(false);
 		s_gameScene.m_objectTutorial = UIObj("Tutorial", s_canvas);
 		s_gameScene.m_objectTextTutorial = UIObj("TutorialText", s_gameScene.m_objectTutorial.transform);
@@ -404,6 +425,8 @@ public static partial class GameStart
 		Set(menu, "m_objBrickGround", Shape("BrickGround", room.transform).GetComponent<Renderer>());
 		Set(menu, "m_objGround", Shape("Ground", room.transform).GetComponent<Renderer>());
 		Set(menu, "m_objWall", Shape("Wall", room.transform).GetComponent<Renderer>());
+		Shape("Water", room.transform).AddComponent<ZWaterMover>();
+		Shape("Sign", room.transform).AddComponent<Rotator>();
 		GameObject[] groups = BottleGroups(room.transform);
 		menu.m_objCommonBottle = groups[0];
 		menu.m_objRareBottle = groups[1];

@@ -28,6 +28,7 @@ public static partial class GameStart
 		Set(l_cornerObj, "m_ButtonSprites", new Sprite[] { Spr("cornerSettings"), Spr("cornerReturn"), Spr("cornerHome") });
 		Set(s_gameScene, "m_UpperLeftButton", l_cornerObj);
 
+		MenusHome();
 		MenusModeSelect();
 
 		// Settings and its two toggles.
@@ -50,6 +51,45 @@ public static partial class GameStart
 		MenusLegacyUnlock();
 	}
 
+	// The home screen's logo (as wide as the screen allows, pulsing) and its buttons: Play (its
+	// shadow goes while held; its icon beats) and the mode button (it sinks while pressed and
+	// pulses).
+	static void MenusHome()
+	{
+		Transform l_home = s_gameScene.m_menuObjectsParent.transform;
+		RectTransform l_logo = Rect("Logo", l_home);
+		UIWidthLimiter l_limiter = l_logo.gameObject.AddComponent<UIWidthLimiter>();
+		Set(l_limiter, "m_CanvasReference", (RectTransform)s_canvas);
+		Set(l_limiter, "m_RectTransform", l_logo);
+		Set(l_limiter, "m_Margins", 80f);
+		l_limiter.widthLimit = 900f;
+		Set(s_gameScene, "m_LogoWidthLimiter", l_limiter);
+		l_logo.gameObject.AddComponent<ZScaler>();
+
+		Image l_play = Img("PlayButton", l_home);
+		l_play.gameObject.AddComponent<Shadow>();
+		l_play.gameObject.AddComponent<Button>();
+		ButtonWithShadow l_playShadow = l_play.gameObject.AddComponent<ButtonWithShadow>();
+		Set(l_playShadow, "m_ImageComponent", l_play);
+		Set(l_playShadow, "m_shadowComponent", l_play.GetComponent<Shadow>());
+		Img("Icon", l_play.transform).gameObject.AddComponent<ZHeartbeatAnim>();
+
+		RectTransform l_modesParent = Rect("ModesButtonParent", l_home);
+		Image l_modes = Img("ModesButton", l_modesParent);
+		Button l_modesButton = l_modes.gameObject.AddComponent<Button>();
+		SpriteState l_pressed = new SpriteState();
+		l_pressed.pressedSprite = Spr("modesButtonPressed");
+		l_modesButton.spriteState = l_pressed;
+		ButtonInteractionObj l_press = l_modes.gameObject.AddComponent<ButtonInteractionObj>();
+		Set(l_press, "m_ButtonComponent", l_modesButton);
+		Set(l_press, "m_ButtonImg", l_modes);
+		Set(l_press, "m_ParentObjRect", l_modesParent);
+		Set(l_press, "m_Shadow", l_modes.gameObject.AddComponent<Shadow>());
+		ModeButtonObj l_pulse = l_modes.gameObject.AddComponent<ModeButtonObj>();
+		Set(l_pulse, "m_AnimationCurve", new AnimationCurve());
+		Set(l_pulse, "m_RectTransform", l_modes.rectTransform);
+	}
+
 	// The mode list: the controller (inactive), its panel, scroll view and title, and the entry
 	// template; GenerateModeButtons then clones the template once per mode.
 	static void MenusModeSelect()
@@ -61,6 +101,18 @@ public static partial class GameStart
 		RectTransform l_panel = Rect("ModesPanel", l_select.transform);
 		ScrollRect l_scroll = Comp<ScrollRect>("Scroll", l_panel);
 		RectTransform l_items = Rect("Items", l_scroll.transform);
+		// Two columns of cells 5:2, as wide as the panel allows.
+		GridAspectRatioFix l_gridFix = l_items.gameObject.AddComponent<GridAspectRatioFix>();
+		Set(l_gridFix, "m_RectBasis", l_panel);
+		Set(l_gridFix, "m_GridLayoutGroup", l_items.gameObject.AddComponent<GridLayoutGroup>());
+		Set(l_gridFix, "m_rectWidthLimit", new Vector2(480f, 1000f));
+		Set(l_gridFix, "m_fixedWidth", 400f);
+		Set(l_gridFix, "m_fixedHeight", 160f);
+		RectTransform l_hint = Rect("ScrollHint", l_panel);
+		RectTweenUpDown l_bob = l_hint.gameObject.AddComponent<RectTweenUpDown>();
+		Set(l_bob, "m_RectTransform", l_hint);
+		Set(l_bob, "m_amplitude", 4f);
+		Set(l_bob, "m_magnitude", 10f);
 		Set(l_ctrl, "m_ModesPanelRect", l_panel);
 		Set(l_ctrl, "m_ScrollRect", l_scroll);
 		Set(l_ctrl, "m_ModeItemsRect", l_items);

@@ -6,7 +6,6 @@
  * material, Drone its field and the drone. Space, CapLevel and Challenge play on the Level table
  * and the shared objects, so they have nothing of their own.
  */
-using System.Collections.Generic;
 using UnityEngine;
 
 public static partial class GameStart
@@ -19,8 +18,8 @@ public static partial class GameStart
 		// Endless, BottleCap and Marker flip in place under a camera fixed at (-1.8, 0); BottleCap
 		// starts at its fixed point (4.1, -7). BottleCap's platform has no field: it is a child of
 		// the mode, so it is there while the mode is on.
-		Set(s_mode[1], "m_platformObject", Modes1Platform("EndlessPlatform", s_mode[1].transform, 4.1f, -7f, 8f));
-		Modes1Platform("BottleCapPlatform", s_mode[5].transform, 4.1f, -7f, 8f);
+		Set(s_mode[1], "m_platformObject", FixedPlatform("EndlessPlatform", s_mode[1].transform, 4.1f, -7f, 8f));
+		FixedPlatform("BottleCapPlatform", s_mode[5].transform, 4.1f, -7f, 8f);
 
 		// Impossible draws prefab indexes 0..8: the first nine platform prefabs of the core.
 		GameMode_Impossible l_impossible = (GameMode_Impossible)s_mode[2];
@@ -34,25 +33,32 @@ public static partial class GameStart
 
 		// Free: one platform as wide as the view; the bottle starts above its spawn point, and after
 		// a landing where it last landed.
-		Set(s_mode[6], "m_freePlatform", Modes1Platform("FreePlatform", s_mode[6].transform, -0.8f, -7f, 34f));
+		Set(s_mode[6], "m_freePlatform", FixedPlatform("FreePlatform", s_mode[6].transform, -0.8f, -7f, 34f));
 
 		// Tower: the top of the tower is the platform (the debug drop falls on it from 10 above);
-		// the body below it is a Die part on the Casino layer, which counts a hit when struck.
-		PlatformObject l_towerTop = Modes1Platform("TowerTop", s_mode[8].transform, 19.2f, 37.8f, 5f);
+		// the body below it is a Die part on the Casino layer, which counts a hit when struck:
+		// three tiers, each wider than the one above, so that a bottle falling off the top
+		// strikes it.
+		PlatformObject l_towerTop = FixedPlatform("TowerTop", s_mode[8].transform, 19.2f, 37.8f, 5f);
 		Set(s_mode[8], "m_EiffelTower", l_towerTop);
-		GameObject l_towerBody = Obj("TowerBody", s_mode[8].transform);
-		l_towerBody.transform.position = new Vector3(19.2f, 37.8f - Modes1SpawnHeight - 25f, 0f);
-		Box(l_towerBody, 3f, 46f);
-		l_towerBody.tag = "Die";
-		l_towerBody.layer = LayerMask.NameToLayer("Casino");
+		float[] l_tierWidths = { 9f, 15f, 23f };
+		for (int i = 0; i < l_tierWidths.Length; i++)
+		{
+			GameObject l_tier = Obj("TowerBody" + i, s_mode[8].transform);
+			l_tier.transform.position = new Vector3(19.2f, 37.8f - Modes1SpawnHeight - 9.5f - 15f * i, 0f);
+			Box(l_tier, l_tierWidths[i], 15f);
+			l_tier.tag = "Die";
+			l_tier.layer = LayerMask.NameToLayer("Casino");
+		}
 
 		Modes1City((GameMode_City)s_mode[10]);
 
 		// Marker: its table, the marker holder beside the bottle's visuals under the turning pivot
 		// (shown instead of them), and a material that does not bounce.
 		GameMode_Marker l_marker = (GameMode_Marker)s_mode[11];
-		Set(l_marker, "m_markerTable", Modes1Platform("MarkerTable", l_marker.transform, 4.1f, -7f, 8f));
+		Set(l_marker, "m_markerTable", FixedPlatform("MarkerTable", l_marker.transform, 4.1f, -7f, 8f));
 		GameObject l_markerHolder = Obj("MarkerHolder", s_gameScene.m_objectBottleHolder.transform);
+		Shape("Marker", l_markerHolder.transform).AddComponent<Marker>();
 		l_markerHolder.SetActive(false);
 		Set(l_marker, "m_markerHolder", l_markerHolder);
 		Set(l_marker, "m_markerPhysics2D", new PhysicsMaterial2D("Marker"));
@@ -62,7 +68,7 @@ public static partial class GameStart
 
 	// A fixed platform: a box with its spawn point (a standing bottle's pivot) at (x, spawnY), and a
 	// PlatformObject whose number no score reaches.
-	static PlatformObject Modes1Platform(string name, Transform parent, float x, float spawnY, float width)
+	static PlatformObject FixedPlatform(string name, Transform parent, float x, float spawnY, float width)
 	{
 		GameObject l_obj = Obj(name, parent);
 		l_obj.transform.position = new Vector3(x, spawnY - Modes1SpawnHeight - 1f, 0f);
@@ -109,20 +115,8 @@ public static partial class GameStart
 			Modes1CityRow(CityPrefabs.TABLE, 14f, -10f, 0.2f, WindDirection.RIGHT),
 		});
 
-		GameObject l_parallax = Obj("CityParallax", city.transform);
-		l_parallax.SetActive(false);
-		ParallaxBg l_bg = l_parallax.AddComponent<ParallaxBg>();
-		l_bg.m_cityModels = new List<GameObject>();
-		for (int i = 0; i < 2; i++)
-		{
-			GameObject l_block = Obj("CityBlock" + i, l_parallax.transform);
-			Box(l_block, 60f, 10f).isTrigger = true;
-			l_bg.m_cityModels.Add(l_block);
-		}
-		l_bg.m_brickWalls = new List<GameObject>();
-		l_bg.m_brickFloors = new List<GameObject>();
-		l_bg.m_brickEdges = new List<GameObject>();
-		l_bg.m_brickSolidColor = new List<GameObject>();
+		ParallaxBg l_bg = CityBackground("CityParallax", city.transform, "CityBlock", 60f, 10f);
+		l_bg.gameObject.SetActive(false);
 		Set(city, "m_cityParallaxObj", l_bg);
 	}
 
@@ -142,7 +136,7 @@ public static partial class GameStart
 	// that its controller moves; the bottle lands on it.
 	static void Modes1Drone(GameMode_Drone drone)
 	{
-		PlatformObject l_field = Modes1Platform("DroneField", drone.transform, -4f, -14f, 8f);
+		PlatformObject l_field = FixedPlatform("DroneField", drone.transform, -4f, -14f, 8f);
 		l_field.currentNumber = 0;
 		Set(drone, "m_droneField", l_field);
 		GameObject l_drone = Obj("Drone", drone.transform);
@@ -156,5 +150,11 @@ public static partial class GameStart
 		Set(l_ctrl, "m_rigidBody2D", l_body);
 		l_ctrl.m_hitSfx = Clip("droneHit");
 		drone.m_droneController = l_ctrl;
+		// The cars' sound: silent, so that its pitch keeps changing.
+		AudioSource l_cars = Comp<AudioSource>("Cars", drone.transform);
+		l_cars.clip = Clip("cars");
+		l_cars.loop = true;
+		l_cars.volume = 0f;
+		Set(drone.gameObject.AddComponent<DroneModeSoundCtrl>(), "m_CarsAudioSource", l_cars);
 	}
 }

@@ -30,20 +30,6 @@ public static partial class GameStart
 		Modes2Matrix((GameMode_Matrix)s_mode[(int)GameModes.Matrix]);
 	}
 
-	// A fixed platform: a box with its spawn point (a standing bottle's pivot) at (x, spawnY), and a
-	// PlatformObject whose number no score reaches.
-	static PlatformObject Modes2Platform(string name, Transform parent, float x, float spawnY, float width)
-	{
-		GameObject l_obj = Obj(name, parent);
-		l_obj.transform.position = new Vector3(x, spawnY - Modes2SpawnHeight - 1f, 0f);
-		Box(l_obj, width, 2f);
-		PlatformObject l_platform = l_obj.AddComponent<PlatformObject>();
-		l_platform.currentNumber = 1000000;
-		l_platform.spawnArea = Obj("spawnArea", l_obj.transform, 0f, 1f + Modes2SpawnHeight);
-		Shape("Mesh", l_obj.transform);
-		return l_platform;
-	}
-
 	// Blank art of a type the core's helpers do not make (Texture, Mesh), each slot its own.
 	static T Modes2Art<T>(string name) where T : Object
 	{
@@ -78,7 +64,7 @@ public static partial class GameStart
 		GameObject l_holder = Shape("TableHolder", s_gameScene.m_objectBottleHolder.transform);
 		l_holder.SetActive(false);
 		Set(table, "m_tableHolder", l_holder);
-		Set(table, "m_tablePlatform", Modes2Platform("TablePlatform", table.transform, -1.8f, -7f, 16f));
+		Set(table, "m_tablePlatform", FixedPlatform("TablePlatform", table.transform, -1.8f, -7f, 16f));
 	}
 
 	// Lava: the lava camera, the wall behind the climb, and where the platforms go: the right and
@@ -163,6 +149,8 @@ public static partial class GameStart
 		Set(l_blockObj, "m_MeshFilter", l_block.AddComponent<MeshFilter>());
 		Set(l_blockObj, "m_MeshRenderer", l_block.AddComponent<MeshRenderer>());
 		Set(stack, "m_blockObject", l_block);
+		// The clouds keep level with the camera.
+		Set(stack.gameObject.AddComponent<StackBkgScript>(), "m_CloudsTransform", Shape("Clouds", stack.transform).transform);
 		Set(stack, "m_tuningPatterns", new StackMode_PatternStruct[] {
 			Modes2Pattern(StackMode_BlockSpeed.Normal, StackMode_BlockSpeed.Slow),
 			Modes2Pattern(StackMode_BlockSpeed.Slow, StackMode_BlockSpeed.Fast),
@@ -303,7 +291,7 @@ public static partial class GameStart
 	// the bouncy material the bottle gets here. Camera places by zoom step (every 10 points).
 	static void Modes2Trash(GameMode_Trash trash)
 	{
-		Set(trash, "m_platformObject", Modes2Platform("TrashStart", trash.transform, -14f, -7f, 6f));
+		Set(trash, "m_platformObject", FixedPlatform("TrashStart", trash.transform, -14f, -7f, 6f));
 		Set(trash, "m_objSpawnPoint", Obj("SpawnPoint", trash.transform, -14f, -7f));
 		PhysicsMaterial2D l_bounce = new PhysicsMaterial2D("TrashBounce");
 		l_bounce.bounciness = 0.4f;

@@ -1,5 +1,5 @@
 /*
- * The start, scene 1, issue 11: trophies, badges, the rewards button and the daily reward. It
+ * The start, scene 1, the rewards part: trophies, badges, the rewards button and the daily reward. It
  * builds the badge button and its trophy counter, the next-trophy panel, the popup with its five
  * windows (the badges window first), the trophy and badge animation with its coins, the pooled
  * bonus coins, ZRewardsMgr with its 17 offers and the rewards button, and the daily piggy bank
@@ -28,7 +28,7 @@ public static partial class GameStart
 		RewardsManager();
 		RewardsDaily();
 
-		// E14: counts the seconds played towards specialBottle5.
+		// Counts the seconds played towards specialBottle5.
 		Obj("TotalTimeChecker", s_root.transform).AddComponent<totalTimeChecker>();
 	}
 
@@ -48,7 +48,7 @@ public static partial class GameStart
 		Set(l_badge, "m_BadgesImg", l_badges);
 
 		RectTransform l_trophies = Rect("Trophies", l_button.transform);
-		Img("TrophyIcon", l_trophies);
+		Img("TrophyIcon", l_trophies).gameObject.AddComponent<StarScaler>();
 		Set(l_badge, "m_totalTrophiesTxt", Txt("Total", l_trophies));
 		s_gameScene.m_BadgesTrophyRect = l_trophies;
 		Set(s_gameScene, "m_BadgeButtonUI", l_badge);
@@ -269,6 +269,9 @@ public static partial class GameStart
 		l_mgr.m_imageIcon = Img("Icon", l_button.transform);
 		l_mgr.m_text = Txt("Text", l_button.transform);
 		l_mgr.m_textDisplay = Txt("Display", l_button.transform);
+		NotificationScaler l_notification = Img("Notification", l_button.transform).gameObject.AddComponent<NotificationScaler>();
+		l_notification.m_time = 0.5f;
+		l_notification.m_scale = new Vector3(0.2f, 0.2f, 0f);
 		l_mgr.m_objectButtons = l_button;
 		l_button.SetActive(false);
 		s_gameScene.m_RewardsButtonRect = (RectTransform)l_button.transform;

@@ -28,7 +28,6 @@ public static partial class GameStart
 	static partial void BuildRewards();
 	static partial void BuildMenus();
 	static partial void BuildIap();
-	static partial void FinishScene();
 	static partial void AfterActivation();
 
 	static partial void BuildGameSceneContent()
@@ -38,6 +37,7 @@ public static partial class GameStart
 		s_world = Obj("World", s_root.transform).transform;
 		s_canvas = UIObj("Canvas", s_root.transform).transform;
 		s_canvas.gameObject.AddComponent<Canvas>();
+		((RectTransform)s_canvas).SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, Screen.width);
 		GameObject prefabs = Obj("Prefabs", s_root.transform);
 		prefabs.SetActive(false);
 		s_prefabs = prefabs.transform;
@@ -49,7 +49,6 @@ public static partial class GameStart
 		BuildRewards();
 		BuildMenus();
 		BuildIap();
-		FinishScene();
 
 		s_root.SetActive(true);
 		AfterActivation();

@@ -75,6 +75,7 @@ public static partial class GameStart
 		Set(l_shop, "m_ItemsRectBasis", (RectTransform)l_scroll.transform);
 		Set(l_shop, "m_ItemsRectTransform", l_items);
 		Set(l_shop, "m_ItemsGridLayoutGroup", l_items.gameObject.AddComponent<GridLayoutGroup>());
+		Set(l_shop, "m_itemRectLimit", new Vector2(480f, 1000f));
 
 		// The main button: [0] the ad button, [1] the play graphic whose sprite is play (0) or
 		// locked (1).
@@ -208,7 +209,6 @@ public static partial class GameStart
 		l_loot.m_audioRareOpenChest = Clip("unlockRareOpenChest");
 	}
 
-	// A group with one bottle (a mesh) per id of one rarity: child i is id i.
 	// A chest half with its rare look (child 0) and its common look (child 1).
 	static GameObject ShopChestHalf(string p_name, Transform p_parent)
 	{

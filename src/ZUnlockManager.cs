@@ -240,7 +240,7 @@ enum CONTROL_TYPE
 
 /// <summary>
 /// Camera levels; the value indexes GameMode_Level.m_cameraSizes and m_cameraHeights, like
-/// GameScene.GetCameraLevel (0 to 3). Tall is the last and widest.
+/// GameScene.GetCameraLevel (0 to 3). Tall is the last and closest (the smallest size).
 /// </summary>
 public enum CameraSize
 {
