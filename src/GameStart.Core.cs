@@ -425,7 +425,6 @@ public static partial class GameStart
 		Set(menu, "m_objBrickGround", Shape("BrickGround", room.transform).GetComponent<Renderer>());
 		Set(menu, "m_objGround", Shape("Ground", room.transform).GetComponent<Renderer>());
 		Set(menu, "m_objWall", Shape("Wall", room.transform).GetComponent<Renderer>());
-		Shape("Water", room.transform).AddComponent<ZWaterMover>();
 		Shape("Sign", room.transform).AddComponent<Rotator>();
 		GameObject[] groups = BottleGroups(room.transform);
 		menu.m_objCommonBottle = groups[0];

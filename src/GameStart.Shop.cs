@@ -160,6 +160,7 @@ public static partial class GameStart
 		// bottle that flies out of it, showing the unlocked id of its rarity, and the particles.
 		GameObject l_room = Obj("UnlockRoom", s_world, -388f, 388f);
 		l_room.SetActive(false);
+		Shape("Water", l_room.transform).AddComponent<ZWaterMover>();
 		l_loot.m_objUnlockScene = l_room;
 		l_loot.m_objLootBox = Obj("Chest", l_room.transform);
 		l_loot.m_objLootBox.AddComponent<ZRotator>();

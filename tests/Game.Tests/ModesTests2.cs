@@ -337,7 +337,7 @@ public class ModesTests2 : GameTestBase
 		Host.Pointer(false, 540, 900);
 		Host.Frame();
 		WaitFor(() => Game.currentScore == 1, 3f);
-		Assert.InRange(Bottle.transform.position.x, l_kick.m_platformObject.position.x - 3f, l_kick.m_platformObject.position.x + 3f);
+		Assert.Equal(l_kick.m_platformObject.position.x, Bottle.transform.position.x, 0);
 
 		// Back in the hand a second later; a tap throws it too short.
 		Wait(1.5f);
