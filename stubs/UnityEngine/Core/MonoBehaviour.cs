@@ -13,13 +13,6 @@ namespace UnityEngine
         [NonSerialized] internal List<Coroutine> m_coroutines = new List<Coroutine>();
         [NonSerialized] internal List<Host.InvokeEntry> m_invokes = new List<Host.InvokeEntry>();
 
-        public bool useGUILayout { get; set; }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             return Host.StartRoutine(this, routine, null);
@@ -83,31 +76,6 @@ namespace UnityEngine
         {
             m_invokes.Add(new Host.InvokeEntry(methodName, Time.time + time, -1f));
         }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            m_invokes.Add(new Host.InvokeEntry(methodName, Time.time + time, repeatRate));
-        }
-
-        public void CancelInvoke()
-        {
-            m_invokes.Clear();
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            m_invokes.RemoveAll(e => e.method == methodName);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return m_invokes.Exists(e => e.method == methodName);
-        }
-
-        public bool IsInvoking()
-        {
-            return m_invokes.Count > 0;
-        }
     }
 
     public class YieldInstruction
@@ -165,10 +133,6 @@ namespace UnityEngine
     {
     }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
     public class WaitForSecondsRealtime : CustomYieldInstruction
     {
         private readonly float m_until;
@@ -196,21 +160,6 @@ namespace UnityEngine
         public override bool keepWaiting
         {
             get { return !m_predicate(); }
-        }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> m_predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            m_predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return m_predicate(); }
         }
     }
 }

@@ -99,10 +99,6 @@ namespace UnityEngine
             Host.DestroyNow(obj);
         }
 
-        public static void DontDestroyOnLoad(Object target)
-        {
-        }
-
         public static T FindObjectOfType<T>() where T : Object
         {
             foreach (T found in Host.FindActive<T>())

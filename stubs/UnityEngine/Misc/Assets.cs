@@ -68,7 +68,6 @@ namespace UnityEngine
         internal float[] data = new float[0];
         internal int samples;
         internal int frequency = 44100;
-        internal int channels = 1;
 
         AudioClip()
         {
@@ -85,20 +84,6 @@ namespace UnityEngine
             clip.frequency = frequency;
             clip.data = new float[samples];
             return clip;
-        }
-
-        // Copies samples from offsetSamples on, wrapping round the end.
-        internal bool GetData(float[] data, int offsetSamples)
-        {
-            if (this.data.Length == 0)
-            {
-                return false;
-            }
-            for (int i = 0; i < data.Length; i++)
-            {
-                data[i] = this.data[(offsetSamples + i) % this.data.Length];
-            }
-            return true;
         }
     }
 

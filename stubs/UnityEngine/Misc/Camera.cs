@@ -10,7 +10,6 @@ namespace UnityEngine
         public float orthographicSize { get; set; } = 5f;
         // Vertical, in degrees.
         public float fieldOfView { get; set; } = 60f;
-        internal float nearClipPlane { get; set; } = 0.3f;
         public float farClipPlane { get; set; } = 1000f;
         public Color backgroundColor { get; set; } = Color.black;
 
