@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.UI.Button (Unity engine): a control whose onClick event calls its
-// listeners when invoked (nothing presses it here; tests and the host call Invoke).
+// Stand-in for UnityEngine.UI.Button (Unity engine): a control with an onClick event (nothing
+// presses it here).
 using UnityEngine.Events;
 
 namespace UnityEngine.UI

@@ -13,10 +13,6 @@ namespace UnityEngine
         private Transform m_transform;
         private string m_tag = "Untagged";
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, false)
         {
             Host.Register(m_transform);
@@ -177,30 +173,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in m_components)
-            {
-                if (type.IsInstanceOfType(c) && !c.m_destroyed)
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
-
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in m_components)
-            {
-                if (c.GetType().Name == type && !c.m_destroyed)
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> list = new List<T>();
@@ -212,17 +184,6 @@ namespace UnityEngine
                 }
             }
             return list.ToArray();
-        }
-
-        public T GetComponentInChildren<T>()
-        {
-            return GetComponentInChildren<T>(false);
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default(T);
         }
 
         public T[] GetComponentsInChildren<T>()
@@ -248,39 +209,6 @@ namespace UnityEngine
             {
                 Collect(child.gameObject, list, includeInactive);
             }
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = m_transform; t != null; t = t.parent)
-            {
-                T c = t.gameObject.GetComponent<T>();
-                if (c != null && !c.Equals(null))
-                {
-                    return c;
-                }
-            }
-            return default(T);
-        }
-
-        public void SendMessage(string methodName)
-        {
-            Host.Send(this, methodName, null);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            Host.Send(this, methodName, value);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            Host.Send(this, methodName, value);
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            Host.Send(this, methodName, null);
         }
 
         public static GameObject Find(string name)

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.MonoBehaviour, Coroutine and the yield instructions (Unity engine):
-// script components with coroutines and timed invokes, run by the stand-in's frame loop (Host).
+// script components with coroutines, run by the stand-in's frame loop (Host).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -45,36 +45,12 @@ namespace UnityEngine
             }
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in m_coroutines.ToArray())
-            {
-                if (c.m_root == routine)
-                {
-                    c.Stop();
-                }
-            }
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-            {
-                routine.Stop();
-            }
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in m_coroutines.ToArray())
             {
                 c.Stop();
             }
-        }
-
-        public void Invoke(string methodName, float time)
-        {
-            m_invokes.Add(new Host.InvokeEntry(methodName, Time.time + time, -1f));
         }
     }
 

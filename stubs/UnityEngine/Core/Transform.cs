@@ -326,8 +326,7 @@ namespace UnityEngine
     {
         public enum Axis
         {
-            Horizontal = 0,
-            Vertical = 1
+            Horizontal = 0
         }
 
         [NonSerialized] private Vector2 m_sizeDelta = new Vector2(100f, 100f);
@@ -390,14 +389,7 @@ namespace UnityEngine
 
         public void SetSizeWithCurrentAnchors(Axis axis, float size)
         {
-            if (axis == Axis.Horizontal)
-            {
-                m_sizeDelta = new Vector2(size, m_sizeDelta.y);
-            }
-            else
-            {
-                m_sizeDelta = new Vector2(m_sizeDelta.x, size);
-            }
+            m_sizeDelta = new Vector2(size, m_sizeDelta.y);
         }
     }
 }

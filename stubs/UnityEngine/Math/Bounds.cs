@@ -12,8 +12,6 @@ namespace UnityEngine
             m_extents = size * 0.5f;
         }
 
-        internal Vector3 center { get { return m_center; } set { m_center = value; } }
-        internal Vector3 size { get { return m_extents * 2f; } set { m_extents = value * 0.5f; } }
         public Vector3 extents { get { return m_extents; } set { m_extents = value; } }
         internal Vector3 min { get { return m_center - m_extents; } }
         internal Vector3 max { get { return m_center + m_extents; } }

@@ -7,7 +7,6 @@ namespace UnityEngine
     {
         public const float PI = (float)Math.PI;
         public const float Rad2Deg = 180f / PI;
-        internal const float Deg2Rad = PI / 180f;
 
         public static float Abs(float f)
         {
@@ -17,16 +16,6 @@ namespace UnityEngine
         public static float Sin(float f)
         {
             return (float)Math.Sin(f);
-        }
-
-        internal static float Cos(float f)
-        {
-            return (float)Math.Cos(f);
-        }
-
-        internal static float Sqrt(float f)
-        {
-            return (float)Math.Sqrt(f);
         }
 
         public static float Atan2(float y, float x)

@@ -36,8 +36,6 @@ namespace UnityEngine
 
         internal float sqrMagnitude { get { return x * x + y * y + z * z; } }
 
-        internal Vector3 normalized { get { return Normalize(this); } }
-
         public static Vector3 Normalize(Vector3 value)
         {
             float m = value.magnitude;
@@ -78,12 +76,6 @@ namespace UnityEngine
         internal static Vector3 Scale(Vector3 a, Vector3 b)
         {
             return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
-        }
-
-        internal static Vector3 Lerp(Vector3 a, Vector3 b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
         }
 
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }

@@ -45,9 +45,6 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        internal Texture2D texture;
-        internal Rect rect;
-
         Sprite()
         {
         }
@@ -55,8 +52,6 @@ namespace UnityEngine
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
         {
             Sprite sprite = new Sprite();
-            sprite.texture = texture;
-            sprite.rect = rect;
             sprite.name = texture != null ? texture.name : "";
             return sprite;
         }

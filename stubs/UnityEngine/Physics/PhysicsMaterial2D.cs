@@ -6,10 +6,6 @@ namespace UnityEngine
         // 0 = the body stops on contact; above 0 it bounces back with that share of its speed.
         public float bounciness { get; set; }
 
-        public PhysicsMaterial2D()
-        {
-        }
-
         public PhysicsMaterial2D(string name)
         {
             this.name = name;

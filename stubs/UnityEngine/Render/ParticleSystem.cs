@@ -1,27 +1,17 @@
-// Stand-in for UnityEngine.ParticleSystem (Unity engine): an effect that is playing or not; no
-// particles exist here. It starts stopped.
+// Stand-in for UnityEngine.ParticleSystem (Unity engine): an effect that nothing draws here, so
+// playing, stopping and clearing it change nothing.
 namespace UnityEngine
 {
     public class ParticleSystem : Component
     {
-        bool m_Playing;
-
-        public bool isPlaying
-        {
-            get { return m_Playing; }
-        }
-
         public void Play()
         {
-            m_Playing = true;
         }
 
         public void Stop()
         {
-            m_Playing = false;
         }
 
-        // Removes the live particles; there are none here.
         public void Clear()
         {
         }
