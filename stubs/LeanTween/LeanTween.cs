@@ -165,38 +165,17 @@ public class LeanTween : MonoBehaviour
 
     public static LTDescr moveX(GameObject gameObject, float to, float time)
     {
-        Transform t = gameObject.transform;
-        float from = 0f;
-        return Add(gameObject, time, () => from = t.position.x, f =>
-        {
-            Vector3 p = t.position;
-            p.x = Lerp(from, to, f);
-            t.position = p;
-        });
+        return Axis(gameObject, 0, to, time, t => t.position, (t, v) => t.position = v);
     }
 
     public static LTDescr moveY(GameObject gameObject, float to, float time)
     {
-        Transform t = gameObject.transform;
-        float from = 0f;
-        return Add(gameObject, time, () => from = t.position.y, f =>
-        {
-            Vector3 p = t.position;
-            p.y = Lerp(from, to, f);
-            t.position = p;
-        });
+        return Axis(gameObject, 1, to, time, t => t.position, (t, v) => t.position = v);
     }
 
     public static LTDescr moveZ(GameObject gameObject, float to, float time)
     {
-        Transform t = gameObject.transform;
-        float from = 0f;
-        return Add(gameObject, time, () => from = t.position.z, f =>
-        {
-            Vector3 p = t.position;
-            p.z = Lerp(from, to, f);
-            t.position = p;
-        });
+        return Axis(gameObject, 2, to, time, t => t.position, (t, v) => t.position = v);
     }
 
     public static LTDescr moveLocal(GameObject gameObject, Vector3 to, float time)
@@ -208,38 +187,17 @@ public class LeanTween : MonoBehaviour
 
     public static LTDescr moveLocalX(GameObject gameObject, float to, float time)
     {
-        Transform t = gameObject.transform;
-        float from = 0f;
-        return Add(gameObject, time, () => from = t.localPosition.x, f =>
-        {
-            Vector3 p = t.localPosition;
-            p.x = Lerp(from, to, f);
-            t.localPosition = p;
-        });
+        return Axis(gameObject, 0, to, time, t => t.localPosition, (t, v) => t.localPosition = v);
     }
 
     public static LTDescr moveLocalY(GameObject gameObject, float to, float time)
     {
-        Transform t = gameObject.transform;
-        float from = 0f;
-        return Add(gameObject, time, () => from = t.localPosition.y, f =>
-        {
-            Vector3 p = t.localPosition;
-            p.y = Lerp(from, to, f);
-            t.localPosition = p;
-        });
+        return Axis(gameObject, 1, to, time, t => t.localPosition, (t, v) => t.localPosition = v);
     }
 
     public static LTDescr moveLocalZ(GameObject gameObject, float to, float time)
     {
-        Transform t = gameObject.transform;
-        float from = 0f;
-        return Add(gameObject, time, () => from = t.localPosition.z, f =>
-        {
-            Vector3 p = t.localPosition;
-            p.z = Lerp(from, to, f);
-            t.localPosition = p;
-        });
+        return Axis(gameObject, 2, to, time, t => t.localPosition, (t, v) => t.localPosition = v);
     }
 
     public static LTDescr scale(GameObject gameObject, Vector3 to, float time)
@@ -251,26 +209,12 @@ public class LeanTween : MonoBehaviour
 
     public static LTDescr scaleX(GameObject gameObject, float to, float time)
     {
-        Transform t = gameObject.transform;
-        float from = 0f;
-        return Add(gameObject, time, () => from = t.localScale.x, f =>
-        {
-            Vector3 s = t.localScale;
-            s.x = Lerp(from, to, f);
-            t.localScale = s;
-        });
+        return Axis(gameObject, 0, to, time, t => t.localScale, (t, v) => t.localScale = v);
     }
 
     public static LTDescr scaleY(GameObject gameObject, float to, float time)
     {
-        Transform t = gameObject.transform;
-        float from = 0f;
-        return Add(gameObject, time, () => from = t.localScale.y, f =>
-        {
-            Vector3 s = t.localScale;
-            s.y = Lerp(from, to, f);
-            t.localScale = s;
-        });
+        return Axis(gameObject, 1, to, time, t => t.localScale, (t, v) => t.localScale = v);
     }
 
     // Tweens localEulerAngles to the target, each angle the short way.
@@ -305,25 +249,38 @@ public class LeanTween : MonoBehaviour
         return Add(gameObject, time, () =>
         {
             from = t.eulerAngles;
-            fromAngle = Nearest(axis == 0 ? from.x : axis == 1 ? from.y : from.z, to);
-        }, f =>
+            fromAngle = Nearest(Get(from, axis), to);
+        }, f => t.eulerAngles = With(from, axis, Lerp(fromAngle, to, f)));
+    }
+
+    // Tweens one axis (0 = x, 1 = y, 2 = z) of a transform's vector, keeping the other two as they stand each frame.
+    private static LTDescr Axis(GameObject gameObject, int axis, float to, float time, Func<Transform, Vector3> get, Action<Transform, Vector3> set)
+    {
+        Transform t = gameObject.transform;
+        float from = 0f;
+        return Add(gameObject, time, () => from = Get(get(t), axis), f => set(t, With(get(t), axis, Lerp(from, to, f))));
+    }
+
+    private static float Get(Vector3 v, int axis)
+    {
+        return axis == 0 ? v.x : axis == 1 ? v.y : v.z;
+    }
+
+    private static Vector3 With(Vector3 v, int axis, float a)
+    {
+        if (axis == 0)
         {
-            Vector3 e = from;
-            float a = Lerp(fromAngle, to, f);
-            if (axis == 0)
-            {
-                e.x = a;
-            }
-            else if (axis == 1)
-            {
-                e.y = a;
-            }
-            else
-            {
-                e.z = a;
-            }
-            t.eulerAngles = e;
-        });
+            v.x = a;
+        }
+        else if (axis == 1)
+        {
+            v.y = a;
+        }
+        else
+        {
+            v.z = a;
+        }
+        return v;
     }
 
     // Turns the object by `add` degrees about a world axis through its position (a relative spin).
