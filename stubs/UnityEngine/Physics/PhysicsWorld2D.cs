@@ -7,19 +7,17 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    internal static class PhysicsWorld2D
+    internal sealed class PhysicsWorld2D : PhysicsWorld<Rigidbody2D, Collider2D, PhysicsWorld2D.Shape, PhysicsWorld2D.Contact>
     {
         const float Skin = 0.02f;          // a contact lasts while the boxes are this close
         const float QueryTouch = 0.01f;    // OverlapCollider counts boxes this close as overlapping
-        const float MaxMove = 0.1f;        // largest move of a body's edge per sub-step
-        const int MaxSubSteps = 32;
         const float RestSpeed = 0.5f;      // below this speed (units/s) ...
         const float RestSpin = 10f;        // ... and this spin (degrees/s) a supported body rests
         const int RestSteps = 3;           // fixed steps at rest before it settles on a face
         const float BounceSpeed = 0.5f;    // slower bounces than this just stop
         const float Deg = 180f / (float)Math.PI;
 
-        sealed class Shape
+        internal sealed class Shape
         {
             internal Collider2D col;
             internal Rigidbody2D body;
@@ -41,7 +39,7 @@ namespace UnityEngine
             }
         }
 
-        sealed class Contact
+        internal sealed class Contact
         {
             internal bool trigger;
             internal bool seen;
@@ -51,35 +49,13 @@ namespace UnityEngine
             internal Collision2D forB;
         }
 
-        static readonly Action s_step = Step;
-        static readonly Action s_clear = Clear;
-        static readonly Dictionary<ColliderPair<Collider2D>, Contact> s_contacts = new Dictionary<ColliderPair<Collider2D>, Contact>();
-        static readonly List<Shape> s_shapes = new List<Shape>();
-        static readonly List<Rigidbody2D> s_bodies = new List<Rigidbody2D>();
+        static readonly Action s_step = () => Run(NewShape, Prepare, SubStep, SettleResting);
         // The boxes each body rested on (contact normal against gravity) during the step.
         static readonly Dictionary<Rigidbody2D, List<Box2>> s_supports = new Dictionary<Rigidbody2D, List<Box2>>();
-        static readonly Dictionary<Rigidbody2D, List<Shape>> s_bodyShapes =
-            new Dictionary<Rigidbody2D, List<Shape>>(ReferenceEqualityComparer.Instance);
 
-        // Hooks the step into the host loop (once) and the scene unload into the clear-up.
         internal static void EnsureRegistered()
         {
-            if (!Host.FixedStepHooks.Contains(s_step))
-            {
-                Host.FixedStepHooks.Add(s_step);
-            }
-            if (!Host.SceneUnloading.Contains(s_clear))
-            {
-                Host.SceneUnloading.Add(s_clear);
-            }
-        }
-
-        static void Clear()
-        {
-            s_contacts.Clear();
-            s_shapes.Clear();
-            s_bodies.Clear();
-            s_bodyShapes.Clear();
+            Register(s_step);
         }
 
         // ---- queries ----
@@ -135,19 +111,20 @@ namespace UnityEngine
 
         // ---- the step ----
 
-        static void Step()
+        static Shape NewShape(Collider2D c, Rigidbody2D body)
         {
-            float dt = Time.fixedDeltaTime;
-            if (dt <= 0f)
-            {
-                dt = 0.02f;
-            }
-            Collect();
+            Shape s = new Shape();
+            s.col = c;
+            s.body = body;
+            s.Refresh();
+            return s.usable ? s : null;
+        }
+
+        // Forces and torques of the step become velocity; returns the farthest a body moves in the step.
+        static float Prepare(float dt)
+        {
             s_supports.Clear();
             ApplyEffectors();
-
-            // Forces and torques of the step become velocity; then the sub-step count is chosen so
-            // that no body moves more than MaxMove per sub-step (no tunnelling through thin boxes).
             float largest = 0f;
             foreach (Rigidbody2D rb in s_bodies)
             {
@@ -172,50 +149,7 @@ namespace UnityEngine
                 float move = speed * dt + Math.Abs(rb.angularVelocity) / Deg * dt * Radius(rb);
                 largest = Math.Max(largest, move);
             }
-            int n = (int)Math.Ceiling(largest / MaxMove);
-            n = Math.Max(1, Math.Min(MaxSubSteps, n));
-            float h = dt / n;
-            for (int i = 0; i < n; i++)
-            {
-                SubStep(h);
-            }
-            SettleResting();
-        }
-
-        static void Collect()
-        {
-            s_shapes.Clear();
-            s_bodies.Clear();
-            s_bodyShapes.Clear();
-            foreach (Rigidbody2D rb in Host.All<Rigidbody2D>())
-            {
-                if (rb != null && rb.gameObject.activeInHierarchy)
-                {
-                    s_bodies.Add(rb);
-                    s_bodyShapes[rb] = new List<Shape>();
-                }
-            }
-            foreach (Collider2D c in Host.All<Collider2D>())
-            {
-                if (!Usable(c))
-                {
-                    continue;
-                }
-                Shape s = new Shape();
-                s.col = c;
-                s.body = FindBody(c);
-                s.Refresh();
-                if (!s.usable)
-                {
-                    continue;
-                }
-                s_shapes.Add(s);
-                List<Shape> list;
-                if (s.body != null && s_bodyShapes.TryGetValue(s.body, out list))
-                {
-                    list.Add(s);
-                }
-            }
+            return largest;
         }
 
         static void ApplyEffectors()
@@ -900,29 +834,9 @@ namespace UnityEngine
             return r;
         }
 
-        internal static Rigidbody2D FindBody(Component c)
-        {
-            Transform t = c.transform;
-            while (t != null)
-            {
-                Rigidbody2D rb = t.GetComponent<Rigidbody2D>();
-                if (rb != null)
-                {
-                    return rb;
-                }
-                t = t.parent;
-            }
-            return null;
-        }
-
         static bool Usable(Collider2D c)
         {
             return c != null && c.enabled && c.gameObject.activeInHierarchy;
-        }
-
-        static bool Alive(Rigidbody2D rb)
-        {
-            return rb != null && rb.gameObject.activeInHierarchy;
         }
 
         static float Length(float x, float y)

@@ -7,64 +7,44 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    internal static class PhysicsWorld3D
+    internal sealed class PhysicsWorld3D : PhysicsWorld<Rigidbody, Collider, PhysicsWorld3D.Shape, PhysicsWorld3D.Contact>
     {
         const float Skin = 0.02f;
-        const float MaxMove = 0.1f;
-        const int MaxSubSteps = 32;
         const float RestSpeed = 0.5f;
         const float RestSpin = 0.2f;       // radians per second
         const int RestSteps = 3;
         const float Deg = 180f / (float)Math.PI;
 
-        sealed class Shape
+        internal sealed class Shape
         {
             internal Collider col;
             internal Rigidbody body;
             internal Vector3 min, max;
         }
 
-        sealed class Contact
+        internal sealed class Contact
         {
             internal bool seen;
         }
 
-        static readonly Action s_step = Step;
-        static readonly Action s_clear = Clear;
-        static readonly Dictionary<ColliderPair<Collider>, Contact> s_contacts = new Dictionary<ColliderPair<Collider>, Contact>();
-        static readonly List<Shape> s_shapes = new List<Shape>();
-        static readonly List<Rigidbody> s_bodies = new List<Rigidbody>();
-        static readonly Dictionary<Rigidbody, List<Shape>> s_bodyShapes =
-            new Dictionary<Rigidbody, List<Shape>>(ReferenceEqualityComparer.Instance);
+        static readonly Action s_step = () => Run(NewShape, Prepare, SubStep, SettleResting);
 
         internal static void EnsureRegistered()
         {
-            if (!Host.FixedStepHooks.Contains(s_step))
-            {
-                Host.FixedStepHooks.Add(s_step);
-            }
-            if (!Host.SceneUnloading.Contains(s_clear))
-            {
-                Host.SceneUnloading.Add(s_clear);
-            }
+            Register(s_step);
         }
 
-        static void Clear()
+        static Shape NewShape(Collider c, Rigidbody body)
         {
-            s_contacts.Clear();
-            s_shapes.Clear();
-            s_bodies.Clear();
-            s_bodyShapes.Clear();
+            Shape s = new Shape();
+            s.col = c;
+            s.body = body;
+            return Usable(c) && c.WorldBox(out s.min, out s.max) ? s : null;
         }
 
-        static void Step()
+        // Forces and torques of the step become velocity; returns the farthest a body moves in the step.
+        static float Prepare(float dt)
         {
-            float dt = Time.fixedDeltaTime;
-            if (dt <= 0f)
-            {
-                dt = 0.02f;
-            }
-            Collect();
             float largest = 0f;
             foreach (Rigidbody rb in s_bodies)
             {
@@ -83,49 +63,7 @@ namespace UnityEngine
                 float speed = rb.velocity.magnitude + Physics.gravity.magnitude * dt;
                 largest = Math.Max(largest, speed * dt + rb.angularVelocity.magnitude * dt * Radius(rb));
             }
-            int n = (int)Math.Ceiling(largest / MaxMove);
-            n = Math.Max(1, Math.Min(MaxSubSteps, n));
-            float h = dt / n;
-            for (int i = 0; i < n; i++)
-            {
-                SubStep(h);
-            }
-            SettleResting();
-        }
-
-        static void Collect()
-        {
-            s_shapes.Clear();
-            s_bodies.Clear();
-            s_bodyShapes.Clear();
-            foreach (Rigidbody rb in Host.All<Rigidbody>())
-            {
-                if (rb != null && rb.gameObject.activeInHierarchy)
-                {
-                    s_bodies.Add(rb);
-                    s_bodyShapes[rb] = new List<Shape>();
-                }
-            }
-            foreach (Collider c in Host.All<Collider>())
-            {
-                if (!Usable(c))
-                {
-                    continue;
-                }
-                Shape s = new Shape();
-                s.col = c;
-                s.body = FindBody(c);
-                if (!c.WorldBox(out s.min, out s.max))
-                {
-                    continue;
-                }
-                s_shapes.Add(s);
-                List<Shape> list;
-                if (s.body != null && s_bodyShapes.TryGetValue(s.body, out list))
-                {
-                    list.Add(s);
-                }
-            }
+            return largest;
         }
 
         static void SubStep(float h)
@@ -524,29 +462,9 @@ namespace UnityEngine
             return r;
         }
 
-        static Rigidbody FindBody(Component c)
-        {
-            Transform t = c.transform;
-            while (t != null)
-            {
-                Rigidbody rb = t.GetComponent<Rigidbody>();
-                if (rb != null)
-                {
-                    return rb;
-                }
-                t = t.parent;
-            }
-            return null;
-        }
-
         static bool Usable(Collider c)
         {
             return c != null && c.enabled && c.gameObject.activeInHierarchy;
-        }
-
-        static bool Alive(Rigidbody rb)
-        {
-            return rb != null && rb.gameObject.activeInHierarchy;
         }
 
         static bool Dynamic(Rigidbody rb)
