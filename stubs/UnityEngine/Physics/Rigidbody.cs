@@ -4,23 +4,13 @@ using System;
 
 namespace UnityEngine
 {
-    public class Rigidbody : Component
+    public class Rigidbody : PhysicsBody<Vector3, Vector3>
     {
-        Vector3 m_velocity;
-        Vector3 m_angularVelocity;
-        float m_mass = 1f;
-        float m_drag;
-        float m_angularDrag = 0.05f;
         bool m_isKinematic;
-        Vector3 m_centerOfMass;
-        bool m_hasCenterOfMass;
 
         // Force and torque added since the last fixed step.
         [NonSerialized] internal Vector3 m_force;
         [NonSerialized] internal Vector3 m_torque;
-        // Rest tracking for the settle rule.
-        [NonSerialized] internal bool m_supported;
-        [NonSerialized] internal int m_restSteps;
 
         // Unity's default cap on spin, in radians per second.
         internal const float MaxAngularVelocity = 7f;
@@ -28,37 +18,6 @@ namespace UnityEngine
         internal override void OnCreated()
         {
             PhysicsWorld3D.EnsureRegistered();
-        }
-
-        public Vector3 velocity
-        {
-            get { return m_velocity; }
-            set { m_velocity = value; }
-        }
-
-        // Radians per second about each world axis.
-        public Vector3 angularVelocity
-        {
-            get { return m_angularVelocity; }
-            set { m_angularVelocity = value; }
-        }
-
-        public float mass
-        {
-            get { return m_mass; }
-            set { m_mass = value > 0.0001f ? value : 0.0001f; }
-        }
-
-        public float drag
-        {
-            get { return m_drag; }
-            set { m_drag = value; }
-        }
-
-        public float angularDrag
-        {
-            get { return m_angularDrag; }
-            set { m_angularDrag = value; }
         }
 
         // A kinematic body is not moved by gravity, forces or contacts.
@@ -71,22 +30,6 @@ namespace UnityEngine
                 m_force = Vector3.zero;
                 m_torque = Vector3.zero;
             }
-        }
-
-        // Local point the body turns about; until set, the centre of its solid colliders.
-        public Vector3 centerOfMass
-        {
-            get { return m_centerOfMass; }
-            set
-            {
-                m_centerOfMass = value;
-                m_hasCenterOfMass = true;
-            }
-        }
-
-        internal bool HasCenterOfMass
-        {
-            get { return m_hasCenterOfMass; }
         }
 
         // Applied over the next fixed step: F / mass * dt.

@@ -27,27 +27,17 @@ namespace UnityEngine
         Impulse = 1,
     }
 
-    public class Rigidbody2D : Component
+    public class Rigidbody2D : PhysicsBody<Vector2, float>
     {
         RigidbodyType2D m_bodyType = RigidbodyType2D.Dynamic;
         RigidbodyConstraints2D m_constraints = RigidbodyConstraints2D.None;
-        Vector2 m_velocity;
-        float m_angularVelocity;
-        float m_mass = 1f;
-        float m_drag;
-        float m_angularDrag = 0.05f;
         float m_gravityScale = 1f;
         PhysicsMaterial2D m_sharedMaterial;
-        Vector2 m_centerOfMass;
-        bool m_hasCenterOfMass;
 
         // Force and torque added since the last fixed step (ForceMode2D.Force).
         [NonSerialized] internal float m_forceX;
         [NonSerialized] internal float m_forceY;
         [NonSerialized] internal float m_torque;
-        // Rest tracking for the settle rule.
-        [NonSerialized] internal bool m_supported;
-        [NonSerialized] internal int m_restSteps;
 
         internal override void OnCreated()
         {
@@ -62,8 +52,8 @@ namespace UnityEngine
                 m_bodyType = value;
                 if (value == RigidbodyType2D.Static)
                 {
-                    m_velocity = Vector2.zero;
-                    m_angularVelocity = 0f;
+                    velocity = Vector2.zero;
+                    angularVelocity = 0f;
                 }
                 ClearForces();
             }
@@ -82,37 +72,6 @@ namespace UnityEngine
             set { m_constraints = value; }
         }
 
-        public Vector2 velocity
-        {
-            get { return m_velocity; }
-            set { m_velocity = value; }
-        }
-
-        // Degrees per second, counter-clockwise positive.
-        public float angularVelocity
-        {
-            get { return m_angularVelocity; }
-            set { m_angularVelocity = value; }
-        }
-
-        public float mass
-        {
-            get { return m_mass; }
-            set { m_mass = value > 0.0001f ? value : 0.0001f; }
-        }
-
-        public float drag
-        {
-            get { return m_drag; }
-            set { m_drag = value; }
-        }
-
-        public float angularDrag
-        {
-            get { return m_angularDrag; }
-            set { m_angularDrag = value; }
-        }
-
         public float gravityScale
         {
             get { return m_gravityScale; }
@@ -124,22 +83,6 @@ namespace UnityEngine
         {
             get { return m_sharedMaterial; }
             set { m_sharedMaterial = value; }
-        }
-
-        // Local point the body turns about; until set, the centre of its solid colliders.
-        public Vector2 centerOfMass
-        {
-            get { return m_centerOfMass; }
-            set
-            {
-                m_centerOfMass = value;
-                m_hasCenterOfMass = true;
-            }
-        }
-
-        internal bool HasCenterOfMass
-        {
-            get { return m_hasCenterOfMass; }
         }
 
         public void AddForce(Vector2 force)
@@ -156,7 +99,7 @@ namespace UnityEngine
             }
             if (mode == ForceMode2D.Impulse)
             {
-                m_velocity = new Vector2(m_velocity.x + force.x / m_mass, m_velocity.y + force.y / m_mass);
+                velocity = new Vector2(velocity.x + force.x / mass, velocity.y + force.y / mass);
             }
             else
             {
