@@ -1,20 +1,10 @@
-// Stand-in for UnityEngine.EventSystems.BaseEventData, PointerEventData and RaycastResult (Unity
-// engine): the payloads of UI pointer events, as plain state.
+// Stand-in for UnityEngine.EventSystems.PointerEventData and RaycastResult (Unity engine): the
+// payloads of UI pointer events, as plain state.
 namespace UnityEngine.EventSystems
 {
-    public class BaseEventData
+    public class PointerEventData
     {
-        EventSystem m_EventSystem;
-
-        public BaseEventData(EventSystem eventSystem)
-        {
-            m_EventSystem = eventSystem;
-        }
-    }
-
-    public class PointerEventData : BaseEventData
-    {
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem)
+        public PointerEventData(EventSystem eventSystem)
         {
         }
 

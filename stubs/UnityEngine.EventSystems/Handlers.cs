@@ -1,11 +1,7 @@
 // Stand-in for the UnityEngine.EventSystems handler interfaces (Unity engine) that the game implements.
 namespace UnityEngine.EventSystems
 {
-    public interface IEventSystemHandler
-    {
-    }
-
-    public interface IPointerDownHandler : IEventSystemHandler
+    public interface IPointerDownHandler
     {
         void OnPointerDown(PointerEventData eventData);
     }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI.Graphic and MaskableGraphic (Unity engine): the colour and material of a
+// Stand-in for UnityEngine.UI.Graphic (Unity engine): the colour and material of a
 // UI element, as state; nothing is drawn.
 namespace UnityEngine.UI
 {
@@ -43,9 +43,5 @@ namespace UnityEngine.UI
         {
             get { return transform as RectTransform; }
         }
-    }
-
-    public abstract class MaskableGraphic : Graphic
-    {
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.UI.Image (Unity engine): keeps its sprite, override sprite, colour and fill.
 namespace UnityEngine.UI
 {
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         Sprite m_Sprite;
         Sprite m_OverrideSprite;

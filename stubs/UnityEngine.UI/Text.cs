@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.UI.Text (Unity engine): a label keeping its text, colour and font size.
 namespace UnityEngine.UI
 {
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         string m_Text = "";
         int m_FontSize = 14;
