@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine's inspector and script attributes (Unity engine): markers with no run-time effect,
-// except RequireComponent, which names the components the object model adds with the script.
+// Stand-in for UnityEngine's inspector and script attributes (Unity engine): markers with no run-time effect
+// (RequireComponent adds nothing here).
 using System;
 
 namespace UnityEngine
@@ -47,11 +47,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        internal readonly Type m_Type0;
-
         public RequireComponent(Type requiredComponent)
         {
-            m_Type0 = requiredComponent;
         }
     }
 
