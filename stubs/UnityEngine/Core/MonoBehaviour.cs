@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.MonoBehaviour, Coroutine and the yield instructions (Unity engine):
-// script components with coroutines and timed invokes, run by the stand-in's frame loop (Host).
+// script components with coroutines, run by the stand-in's frame loop (Host).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,13 +12,6 @@ namespace UnityEngine
         [NonSerialized] internal bool m_started;
         [NonSerialized] internal List<Coroutine> m_coroutines = new List<Coroutine>();
         [NonSerialized] internal List<Host.InvokeEntry> m_invokes = new List<Host.InvokeEntry>();
-
-        public bool useGUILayout { get; set; }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -52,61 +45,12 @@ namespace UnityEngine
             }
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in m_coroutines.ToArray())
-            {
-                if (c.m_root == routine)
-                {
-                    c.Stop();
-                }
-            }
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-            {
-                routine.Stop();
-            }
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in m_coroutines.ToArray())
             {
                 c.Stop();
             }
-        }
-
-        public void Invoke(string methodName, float time)
-        {
-            m_invokes.Add(new Host.InvokeEntry(methodName, Time.time + time, -1f));
-        }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            m_invokes.Add(new Host.InvokeEntry(methodName, Time.time + time, repeatRate));
-        }
-
-        public void CancelInvoke()
-        {
-            m_invokes.Clear();
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            m_invokes.RemoveAll(e => e.method == methodName);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return m_invokes.Exists(e => e.method == methodName);
-        }
-
-        public bool IsInvoking()
-        {
-            return m_invokes.Count > 0;
         }
     }
 
@@ -165,10 +109,6 @@ namespace UnityEngine
     {
     }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
     public class WaitForSecondsRealtime : CustomYieldInstruction
     {
         private readonly float m_until;
@@ -196,21 +136,6 @@ namespace UnityEngine
         public override bool keepWaiting
         {
             get { return !m_predicate(); }
-        }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> m_predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            m_predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return m_predicate(); }
         }
     }
 }

@@ -320,22 +320,13 @@ namespace UnityEngine
                 m_hintValid = true;
             }
         }
-
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
-        }
-
     }
 
     public sealed class RectTransform : Transform
     {
         public enum Axis
         {
-            Horizontal = 0,
-            Vertical = 1
+            Horizontal = 0
         }
 
         [NonSerialized] private Vector2 m_sizeDelta = new Vector2(100f, 100f);
@@ -359,18 +350,6 @@ namespace UnityEngine
         {
             get { return new Vector2(localPosition.x, localPosition.y); }
             set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
-        }
-
-        public Vector3 anchoredPosition3D
-        {
-            get { return localPosition; }
-            set { localPosition = value; }
-        }
-
-        public Vector2 sizeDelta
-        {
-            get { return m_sizeDelta; }
-            set { m_sizeDelta = value; }
         }
 
         public Vector2 anchorMin
@@ -410,14 +389,7 @@ namespace UnityEngine
 
         public void SetSizeWithCurrentAnchors(Axis axis, float size)
         {
-            if (axis == Axis.Horizontal)
-            {
-                m_sizeDelta = new Vector2(size, m_sizeDelta.y);
-            }
-            else
-            {
-                m_sizeDelta = new Vector2(m_sizeDelta.x, size);
-            }
+            m_sizeDelta = new Vector2(size, m_sizeDelta.y);
         }
     }
 }

@@ -45,9 +45,6 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        internal Texture2D texture;
-        internal Rect rect;
-
         Sprite()
         {
         }
@@ -55,8 +52,6 @@ namespace UnityEngine
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
         {
             Sprite sprite = new Sprite();
-            sprite.texture = texture;
-            sprite.rect = rect;
             sprite.name = texture != null ? texture.name : "";
             return sprite;
         }
@@ -68,7 +63,6 @@ namespace UnityEngine
         internal float[] data = new float[0];
         internal int samples;
         internal int frequency = 44100;
-        internal int channels = 1;
 
         AudioClip()
         {
@@ -85,20 +79,6 @@ namespace UnityEngine
             clip.frequency = frequency;
             clip.data = new float[samples];
             return clip;
-        }
-
-        // Copies samples from offsetSamples on, wrapping round the end.
-        internal bool GetData(float[] data, int offsetSamples)
-        {
-            if (this.data.Length == 0)
-            {
-                return false;
-            }
-            for (int i = 0; i < data.Length; i++)
-            {
-                data[i] = this.data[(offsetSamples + i) % this.data.Length];
-            }
-            return true;
         }
     }
 
