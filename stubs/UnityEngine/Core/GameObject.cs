@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         [NonSerialized] internal readonly List<Component> m_components = new List<Component>();
         [NonSerialized] internal bool m_activeSelf = true;
-        [NonSerialized] internal bool m_everActive;
         private Transform m_transform;
         private string m_tag = "Untagged";
 

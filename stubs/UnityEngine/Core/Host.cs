@@ -1,5 +1,5 @@
 // The stand-in engine's frame loop (in place of the Unity player): scenes, the lifecycle in Unity's
-// order, coroutines, invokes, destroys and the hooks of the other stand-ins. The host example and
+// order, coroutines, destroys and the hooks of the other stand-ins. The host example and
 // the tests drive it.
 using System;
 using System.Collections;
@@ -31,20 +31,6 @@ namespace UnityEngine
         private static readonly Dictionary<string, MethodInfo> s_methods = new Dictionary<string, MethodInfo>();
         private static int s_pendingScene = -1;
         private static float s_fixedAccumulator;
-
-        internal sealed class InvokeEntry
-        {
-            internal readonly string method;
-            internal float time;
-            internal readonly float repeat;
-
-            internal InvokeEntry(string method, float time, float repeat)
-            {
-                this.method = method;
-                this.time = time;
-                this.repeat = repeat;
-            }
-        }
 
         public static void Log(string line)
         {
@@ -200,7 +186,6 @@ namespace UnityEngine
                     Call(mb, "Update");
                 }
             }
-            RunInvokes();
             RunCoroutines(false);
             foreach (Action hook in UpdateHooks.ToArray())
             {
@@ -373,7 +358,6 @@ namespace UnityEngine
 
         private static void EnableWalk(GameObject go)
         {
-            go.m_everActive = true;
             foreach (Component c in go.m_components.ToArray())
             {
                 MonoBehaviour mb = c as MonoBehaviour;
@@ -517,7 +501,6 @@ namespace UnityEngine
                 if (mb != null)
                 {
                     mb.StopAllCoroutines();
-                    mb.m_invokes.Clear();
                     if (mb.m_awoken && mb.m_enabled && mb.gameObject.activeInHierarchy)
                     {
                         Call(mb, "OnDisable");
@@ -549,7 +532,6 @@ namespace UnityEngine
                 if (mb != null)
                 {
                     mb.StopAllCoroutines();
-                    mb.m_invokes.Clear();
                     if (mb.m_awoken)
                     {
                         Call(mb, "OnDestroy");
@@ -677,7 +659,7 @@ namespace UnityEngine
             }
         }
 
-        // ---- coroutines and invokes ----
+        // ---- coroutines ----
 
         internal static IEnumerator CallRoutine(MonoBehaviour mb, string method, object arg)
         {
@@ -708,7 +690,6 @@ namespace UnityEngine
             Coroutine c = new Coroutine();
             c.m_owner = mb;
             c.m_methodName = name;
-            c.m_root = routine;
             c.m_stack.Push(routine);
             mb.m_coroutines.Add(c);
             Step(c);
@@ -809,33 +790,6 @@ namespace UnityEngine
                     {
                         Step(c);
                     }
-                }
-            }
-        }
-
-        private static void RunInvokes()
-        {
-            foreach (MonoBehaviour mb in Behaviours())
-            {
-                if (mb.m_invokes.Count == 0)
-                {
-                    continue;
-                }
-                foreach (InvokeEntry e in mb.m_invokes.ToArray())
-                {
-                    if (Time.time + 1e-5f < e.time || !mb.m_invokes.Contains(e))
-                    {
-                        continue;
-                    }
-                    if (e.repeat > 0f)
-                    {
-                        e.time += e.repeat;
-                    }
-                    else
-                    {
-                        mb.m_invokes.Remove(e);
-                    }
-                    Call(mb, e.method);
                 }
             }
         }

@@ -11,7 +11,6 @@ namespace UnityEngine
         [NonSerialized] internal bool m_awoken;
         [NonSerialized] internal bool m_started;
         [NonSerialized] internal List<Coroutine> m_coroutines = new List<Coroutine>();
-        [NonSerialized] internal List<Host.InvokeEntry> m_invokes = new List<Host.InvokeEntry>();
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -62,7 +61,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour m_owner;
         internal string m_methodName;
-        internal IEnumerator m_root;
         internal readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
         internal object m_wait;
         internal float m_waitUntil;
