@@ -1,8 +1,9 @@
 /*
  * The start, scene 1, core part: the camera, the light, the world (floor, death plane, walls,
  * lava), the bottle, the managers that carry data (ZGameMgr with the trophy table, GameScene with
- * its HUD, GameModesController with the 25 modes), Level's tuning and the platform prefabs, the
- * main-menu room, the music, the privacy panel and the EventSystem.
+ * its HUD and tutorial, GameModesController with the 25 modes), Level's tuning and the platform
+ * prefabs, the aim line, the main-menu room, the music, the privacy panel, the EventSystem and the
+ * backdrops that follow the camera.
  */
 using System.Collections.Generic;
 using System.IO;
