@@ -2,7 +2,8 @@
  * The start, scene 1, the menus part: the home screen's logo and buttons, the mode-select list
  * (its 25 entries generated from a template), the settings screen with its music and sound
  * toggles, the credits screen, the corner button, the cheat panel, the legacy unlock screen (key
- * P) and the menu layout pieces GameScene swaps. Every screen that claims the corner button or freezes play starts inactive.
+ * P) and the menu layout pieces GameScene swaps. Every screen that claims the corner button or
+ * freezes play starts inactive.
  */
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,9 +1,9 @@
 /*
- * The start, scene 1, the rewards part: trophies, badges, the rewards button and the daily reward. It
- * builds the badge button and its trophy counter, the next-trophy panel, the popup with its five
- * windows (the badges window first), the trophy and badge animation with its coins, the pooled
- * bonus coins, ZRewardsMgr with its 17 offers and the rewards button, and the daily piggy bank
- * over the Bounds floor it breaks on.
+ * The start, scene 1, the rewards part: trophies, badges, the rewards button and the daily
+ * reward. It builds the badge button and its trophy counter, the next-trophy panel, the popup with
+ * its five windows (the badges window first), the trophy and badge animation with its coins, the
+ * pooled bonus coins, ZRewardsMgr with its 17 offers and the rewards button, and the daily piggy
+ * bank over the Bounds floor it breaks on.
  */
 using System.Collections.Generic;
 using System.Reflection;

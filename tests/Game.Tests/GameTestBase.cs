@@ -63,14 +63,15 @@ public abstract class GameTestBase : IDisposable
 		Host.Frame();
 	}
 
-	// The game scene, loaded with these prefs set while the splash shows.
+	// The game scene, loaded with these prefs set while the splash shows, and settled.
 	protected static void Start(params (string key, int value)[] p_prefs)
 	{
 		foreach ((string key, int value) in p_prefs)
 		{
 			PlayerPrefs.SetInt(key, value);
 		}
-		Wait(2.5f);
+		StartGame();
+		Wait(0.3f);
 	}
 
 	// The home screen, with the privacy policy accepted.

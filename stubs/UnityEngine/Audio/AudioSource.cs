@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.AudioSource (Unity engine): plays a clip for its length of game time
-// (a null clip plays for no time; a looping one, blank or not, until Stop). Audio ignores timeScale, as
-// on a device, so the time is the host's unscaled frame time. No sound is made.
+// (a null clip plays for no time; a looping one, blank or not, until Stop). Audio ignores
+// timeScale, as on a device, so the time is the host's unscaled frame time. No sound is made.
 using System;
 
 namespace UnityEngine
