@@ -104,7 +104,7 @@ public static class Program
 				{
 					if (t.isActiveAndEnabled)
 					{
-						Console.WriteLine(PathOf(t.transform) + ": " + t.text);
+						Console.WriteLine(PathOf(t.transform) + ": " + t.text + (t.color.a < 1f ? " (alpha " + t.color.a.ToString("0.00", CultureInfo.InvariantCulture) + ")" : ""));
 					}
 				}
 				break;

@@ -368,11 +368,13 @@ public static partial class GameStart
 		missIcon.time = 0.2f;
 		s_gameScene.m_objectMiss.SetActive(false);
 		s_gameScene.m_objectSuccess = UIObj("Success", s_canvas);
-		Comp<SpriteRenderer>("Glow", s_gameScene.m_objectSuccess.transform).gameObject.AddComponent<ZFlyAnimator>();
+		Comp<SpriteRenderer>("Glow", s_gameScene.m_objectSuccess.transform);
 		s_gameScene.m_objectSuccess.SetActive(false);
 		s_gameScene.m_objectTutorial = UIObj("Tutorial", s_canvas);
 		s_gameScene.m_objectTextTutorial = UIObj("TutorialText", s_gameScene.m_objectTutorial.transform);
-		Txt("Text", s_gameScene.m_objectTextTutorial.transform).text = "SWIPE UP TO FLIP";
+		Text tutorialText = Txt("Text", s_gameScene.m_objectTextTutorial.transform);
+		tutorialText.text = "SWIPE UP TO FLIP";
+		tutorialText.color = new Color(1f, 1f, 1f, 0f);
 		GameObject hand = Obj("TutorialHand", s_gameScene.m_objectTutorial.transform);
 		hand.AddComponent<SpriteRenderer>();
 		TutorialHandAnimator handAnim = hand.AddComponent<TutorialHandAnimator>();
@@ -381,6 +383,8 @@ public static partial class GameStart
 		hand.SetActive(false);
 		s_gameScene.m_scriptTutorialHand = handAnim;
 		s_gameScene.m_objectTutorial.SetActive(false);
+		// Added while hidden, so that its fade-in first runs when the game shows the text.
+		tutorialText.gameObject.AddComponent<ZFlyAnimator>();
 		s_gameScene.m_objectNoInternet = UIObj("NoInternet", s_canvas);
 		Txt("Text", s_gameScene.m_objectNoInternet.transform).text = "NO INTERNET CONNECTION";
 		s_gameScene.m_objectNoInternet.SetActive(false);

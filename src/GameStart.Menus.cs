@@ -118,7 +118,15 @@ public static partial class GameStart
 		Set(l_ctrl, "m_ScrollRect", l_scroll);
 		Set(l_ctrl, "m_ModeItemsRect", l_items);
 		Set(l_ctrl, "m_ModeNameTxt", Txt("ModeName", l_panel));
-		Set(l_ctrl, "m_ModeButtons", new ModeSelectBtnStruct[s_mode.Length]);
+		// One opaque colour set an entry, so that the entries' texts show.
+		ModeSelectBtnStruct[] l_colours = new ModeSelectBtnStruct[s_mode.Length];
+		for (int i = 0; i < l_colours.Length; i++)
+		{
+			object l_colour = new ModeSelectBtnStruct { m_InnerColor = Color.white, m_OuterColor = Color.white };
+			Set(l_colour, "m_BestColor", Color.white);
+			l_colours[i] = (ModeSelectBtnStruct)l_colour;
+		}
+		Set(l_ctrl, "m_ModeButtons", l_colours);
 
 		GameObject l_entry = UIObj("ModeEntry", l_select.transform);
 		ModeSelectButton l_button = l_entry.AddComponent<ModeSelectButton>();

@@ -297,4 +297,17 @@ public class MenusTests : GameTestBase
 		Assert.Equal(GAME_STATE.IDLE, Scene.m_eState);
 		NoErrors();
 	}
+
+	[Fact]
+	public void KeyJInPlayBringsInTheNextCityBackground()
+	{
+		StartGame();
+		Scene.Play();
+		Wait(0.5f);
+		Assert.Null(ParallaxBg.instance.m_nextCity);
+		Host.Key(KeyCode.J);
+		Host.Frame(FrameTime);
+		Assert.True(ParallaxBg.instance.m_nextCity.activeSelf);
+		NoErrors();
+	}
 }
