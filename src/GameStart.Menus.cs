@@ -118,12 +118,12 @@ public static partial class GameStart
 		Set(l_ctrl, "m_ScrollRect", l_scroll);
 		Set(l_ctrl, "m_ModeItemsRect", l_items);
 		Set(l_ctrl, "m_ModeNameTxt", Txt("ModeName", l_panel));
-		// One opaque colour set an entry, so that the entries' texts show.
+		// The same opaque colour set for every entry, so that the entries' texts show.
+		object l_colour = new ModeSelectBtnStruct { m_InnerColor = Color.white, m_OuterColor = Color.white };
+		Set(l_colour, "m_BestColor", Color.white);
 		ModeSelectBtnStruct[] l_colours = new ModeSelectBtnStruct[s_mode.Length];
 		for (int i = 0; i < l_colours.Length; i++)
 		{
-			object l_colour = new ModeSelectBtnStruct { m_InnerColor = Color.white, m_OuterColor = Color.white };
-			Set(l_colour, "m_BestColor", Color.white);
 			l_colours[i] = (ModeSelectBtnStruct)l_colour;
 		}
 		Set(l_ctrl, "m_ModeButtons", l_colours);
