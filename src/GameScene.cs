@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 using System.IO;
+using System.Globalization;
 using UnityEngine.Advertisements;
 using System.Linq;
 
@@ -279,12 +280,12 @@ public class GameScene : MonoBehaviour {
     public void CheckAndShowUpdateLog() {
         // UPDATE LOG
         if (!PlayerPrefs.HasKey ("UpdateVersion")) {
-            float _getVersion = float.Parse (Application.version);
+            float _getVersion = float.Parse (string.Join (".", Application.version.Split ('.').Take (2)), CultureInfo.InvariantCulture);
             PlayerPrefs.SetFloat ("UpdateVersion", _getVersion);
         }
         else {
             float _getSavedVersion = PlayerPrefs.GetFloat ("UpdateVersion");
-            float _getCurrentVersion = float.Parse (Application.version);
+            float _getCurrentVersion = float.Parse (string.Join (".", Application.version.Split ('.').Take (2)), CultureInfo.InvariantCulture);
             if (_getSavedVersion < (int)_getCurrentVersion) {
                 PlayerPrefs.SetFloat ("UpdateVersion", _getCurrentVersion);
                 InitiatePopUp (PopUps.ShowChangeLog);
@@ -1154,7 +1155,7 @@ public class GameScene : MonoBehaviour {
 
 	private void CheckAchievementStatus() {
 		// check one shot achievement
-		if (m_currentAttempts == 1) {
+		if (m_isMasterFlip) {
 			PlayerPrefs.SetInt("achievement_onetries", PlayerPrefs.GetInt("achievement_onetries") + 1);
 		} else {
 			PlayerPrefs.SetInt("achievement_onetries", 0);
@@ -1486,6 +1487,7 @@ public class GameScene : MonoBehaviour {
 		string screenShotName = "screenshot.png";
 		m_screenshotText = text;
 		m_screenshotPath = Application.persistentDataPath + "/" + screenShotName;
+		File.Delete (m_screenshotPath);
 		ScreenCapture.CaptureScreenshot (screenShotName);
 
 		StartCoroutine ("ScreenshotWriteCheck");
@@ -1526,7 +1528,7 @@ public class GameScene : MonoBehaviour {
 		AndroidJavaObject chooser = intentClass.CallStatic<AndroidJavaObject>("createChooser", intentObject, subject);
 		currentActivity.Call("startActivity", chooser);
 
-		return null;
+		yield break;
 	}
 
 	public void Share(string shareText, string imagePath, string url, string subject="") {

@@ -89,8 +89,11 @@ public class ModeSelectButton : MonoBehaviour
         Sprite _getTest = Resources.Load<Sprite>("ModeSheets/" + _getModes.m_gameModes[_getID].m_modeName.ToLower());
         Debug.Log("ModeSheets/" + _getModes.m_gameModes[_getID].m_modeName.ToLower());
 
-        m_ModeAnimObj.gameObject.SetActive(true);
-        m_ModeAnimObj.setFrame(_getTest);
+        if (!animationAssetExists && _getTest != null)
+        {
+            m_ModeAnimObj.gameObject.SetActive(true);
+            m_ModeAnimObj.setFrame(_getTest);
+        }
     }
 
     public void ModeButtonCallback()

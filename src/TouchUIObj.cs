@@ -11,7 +11,7 @@ public class TouchUIObj : MonoBehaviour
     {
         Vector2 outV2;
 
-        Vector3 v3mousepos = (Vector3)Camera.main.WorldToScreenPoint(Input.mousePosition);
+        Vector3 v3mousepos = Input.mousePosition;
 
         v3mousepos.x= v3mousepos.x;
         v3mousepos.y = v3mousepos.y;

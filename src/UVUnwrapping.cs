@@ -17,9 +17,9 @@ public class UVUnwrapping : MonoBehaviour
 
 	void Start ()
 	{
-		m_currentOffset = m_material.GetTextureOffset("_MainTex");
-		
 		m_material = GetComponent<Renderer>().material;
+		
+		m_currentOffset = m_material.GetTextureOffset("_MainTex");
 	}
 
     void Update()

@@ -59,14 +59,20 @@ public class CoreTests : GameTestBase
 	[Fact]
 	public void AMissShowsAMissWordCountsATryAndRetriesByItself()
 	{
-		StartGame();
+		// 99 deaths saved by earlier launches: this one makes 100 and unlocks the attempts
+		// achievement.
+		Start(("attempts", 99));
 		Game.Play();
 		Wait(0.5f);
-		ShortSwipe();
-		WaitFor(() => Game.m_objectMiss.activeSelf, 2f);
+		string l_miss = Logged(() =>
+		{
+			ShortSwipe();
+			WaitFor(() => Game.m_objectMiss.activeSelf, 2f);
+		});
 		Assert.Contains(Game.m_textMiss.text, new[] { "Miss!", "Woops!", "Oh no!", "No!", "Argh!", "Nooo!", "Ow!", "Too Bad!", "D'oh!", "Ouch!", "Aww!", "Almost!", "Bam!", "Pow!" });
 		Assert.Equal(1, PlayerPrefs.GetInt("Attempts0"));
-		Assert.Equal(1, PlayerPrefs.GetInt("attempts"));
+		Assert.Equal(100, PlayerPrefs.GetInt("attempts"));
+		Assert.Contains("PlayGames: achievement ACHIEVEMENT_ID_01", l_miss);
 		Wait(2f);
 		Assert.Equal(GAME_STATE.IDLE, Game.m_eState);
 		Assert.False(Game.m_objectMiss.activeSelf);

@@ -1,6 +1,7 @@
 // Menus and screens (issue 12): mode select, the corner button, settings, credits, popups, the back
 // key, the update log, the cheats, the debug keys and the legacy unlock screen, each driven through
 // the start's scene as a player (or the phone) would.
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -32,11 +33,24 @@ public class MenusTests : GameTestBase
 	[Fact]
 	public void ModeSelectPicksAModeByItsEntryAndClosesHome()
 	{
+		// A three-frame icon sheet for Zen, read when the entries are made; the entry shows its
+		// middle frame.
+		Sprite[] l_frames = new Sprite[3];
+		for (int i = 0; i < 3; i++)
+		{
+			l_frames[i] = Resources.Load<Sprite>("Art/zenFrame" + i);
+			Resources.Register("ModeSheets/zen/" + i, l_frames[i]);
+		}
 		Home();
+		for (int i = 0; i < 3; i++)
+		{
+			Resources.Register("ModeSheets/zen/" + i, null);
+		}
 		Scene.ShowModeSelect();
 		Wait(0.5f);
 		Assert.Equal(GAME_STATE.MODE_SELECT, Scene.m_eState);
 		Assert.Equal(25, Scene.m_ModeSelectController.GetComponentsInChildren<ModeSelectButton>().Length);
+		Assert.Same(l_frames[1], Find<ModeSelectButton>("Zen").transform.Find("Icon").GetComponent<UnityEngine.UI.Image>().sprite);
 
 		Find<ModeSelectButton>("Zen").ModeButtonCallback();
 		Wait(0.5f);
@@ -236,6 +250,25 @@ public class MenusTests : GameTestBase
 		Assert.True(Scene.PopupObject.m_PopupWindows[(int)PopUps.ShowChangeLog].activeSelf);
 		Assert.Equal(1f, PlayerPrefs.GetFloat("UpdateVersion"));
 		Assert.Equal(1f, Time.timeScale);
+		NoErrors();
+	}
+
+	[Fact]
+	public void UpdateLogReadsTheVersionAlikeInACommaDecimalLocale()
+	{
+		CultureInfo l_culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			PlayerPrefs.SetFloat("UpdateVersion", 1f);
+			Home();
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = l_culture;
+		}
+		Assert.False(Scene.PopupObject.m_PopupWindows[(int)PopUps.ShowChangeLog].activeSelf);
+		Assert.Equal(1f, PlayerPrefs.GetFloat("UpdateVersion"));
 		NoErrors();
 	}
 
