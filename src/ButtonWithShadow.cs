@@ -23,6 +23,11 @@ public class ButtonWithShadow : MonoBehaviour
 		m_ImageComponent.material = m_buttonMat;
     }
 
+    private void OnDestroy ()
+    {
+		Destroy(m_buttonMat);
+    }
+
     private bool detectIfHold
     {
         get

@@ -18,7 +18,7 @@ public class CoinParticle : MonoBehaviour
     public void MoveCoin(float p_speed = 1.3f, bool _isReward = false)
     {
         m_TrailRenderer.Clear();
-        Vector3 p_camPos = Camera.main.ScreenToWorldPoint(new Vector3(0, 0));
+        Vector3 p_camPos = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width / 4.5f, Screen.height / 5));
 
         m_TrailRenderer.enabled = true;
         LeanTween.scale(gameObject, Vector3.zero, p_speed).setLoopPingPong().setLoopCount(2).setEase(LeanTweenType.easeInOutSine);
@@ -29,7 +29,7 @@ public class CoinParticle : MonoBehaviour
             return;
         }
 
-        LeanTween.move(gameObject,new Vector3(p_camPos.x + Screen.width / 4.5f, p_camPos.y + Screen.height / 5, p_camPos.z), p_speed * 1.25f).setEase(LeanTweenType.easeInQuart).setOnComplete(DisableCoin);
+        LeanTween.move(gameObject,p_camPos, p_speed * 1.25f).setEase(LeanTweenType.easeInQuart).setOnComplete(DisableCoin);
 
         return;
     }

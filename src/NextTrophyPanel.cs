@@ -58,6 +58,7 @@ public class NextTrophyPanel : MonoBehaviour {
     public void UpdateTrophyTween(bool _gotTrophy = false)
     {
         RefreshTrophyStatus();
+        if (!gameObject.activeInHierarchy) return;
 
         m_gotTrophy = _gotTrophy;
         StopCoroutine("UpdateTrophySequence");
