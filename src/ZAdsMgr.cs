@@ -60,12 +60,11 @@ public class ZAdsMgr : ZSingleton<ZAdsMgr>
     }
 
     /// <summary>
-    /// The dialog result is not read, so every way of closing it plays the rewarded video when
-    /// Unity Ads reports it ready.
+    /// Only a yes plays the rewarded video, and only when Unity Ads reports it ready.
     /// </summary>
     private void OnRatePopUpClose(MNDialogResult result)
     {
-        if (Advertisement.IsReady())
+        if (result == MNDialogResult.YES && Advertisement.IsReady())
         {
             Advertisement.Show("rewardedVideo");
         }
@@ -100,6 +99,8 @@ public class ZAdsMgr : ZSingleton<ZAdsMgr>
         // with a default request.
         string adUnitId = ZGameMgr.instance.BANNER_URL_ANDROID;
 
+        if (bannerView != null)
+            bannerView.Destroy();
         bannerView = new BannerView(adUnitId, AdSize.SmartBanner, AdPosition.Bottom);
         
 

@@ -86,6 +86,7 @@ public class ZAudioMgr : ZSingleton<ZAudioMgr>
     public void PlaySFX(AudioClip clip, bool looping, float pitch = 1.0f)
     {
         AudioSource myAudioSource = GetAvailableAudioSource();
+        if (!myAudioSource) return;
 
         myAudioSource.pitch = pitch;
         myAudioSource.loop = looping;
@@ -102,8 +103,10 @@ public class ZAudioMgr : ZSingleton<ZAudioMgr>
         if (!isSoundsOn) return;
 
         AudioSource myAudioSource = GetAvailableAudioSource();
+        if (!myAudioSource) return;
 
         myAudioSource.pitch = p_pitch;
+        myAudioSource.loop = false;
         myAudioSource.clip = clip;
 
         myAudioSource.Play();
@@ -117,6 +120,7 @@ public class ZAudioMgr : ZSingleton<ZAudioMgr>
         if (!isSoundsOn) return;
 
         AudioSource myAudioSource = GetAvailableAudioSource();
+        if (!myAudioSource) return;
 
         // Reset because a reused source may still carry an earlier custom pitch.
         myAudioSource.pitch = 1.0f;
@@ -133,6 +137,7 @@ public class ZAudioMgr : ZSingleton<ZAudioMgr>
         if (!isSoundsOn) return;
 
         AudioSource myAudioSource = GetAvailableAudioSource();
+        if (!myAudioSource) return;
 
         myAudioSource.pitch = 1.0f;
         myAudioSource.loop = looping;
@@ -151,8 +156,7 @@ public class ZAudioMgr : ZSingleton<ZAudioMgr>
 
         AudioSource myAudioSource = GetAvailableAudioSource();
 
-        // The only overload that checks for a free source, so with all 16 busy the sound is simply
-        // dropped.
+        // With all 16 sources busy the sound is simply dropped, as in the other overloads.
         if (myAudioSource)
         {
             myAudioSource.pitch = 1.0f;
@@ -172,6 +176,7 @@ public class ZAudioMgr : ZSingleton<ZAudioMgr>
         if (!isSoundsOn) return;
 
         AudioSource myAudioSource = GetAvailableAudioSource();
+        if (!myAudioSource) return;
 
         myAudioSource.pitch = pitch;
         myAudioSource.loop = false;

@@ -37,6 +37,11 @@ public class ZCameraMgr : MonoBehaviour
                 OriginalRot.z + Random.Range(-ShakeIntensity, ShakeIntensity) * .2f,
                 OriginalRot.w + Random.Range(-ShakeIntensity, ShakeIntensity) * .2f);
             ShakeIntensity -= ShakeDecay;
+            if (ShakeIntensity <= 0)
+            {
+                transform.position = OriginalPos;
+                transform.rotation = OriginalRot;
+            }
         }
         else
         {

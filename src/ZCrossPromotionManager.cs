@@ -157,7 +157,7 @@ public class ZCrossPromotionManager : ZSingleton<ZCrossPromotionManager> {
 		
 		while(m_CanvasGroup.alpha != _ToAlpha) {
 			yield return new WaitForEndOfFrame();
-			m_CanvasGroup.alpha = Mathf.MoveTowards(m_CanvasGroup.alpha, _ToAlpha, (m_isUnscaledDeltatime ? Time.unscaledDeltaTime : Time.deltaTime) * 2.0f);
+			m_CanvasGroup.alpha = Mathf.MoveTowards(m_CanvasGroup.alpha, _ToAlpha, (m_isUnscaledDeltatime || m_ZeroTimeScaleIfShow ? Time.unscaledDeltaTime : Time.deltaTime) * 2.0f);
 		}
 
 		if(!_ToShow)

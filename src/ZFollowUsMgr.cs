@@ -90,6 +90,7 @@ public class ZFollowUsMgr : ZSingleton<ZFollowUsMgr>
 		UnityEngine.Debug.Log("ShareScreenshotWithText");
 		m_screenshotText = text;
 		m_screenshotPath = Application.persistentDataPath + "/" + ScreenshotName;
+		File.Delete(m_screenshotPath);
 		ScreenCapture.CaptureScreenshot(ScreenshotName);
 		StartCoroutine("ScreenshotWriteCheck");
 	}

@@ -63,6 +63,6 @@ public class ZHeartbeatAnim : MonoBehaviour
 
 	void Wait()
 	{
-		LeanTween.delayedCall(timeHeartbeat, Heartbeat);
+		LeanTween.delayedCall(gameObject, timeHeartbeat, Heartbeat);
 	}
 }

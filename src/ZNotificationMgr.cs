@@ -49,7 +49,7 @@ public class ZNotificationMgr : ZSingleton<ZNotificationMgr>
         AndroidJavaClass up = new AndroidJavaClass(fullClassName);
         if (up != null)
         {
-            up.CallStatic("SetNotification", id, delay * 10000, title, message, message,
+            up.CallStatic("SetNotification", id, delay * 60000, title, message, message,
                     (sound == true) ? 1 : 0, (vibrate == true) ? 1 : 0,
                     (lights == true) ? 1 : 0, bigIcon, "notify_icon_small",
                     bgColor.r * 65536 + bgColor.g * 256 + bgColor.b, (int)executeMode,

@@ -34,6 +34,7 @@ public class ZObjectMgr : ZSingleton<ZObjectMgr>
         if (loadedPrefab == null)
         {
             Debug.LogError(" ObjectMgr : Error Instantiating Prefab, pls fix your prefab object > Name : " + prefabName);
+            return;
         }
 
         for (int i = 0; i < capacity; i++)
@@ -147,7 +148,6 @@ public class ZObjectMgr : ZSingleton<ZObjectMgr>
 
         obj.transform.localPosition = position;
         obj.gameObject.SetActive(true);
-        objList.Add(obj);
         return obj;
     }
     public GameObject Spawn3D(string prefabname, Vector3 position)
@@ -216,7 +216,7 @@ public class ZObjectMgr : ZSingleton<ZObjectMgr>
     public GameObject ChangeParent(string prefabname, string objParentName, bool isEnabled = false)
     {
         GameObject objParent = GameObject.Find(objParentName);
-        if (objectContainer[prefabname] == null)
+        if (!objectContainer.ContainsKey(prefabname))
         {
             Debug.LogWarning("Prefab Missing , Please add object to list via AddObject, Name : " + prefabname);
         }

@@ -376,7 +376,7 @@ public class ZRewardsMgr: MonoBehaviour {
 
    private void AnimateButton(){
       LeanTween.cancel(m_objectButtons);
-      m_objectButtons.transform.localScale = Vector2.one;
+      m_objectButtons.transform.localScale = Vector3.one;
 
       LeanTween.scale(m_objectButtons,m_objectButtons.transform.localScale + new Vector3(0.2f,0.2f,0.2f), 0.2f).setLoopCount(2).setLoopPingPong().setEase(LeanTweenType.easeInOutCubic);
    }
@@ -544,7 +544,7 @@ public class ZRewardsMgr: MonoBehaviour {
    }
 
    void OnApplicationFocus(bool focusStatus){
-      if(!m_startInterrupt) return;
+      if(!m_startInterrupt || !focusStatus) return;
 
 
 

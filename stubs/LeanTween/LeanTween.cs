@@ -120,6 +120,11 @@ public class LeanTween : MonoBehaviour
         return Add(null, delayTime, null, null).setOnComplete(callback);
     }
 
+    public static LTDescr delayedCall(GameObject gameObject, float delayTime, Action callback)
+    {
+        return Add(gameObject, delayTime, null, null).setOnComplete(callback);
+    }
+
     // Stops every tween of the object without calling its onComplete.
     public static void cancel(GameObject gameObject)
     {

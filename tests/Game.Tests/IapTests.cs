@@ -205,6 +205,21 @@ public class IapTests : GameTestBase
 	}
 
 	[Fact]
+	public void TheSupportPopupAnsweredNoPlaysNoVideo()
+	{
+		Home();
+		Host.DialogAnswer = "No";
+		string l_log = Logged(() =>
+		{
+			ZAdsMgr.Instance.ShowAdPopup();
+			Wait(1f);
+		});
+		Assert.Contains("answered No", l_log);
+		Assert.DoesNotContain("rewardedVideo shown", l_log);
+		NoErrors();
+	}
+
+	[Fact]
 	public void SignInThenScoresAndAchievementsArePostedAndTheirBoardsOpen()
 	{
 		string l_start = Logged(Home);
@@ -257,7 +272,7 @@ public class IapTests : GameTestBase
 			Host.Frame();
 		});
 		Assert.Equal(7, l_paused.Split("UnityNotificationManager.SetNotification(").Length - 1);
-		Assert.Contains("SetNotification(1, 1200000, ", l_paused);
+		Assert.Contains("SetNotification(1, 7200000, Flippy Bottle Extreme!, " + ZGameMgr.instance.INSTANT_NOTIFICATION_MESSAGE, l_paused);
 		Assert.DoesNotContain("CancelNotification", l_paused);
 		string l_resumed = Logged(() =>
 		{

@@ -130,6 +130,30 @@ public class MenusTests : GameTestBase
 	}
 
 	[Fact]
+	public void EffectsAreDroppedWhileEverySourceLoopsAndAStoppedLoopDoesNotLoopAgain()
+	{
+		Home();
+		AudioSource[] l_sources = ZAudioMgr.Instance.GetComponents<AudioSource>();
+		AudioClip l_loop = Resources.Load<AudioClip>("Art/menusTestLoop");
+		for (int i = 0; i < l_sources.Length; i++)
+		{
+			ZAudioMgr.Instance.PlaySFX(l_loop, true);
+		}
+		ZAudioMgr.Instance.PlaySFX(l_loop, true);
+		ZAudioMgr.Instance.PlaySFX(l_loop, true, 1.5f);
+		ZAudioMgr.Instance.PlaySFX(l_loop, 1.5f);
+		Scene.menuButtonCallback(2);
+		Assert.True(Find<IapController>().gameObject.activeSelf);
+		Find<IapController>().ButtonCallback(0);
+
+		ZAudioMgr.Instance.StopSFX(l_loop);
+		ZAudioMgr.Instance.PlaySFX(Resources.Load<AudioClip>("Art/menusTestEffect"), 0.5f, 1f);
+		Wait(0.1f);
+		Assert.DoesNotContain(l_sources, s => s.isPlaying);
+		NoErrors();
+	}
+
+	[Fact]
 	public void SettingsFaqAndPrivacyLink()
 	{
 		Home();

@@ -1,5 +1,7 @@
 // Modes 1 to 12 through the start's scene: each mode's own rule, then the branches those rules
 // rest on (Endless's trophy at the fall, Free's remembered spot, Challenge's last try).
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -78,6 +80,10 @@ public class ModesTests1 : GameTestBase
 		Assert.Same(l_target, Game.m_currentPlatform);
 		Assert.Equal(2, Game.m_targetPlatform.GetComponent<PlatformObject>().currentNumber);
 		Assert.True(Game.m_targetPlatform.transform.position.x > l_target.transform.position.x + 7f);
+		foreach (List<GameObject> l_pool in ZObjectMgr.Instance.objectContainer.Values)
+		{
+			Assert.Equal(l_pool.Count, l_pool.Distinct().Count());
+		}
 		NoErrors();
 	}
 
