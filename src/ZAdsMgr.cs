@@ -30,8 +30,8 @@ public class ZAdsMgr : ZSingleton<ZAdsMgr>
     InterstitialAd interstitial;
 
     /// <summary>
-    /// True from the moment a load is started until the ad is shown, so repeated requests do not
-    /// reload.
+    /// True from the moment a load is started until the ad is shown or its load fails, so repeated
+    /// requests do not reload.
     /// </summary>
     private bool isInterstitialRequest;
     private bool m_isCrossPromotionAvailable; 
@@ -141,6 +141,7 @@ public class ZAdsMgr : ZSingleton<ZAdsMgr>
        
         #region Interstitial
         interstitial = new InterstitialAd(adUnitId);
+        interstitial.OnAdFailedToLoad += HandleInterstitialFailedToLoad;
 
 
 
@@ -158,6 +159,11 @@ public class ZAdsMgr : ZSingleton<ZAdsMgr>
 
         isInterstitialRequest = true;
 
+    }
+
+    private void HandleInterstitialFailedToLoad(object sender, AdFailedToLoadEventArgs args)
+    {
+        isInterstitialRequest = false;
     }
 
     #region AD CONTROL

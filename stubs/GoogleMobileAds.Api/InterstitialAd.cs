@@ -1,4 +1,5 @@
-// Stand-in for GoogleMobileAds.Api.InterstitialAd (Google Mobile Ads SDK): always loaded; Show logs the ad and logs it closed on the next frame.
+// Stand-in for GoogleMobileAds.Api.InterstitialAd (Google Mobile Ads SDK): always loaded (so OnAdFailedToLoad never fires); Show logs the ad and logs it closed on the next frame.
+using System;
 using UnityEngine;
 
 namespace GoogleMobileAds.Api
@@ -6,6 +7,8 @@ namespace GoogleMobileAds.Api
     public class InterstitialAd
     {
         private readonly string m_adUnitId;
+
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
         public InterstitialAd(string adUnitId)
         {
@@ -27,5 +30,9 @@ namespace GoogleMobileAds.Api
             Host.Log("Ads: interstitial " + m_adUnitId + " shown");
             Host.NextFrame(() => Host.Log("Ads: interstitial " + m_adUnitId + " closed"));
         }
+    }
+
+    public class AdFailedToLoadEventArgs : EventArgs
+    {
     }
 }
