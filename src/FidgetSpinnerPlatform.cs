@@ -114,6 +114,7 @@ public class FidgetSpinnerPlatform : MonoBehaviour
         if (p_isMoveVertical == false)
         {
             m_rotationSpeed = m_normalSpeed;
+            m_isMoveVertical = false;
             LeanTween.cancel(gameObject);
             BottleLanded("Shelf1");
             return;

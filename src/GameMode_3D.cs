@@ -68,8 +68,8 @@ public class GameMode_3D : GameMode {
             _clone1.transform.localPosition = new Vector3(m_parallaxOffset,0,0);
             _clone2.transform.localPosition = new Vector3(-m_parallaxOffset, 0, 0);
             m_parallaxNormalXpos = m_parallaxObj.transform.position.x;
-            setObjEnabled(m_HighEndLights, !GameScene.instance.m_isHighEnd);
-            setObjEnabled(m_LowEndLights, GameScene.instance.m_isHighEnd);
+            setObjEnabled(m_HighEndLights, GameScene.instance.m_isHighEnd);
+            setObjEnabled(m_LowEndLights, !GameScene.instance.m_isHighEnd);
             m_isInit = true;
         }
 
@@ -111,6 +111,7 @@ public class GameMode_3D : GameMode {
         Vector3 _getPos = m_EndWallOffset;
         _getPos.y = Camera.main.transform.position.y - _getPos.y;
         _getPos.z = Camera.main.transform.position.z - _getPos.z;
+        m_EndWallTransform.position = _getPos;
     }
 
     private void LateUpdate()

@@ -86,7 +86,7 @@ public class GameMode_Target : GameMode {
     {
         didInitLevel = true;
         Camera.main.transform.localPosition = new Vector3(11,2,-38);
-        Camera.main.transform.localEulerAngles = new Vector3(50,0,0);
+        Camera.main.transform.localEulerAngles = new Vector3(10,10,0);
         Physics.gravity = new Vector3(0,-9.8f,0);
         m_directionalLight.intensity = 0.8f;
         m_objGun.ResetGunPos();

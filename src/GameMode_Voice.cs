@@ -61,6 +61,7 @@ public class GameMode_Voice : GameMode
 
     bool m_ForceStopMove = false;
     bool m_isInit = false, m_micInit = false;
+    string m_microphoneDevice;
 
     List<Transform> m_voiceMode_Hurdles = new List<Transform>();
 
@@ -158,6 +159,12 @@ public class GameMode_Voice : GameMode
 
     public override void Gamescene_Update()
     {
+        // Playback starts only after recording has written its first samples.
+        if (m_micInit && !m_MicrophoneSource.isPlaying && Microphone.GetPosition(m_microphoneDevice) > 0)
+        {
+            m_MicrophoneSource.Play();
+        }
+
         if (GameScene.instance.bottleDead)
             return;
 
@@ -456,9 +463,8 @@ public class GameMode_Voice : GameMode
             // m_MicrophoneSource is what lets GetOutputData sample the voice.
             m_MicrophoneSource.clip = Microphone.Start(_microphoneToUse, true, 1, 22150);
             iPhoneSpeaker.ForceToSpeaker();
-            // Playback starts only after recording has written its first samples.
-            while (!(Microphone.GetPosition(_microphoneToUse) > 0)) { }
-            m_MicrophoneSource.Play();
+            // Gamescene_Update starts playback once recording has begun.
+            m_microphoneDevice = _microphoneToUse;
             m_micInit = true;
         }
         catch

@@ -12,7 +12,7 @@ public class GameMode_Zen : GameMode {
 	{
 		GameMode_Level levelMode = (GameMode_Level)ZSingleton<GameModesController>.Instance.m_gameModes[0];
 		int camIndex = GameScene.instance.GetCameraLevel;
-		if (camIndex >= 0) {
+		if (camIndex < 0) {
 			camIndex = 0;
 		}
 

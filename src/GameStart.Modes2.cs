@@ -397,8 +397,9 @@ public static partial class GameStart
 	// quarter of the screen reaches the next platform; its trail, the trigger around its
 	// middle that fails a landing on its side, and the box under it that checks what it stands
 	// on), the platform with its five kinds (boxes on the "Overlapping" layer, the top 0.5 above
-	// the platform's origin), the backdrop, the camera's field of view by score step, and the
-	// levels (x: depth offset, y: gap to the next platform; the kind).
+	// the platform's origin), the backdrop, the end wall that follows the camera, the camera's
+	// field of view by score step, and the levels (x: depth offset, y: gap to the next platform;
+	// the kind).
 	static void Modes2ThreeD(GameMode_3D threeD)
 	{
 		GameObject l_platformObj = Obj("Platform3D", threeD.transform);
@@ -451,6 +452,7 @@ public static partial class GameStart
 		l_parallax.transform.position = new Vector3(0f, 10f, 60f);
 		Set(threeD, "m_parallaxObj", l_parallax);
 		Set(threeD, "m_parallaxOffset", 80f);
+		Set(threeD, "m_EndWallTransform", Obj("EndWall", threeD.transform).transform);
 		Set(threeD, "m_perspectiveSizes", new float[] { 60f, 65f, 70f, 75f });
 		Set(threeD, "m_LowEndLights", new GameObject[] { Comp<Light>("LowEndLight", threeD.transform).gameObject });
 		Set(threeD, "m_HighEndLights", new GameObject[] { Comp<Light>("HighEndLight", threeD.transform).gameObject });

@@ -10,6 +10,11 @@ public class SingleCoinGroup : ZSingleton<SingleCoinGroup>
     public void ShowCoin(Vector3 pos)
     {
         int index = m_listOfCoins.FindIndex((CoinParticle _c) => !_c.gameObject.activeInHierarchy);
+        if (index < 0)
+        {
+            m_listOfCoins.Add(Instantiate(m_listOfCoins[0], m_listOfCoins[0].transform.parent, false));
+            index = m_listOfCoins.Count - 1;
+        }
 
         var coin = m_listOfCoins[index];
 

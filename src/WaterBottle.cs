@@ -266,7 +266,7 @@ public class WaterBottle : MonoBehaviour {
                         Land();
                 }
 
-                if ( GameScene.instance.GetMode() == 0  && GameScene.instance.GetMode() == 20 && m_RigidBody2D.angularVelocity > -0.5f && m_RigidBody2D.angularVelocity < 0.5f && Vector3.Angle(transform.right, Vector3.right) > 35f){
+                if ( ( GameScene.instance.GetMode() == 0 || GameScene.instance.GetMode() == 20 ) && m_RigidBody2D.angularVelocity > -0.5f && m_RigidBody2D.angularVelocity < 0.5f && Vector3.Angle(transform.right, Vector3.right) > 35f){
                     isFlipped = 3;
                     GameScene.instance.Die();
                 }
@@ -287,7 +287,7 @@ public class WaterBottle : MonoBehaviour {
             }
         } else if ( GameScene.instance.GetCurrentMode() == 14) {
 
-            if ( isNearLava() ) {
+            if ( !GameScene.instance.bottleDead && isNearLava() ) {
                 GameScene.instance.Die();
                 isFlipped = 3;
                 LeanTween.moveLocalY( gameObject, transform.localPosition.y-2f, 0.5f );

@@ -170,8 +170,8 @@ public class CoreTests : GameTestBase
 		Game.Play();
 		Wait(0.5f);
 		Light[] l_lights = Host.All<Light>().Where(l => l.name.EndsWith("EndLight")).ToArray();
-		Assert.True(l_lights.Single(l => l.name == "HighEndLight").gameObject.activeSelf);
-		Assert.False(l_lights.Single(l => l.name == "LowEndLight").gameObject.activeSelf);
+		Assert.False(l_lights.Single(l => l.name == "HighEndLight").gameObject.activeSelf);
+		Assert.True(l_lights.Single(l => l.name == "LowEndLight").gameObject.activeSelf);
 		NoErrors();
 	}
 }

@@ -101,6 +101,16 @@ public class ModesTests1 : GameTestBase
 	}
 
 	[Fact]
+	public void ZenFromLevelTwentyRaisesTheCameraAsLevelModeDoes()
+	{
+		PlayerPrefs.SetInt("BestZen", 20);
+		PlayMode(GameModes.Zen);
+		Assert.Equal(20, Game.currentLevel);
+		Assert.Equal(Mode<GameMode_Level>(GameModes.Level).m_cameraHeights[1], Camera.main.transform.localPosition.y);
+		NoErrors();
+	}
+
+	[Fact]
 	public void SpaceFlipsUnderLowerGravity()
 	{
 		PlayMode(GameModes.Space);

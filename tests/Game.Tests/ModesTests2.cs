@@ -111,6 +111,10 @@ public class ModesTests2 : GameTestBase
 		Died(20f);
 		Assert.True(Bottle.isNearLava());
 		Assert.True(Camera.main.transform.position.y > l_cameraY);
+		// The bottle sinks 2 into the lava once, not again on every frame.
+		float l_deathY = Bottle.transform.position.y;
+		Wait(0.9f);
+		Assert.True(Bottle.transform.position.y >= l_deathY - 2.01f);
 		NoErrors();
 	}
 
@@ -123,12 +127,7 @@ public class ModesTests2 : GameTestBase
 		GameObject l_shelf = l_spinner.targetPlatform;
 		Assert.NotEqual("Shelf1", l_shelf.name);
 
-		// As the spinner turns, wait until the target shelf is well to one side, then aim where it
-		// will be a second later.
-		WaitFor(() => Math.Abs(SpawnPoint(l_shelf).x - Bottle.transform.position.x) > 5f, 10f);
-		Vector3 l_spot = SpawnPoint(l_shelf);
-		Host.Frame();
-		FlickTo(SpawnPoint(l_shelf) + (SpawnPoint(l_shelf) - l_spot) * 60f, 1f);
+		FidgetFlick(l_shelf);
 		WaitFor(() => Game.currentScore == 1, 3f);
 		Assert.Equal(l_shelf.transform, Bottle.transform.parent);
 		Assert.Equal("Die", l_shelf.tag);
@@ -136,6 +135,38 @@ public class ModesTests2 : GameTestBase
 		Vector3 l_before = Bottle.transform.position;
 		Wait(1f);
 		Assert.NotEqual(l_before, Bottle.transform.position);
+		NoErrors();
+	}
+
+	// As the spinner turns, wait until the target shelf is well to one side, then aim where it
+	// will be a second later.
+	static void FidgetFlick(GameObject p_shelf)
+	{
+		WaitFor(() => Math.Abs(SpawnPoint(p_shelf).x - Bottle.transform.position.x) > 5f, 10f);
+		Vector3 l_spot = SpawnPoint(p_shelf);
+		Host.Frame();
+		FlickTo(SpawnPoint(p_shelf) + (SpawnPoint(p_shelf) - l_spot) * 60f, 1f);
+	}
+
+	[Fact]
+	public void FidgetSpinnerBobsFromScoreTenAgainAfterARestart()
+	{
+		FidgetSpinnerPlatform l_spinner = Enter<GameMode_Fidget>(GameModes.Fidget).m_fidgetController;
+		for (int i = 0; i < 2; i++)
+		{
+			// A run that has reached 10: from there each landing keeps the spinner bobbing.
+			Game.currentScore = 10;
+			FidgetFlick(l_spinner.targetPlatform);
+			WaitFor(() => Game.currentScore == 11, 3f);
+			Assert.True(LeanTween.isTweening(l_spinner.gameObject));
+
+			// A flick straight up misses; after the trophies the new run stops the bob.
+			Wait(1f);
+			Swipe(540, 500, 540, 700);
+			Died(4f);
+			WaitFor(() => !Game.m_objectMiss.activeSelf, 8f);
+			Assert.False(LeanTween.isTweening(l_spinner.gameObject));
+		}
 		NoErrors();
 	}
 
@@ -371,6 +402,11 @@ public class ModesTests2 : GameTestBase
 		WaitFor(() => Game.currentScore == 2, 3f);
 		Assert.Equal(0, l_bottle.m_isFlipped);
 		Assert.True(Vector3.Angle(l_bottle.transform.up, Vector3.up) < 1f);
+		// The end wall keeps level with the camera as it moves on to the next platform.
+		Wait(1f);
+		Transform l_wall = Field<Transform>(l_mode, "m_EndWallTransform");
+		Assert.Equal(Camera.main.transform.position.y, l_wall.position.y, 3);
+		Assert.Equal(Camera.main.transform.position.z, l_wall.position.z, 3);
 
 		Swipe(540, 300, 540, 450);
 		Died(3f);

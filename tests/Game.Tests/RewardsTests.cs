@@ -84,6 +84,17 @@ public class RewardsTests : GameTestBase
 		Assert.Equal(1, PlayerPrefs.GetInt("Hit"));
 		Wait(1.5f);
 		Assert.Equal("1/50", Game.m_textHit.text);
+
+		// Six more in quick succession, more than the coins in flight at once: each pays.
+		for (int i = 0; i < 6; i++)
+		{
+			Game.m_objectCoin.transform.position = WaterBottle.Instance.transform.position;
+			Game.m_objectCoin.SetActive(true);
+			Wait(0.05f);
+		}
+		Assert.Equal(7, PlayerPrefs.GetInt("Hit"));
+		Wait(1.5f);
+		Assert.Equal("7/50", Game.m_textHit.text);
 		NoErrors();
 	}
 

@@ -2,7 +2,7 @@
 // host sets (Host.MicLevel): every sample written is +level or -level in turn (a square wave, so
 // its loudness is the level). The write position advances with the host's unscaled frame time;
 // the first sample is written as recording starts, so GetPosition is > 0 at once (the game
-// busy-waits on it within one frame).
+// starts playback once it is).
 namespace UnityEngine
 {
     public static class Microphone
