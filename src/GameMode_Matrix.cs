@@ -251,7 +251,7 @@ public class GameMode_Matrix : GameMode
 
         bottleXPos += newDistance;
 
-        curPlatformID = curPlatformID + GameScene.instance.GetScore + 1;
+        curPlatformID = GameScene.instance.GetScore + 1;
 
         if (currentPlatform != null)
         {

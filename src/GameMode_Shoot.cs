@@ -72,7 +72,7 @@ public class GameMode_Shoot : GameMode
     public void CreateDuckDeadObj(Vector3 _getPos)
     {
         var m_getDeadObj = ZSingleton<ZObjectMgr>.Instance.SpawnRegisteredObject(m_DuckDeadObj.name, _getPos);
-        m_getDeadObj.GetComponent<shootDeadObj>().catchXScale(m_DuckDeadObj.transform.localScale.x);
+        m_getDeadObj.GetComponent<shootDeadObj>().catchXScale(m_DuckBodyObj.transform.localScale.x);
 
         m_HitFx.transform.position = _getPos;
         m_HitFx.gameObject.SetActive(true);

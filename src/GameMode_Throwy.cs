@@ -67,7 +67,8 @@ public class GameMode_Throwy : GameMode {
         SetPlatformPos();
         if(!m_isInit){
             GameScene.instance.m_newTutorialPanels[2].SetActive(true);
-            m_isInit = false;
+            // A mode-select preview does not count: the panel shows again at the first play.
+            m_isInit = m_getGameScene.m_eState != GAME_STATE.MODE_SELECT;
         }
         base.Gamescene_SetupLevel();
     }

@@ -234,6 +234,7 @@ public static partial class GameStart
 		smoke.SetActive(false);
 
 		s_bottle.m_objTrails = Obj("Trails", go.transform);
+		s_bottle.m_objTrails.SetActive(false);
 		s_bottle.m_objectSmokeParticle = smoke;
 		s_bottle.m_objectDustParticle = dust;
 		s_bottle.m_objectDie = s_cameraLava.m_floorObject;

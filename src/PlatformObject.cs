@@ -19,8 +19,9 @@ public class PlatformObject : MonoBehaviour
 			m_Collider = GetComponent<BoxCollider2D>();
 			m_isInit = true;
 		}
-		if(m_Collider.OverlapCollider(m_ContactFilter, m_ColliderHits) > 0){
-			for(int i = 0; i < m_ColliderHits.Length; i++){
+		int l_hitCount = m_Collider.OverlapCollider(m_ContactFilter, m_ColliderHits);
+		if(l_hitCount > 0){
+			for(int i = 0; i < l_hitCount; i++){
 				if(m_ColliderHits[i] == null)
 					continue;
 				if(m_ColliderHits[i].tag != "Die")
@@ -28,6 +29,7 @@ public class PlatformObject : MonoBehaviour
 					Vector3 _setPos = transform.position;
 					_setPos.x += Random.Range(5f,15f);
 					transform.position = _setPos;
+					break;
 				}
 			}
 		}

@@ -121,7 +121,7 @@ public class ShooterObjScript : MonoBehaviour
         transform.localPosition = _setPos;
 
         // A ping-pong with two repeats lifts the shooter and brings it back.
-        LeanTween.moveLocalY(gameObject, transform.position.y + 30f, 0.5f).setRepeat(2).setLoopPingPong().setEase(LeanTweenType.easeInOutQuad);
+        LeanTween.moveLocalY(gameObject, transform.localPosition.y + 30f, 0.5f).setRepeat(2).setLoopPingPong().setEase(LeanTweenType.easeInOutQuad);
 
         float _animTime = 0.3f;
         LeanTween.rotateAround(gameObject, Vector3.up, 360f, _animTime).setRepeat(3);

@@ -166,7 +166,7 @@ public class WaterBottle : MonoBehaviour {
 
     void Update ()
     {
-        if ( GameScene.instance.GetMode() != 11 || GameScene.instance.GetMode() != 13 ) {
+        if ( GameScene.instance.GetMode() != 11 && GameScene.instance.GetMode() != 13 ) {
 
             float velocityY = m_RigidBody2D.velocity.y;
 
