@@ -279,13 +279,12 @@ public class GameScene : MonoBehaviour {
 
     public void CheckAndShowUpdateLog() {
         // UPDATE LOG
+        float _getCurrentVersion = float.Parse (string.Join (".", Application.version.Split ('.').Take (2)), CultureInfo.InvariantCulture);
         if (!PlayerPrefs.HasKey ("UpdateVersion")) {
-            float _getVersion = float.Parse (string.Join (".", Application.version.Split ('.').Take (2)), CultureInfo.InvariantCulture);
-            PlayerPrefs.SetFloat ("UpdateVersion", _getVersion);
+            PlayerPrefs.SetFloat ("UpdateVersion", _getCurrentVersion);
         }
         else {
             float _getSavedVersion = PlayerPrefs.GetFloat ("UpdateVersion");
-            float _getCurrentVersion = float.Parse (string.Join (".", Application.version.Split ('.').Take (2)), CultureInfo.InvariantCulture);
             if (_getSavedVersion < (int)_getCurrentVersion) {
                 PlayerPrefs.SetFloat ("UpdateVersion", _getCurrentVersion);
                 InitiatePopUp (PopUps.ShowChangeLog);
