@@ -22,8 +22,8 @@ public static partial class GameStart
 	internal static Light s_light;
 
 	static partial void BuildCore();
-	static partial void BuildModes1To12();
-	static partial void BuildModes13To24();
+	static partial void BuildModesEndlessToDrone();
+	static partial void BuildModesTableToMatrix();
 	static partial void BuildShop();
 	static partial void BuildRewards();
 	static partial void BuildMenus();
@@ -43,8 +43,8 @@ public static partial class GameStart
 		s_prefabs = prefabs.transform;
 
 		BuildCore();
-		BuildModes1To12();
-		BuildModes13To24();
+		BuildModesEndlessToDrone();
+		BuildModesTableToMatrix();
 		BuildShop();
 		BuildRewards();
 		BuildMenus();

@@ -11,34 +11,34 @@ using UnityEngine.UI;
 public static partial class GameStart
 {
 	// Height of a standing bottle's pivot above the surface it stands on.
-	const float Modes2SpawnHeight = 2.2f;
+	const float TableToMatrixSpawnHeight = 2.2f;
 
-	static partial void BuildModes13To24()
+	static partial void BuildModesTableToMatrix()
 	{
-		Modes2TutorialPanels();
-		Modes2Table((GameMode_Table)s_mode[(int)GameModes.Table]);
-		Modes2Lava((GameMode_Lava)s_mode[(int)GameModes.Lava]);
-		Modes2Fidget((GameMode_Fidget)s_mode[(int)GameModes.Fidget]);
-		Modes2Inferno((GameMode_Inferno)s_mode[(int)GameModes.Inferno]);
-		Modes2Stack((GameMode_Stack)s_mode[(int)GameModes.Stack]);
-		Modes2Voice((GameMode_Voice)s_mode[(int)GameModes.Voice]);
-		Modes2Shoot((GameMode_Shoot)s_mode[(int)GameModes.Shoot]);
-		Modes2Trash((GameMode_Trash)s_mode[(int)GameModes.Trash]);
-		Modes2Target((GameMode_Target)s_mode[(int)GameModes.Target]);
-		Modes2Kick((GameMode_Throwy)s_mode[(int)GameModes.Kick]);
-		Modes2ThreeD((GameMode_3D)s_mode[(int)GameModes.ThreeDimension]);
-		Modes2Matrix((GameMode_Matrix)s_mode[(int)GameModes.Matrix]);
+		ModesTutorialPanels();
+		ModesTable((GameMode_Table)s_mode[(int)GameModes.Table]);
+		ModesLava((GameMode_Lava)s_mode[(int)GameModes.Lava]);
+		ModesFidget((GameMode_Fidget)s_mode[(int)GameModes.Fidget]);
+		ModesInferno((GameMode_Inferno)s_mode[(int)GameModes.Inferno]);
+		ModesStack((GameMode_Stack)s_mode[(int)GameModes.Stack]);
+		ModesVoice((GameMode_Voice)s_mode[(int)GameModes.Voice]);
+		ModesShoot((GameMode_Shoot)s_mode[(int)GameModes.Shoot]);
+		ModesTrash((GameMode_Trash)s_mode[(int)GameModes.Trash]);
+		ModesTarget((GameMode_Target)s_mode[(int)GameModes.Target]);
+		ModesKick((GameMode_Throwy)s_mode[(int)GameModes.Kick]);
+		ModesThreeD((GameMode_3D)s_mode[(int)GameModes.ThreeDimension]);
+		ModesMatrix((GameMode_Matrix)s_mode[(int)GameModes.Matrix]);
 	}
 
 	// Blank art of a type the core's helpers do not make (Texture, Mesh), each slot its own.
-	static T Modes2Art<T>(string name) where T : Object
+	static T ModesArt<T>(string name) where T : Object
 	{
 		return Resources.Load<T>("Art/" + name + "#" + (++s_artCount));
 	}
 
 	// GameScene's tutorial panels: [0] Voice, [1] Shoot and Target, [2] Kick. Each is a finger
 	// image with its two sprites (pressed, released), hidden until its mode shows it.
-	static void Modes2TutorialPanels()
+	static void ModesTutorialPanels()
 	{
 		System.Type[] l_types = { typeof(VoiceModeTutorialObj), typeof(ShootModeTutorialObj), typeof(ThrowyModeTutorialObj) };
 		string[] l_hints = { "SHOUT TO LIFT THE BOTTLE", "DRAG TO AIM, RELEASE TO SHOOT", "HOLD TO PULL, RELEASE TO THROW" };
@@ -59,7 +59,7 @@ public static partial class GameStart
 
 	// Table: the table is shown on the bottle's pivot instead of the bottle, and flips in place
 	// over a wide fixed platform under the fixed camera (-1.8, 0).
-	static void Modes2Table(GameMode_Table table)
+	static void ModesTable(GameMode_Table table)
 	{
 		GameObject l_holder = Shape("TableHolder", s_gameScene.m_objectBottleHolder.transform);
 		l_holder.SetActive(false);
@@ -70,7 +70,7 @@ public static partial class GameStart
 	// Lava: the lava camera, the wall behind the climb, and where the platforms go: the right and
 	// left x of each new platform and the height it adds (about as much as the lava rises during
 	// a jump), by score tier (rows 0..14, further apart as the score grows).
-	static void Modes2Lava(GameMode_Lava lava)
+	static void ModesLava(GameMode_Lava lava)
 	{
 		Set(lava, "m_LavaCam", s_cameraLava);
 		GameObject l_wall = Shape("LavaWall", lava.transform);
@@ -90,7 +90,7 @@ public static partial class GameStart
 	// Fidget: a spinner with three level shelves, Shelf1..3, a third of a turn apart, far enough
 	// out that a bottle flicked from one clears it on the way to another. Each shelf is a
 	// platform (the bottle stands on its spawn area) with child 0 as its "target" marker.
-	static void Modes2Fidget(GameMode_Fidget fidget)
+	static void ModesFidget(GameMode_Fidget fidget)
 	{
 		GameObject l_spinner = Obj("FidgetSpinner", fidget.transform);
 		l_spinner.transform.localPosition = new Vector3(1.7f, 0.56f, 0f);
@@ -103,7 +103,7 @@ public static partial class GameStart
 			Box(l_shelf, 4f, 1f);
 			PlatformObject l_platform = l_shelf.AddComponent<PlatformObject>();
 			l_platform.currentNumber = 1000000;
-			l_platform.spawnArea = Obj("spawnArea", l_shelf.transform, 0f, 0.5f + Modes2SpawnHeight);
+			l_platform.spawnArea = Obj("spawnArea", l_shelf.transform, 0f, 0.5f + TableToMatrixSpawnHeight);
 			Shape("Mesh", l_shelf.transform);
 			l_shelves[i] = l_shelf.transform;
 		}
@@ -114,7 +114,7 @@ public static partial class GameStart
 
 	// Inferno: the fire backdrop that follows the camera, and its own table of platforms (x: gap
 	// to the next one, y: its height, z: its prefab among the generic ones).
-	static void Modes2Inferno(GameMode_Inferno inferno)
+	static void ModesInferno(GameMode_Inferno inferno)
 	{
 		GameObject l_fire = Shape("FireBackdrop", inferno.transform);
 		l_fire.transform.position = new Vector3(15f, 10f, 30f);
@@ -130,18 +130,18 @@ public static partial class GameStart
 	// Stack: the block prefab with its three looks, the slide speeds of each pattern digit and the
 	// pattern codes. Blocks stack 5.48 apart; a block is 4.4 high, so that the bottle standing
 	// above the fixed first block still clears it while it pulses (scale 1.25) after a reset.
-	static void Modes2Stack(GameMode_Stack stack)
+	static void ModesStack(GameMode_Stack stack)
 	{
 		GameObject l_block = Prefab("StackBlock");
 		Box(l_block, 6f, 4.4f);
 		PlatformObject l_platform = l_block.AddComponent<PlatformObject>();
-		l_platform.spawnArea = Obj("spawnArea", l_block.transform, 0f, 2.2f + Modes2SpawnHeight);
+		l_platform.spawnArea = Obj("spawnArea", l_block.transform, 0f, 2.2f + TableToMatrixSpawnHeight);
 		StackBlockObj l_blockObj = l_block.AddComponent<StackBlockObj>();
 		StackBlockObj.StackObjStruct[] l_looks = new StackBlockObj.StackObjStruct[3];
 		for (int i = 0; i < l_looks.Length; i++)
 		{
 			object l_look = new StackBlockObj.StackObjStruct();
-			Set(l_look, "m_ObjMesh", Modes2Art<Mesh>("stackBlock" + i));
+			Set(l_look, "m_ObjMesh", ModesArt<Mesh>("stackBlock" + i));
 			Set(l_look, "m_MeshMat", Mat("stackBlock" + i));
 			l_looks[i] = (StackBlockObj.StackObjStruct)l_look;
 		}
@@ -152,14 +152,14 @@ public static partial class GameStart
 		// The clouds keep level with the camera.
 		Set(stack.gameObject.AddComponent<StackBkgScript>(), "m_CloudsTransform", Shape("Clouds", stack.transform).transform);
 		Set(stack, "m_tuningPatterns", new StackMode_PatternStruct[] {
-			Modes2Pattern(StackMode_BlockSpeed.Normal, StackMode_BlockSpeed.Slow),
-			Modes2Pattern(StackMode_BlockSpeed.Slow, StackMode_BlockSpeed.Fast),
-			Modes2Pattern(StackMode_BlockSpeed.Fast, StackMode_BlockSpeed.Normal),
+			ModesPattern(StackMode_BlockSpeed.Normal, StackMode_BlockSpeed.Slow),
+			ModesPattern(StackMode_BlockSpeed.Slow, StackMode_BlockSpeed.Fast),
+			ModesPattern(StackMode_BlockSpeed.Fast, StackMode_BlockSpeed.Normal),
 		});
 		Set(stack, "m_tuningPatternCodes", new string[] { "0120", "2010" });
 	}
 
-	static StackMode_PatternStruct Modes2Pattern(StackMode_BlockSpeed mid, StackMode_BlockSpeed end)
+	static StackMode_PatternStruct ModesPattern(StackMode_BlockSpeed mid, StackMode_BlockSpeed end)
 	{
 		object l_pattern = new StackMode_PatternStruct();
 		Set(l_pattern, "m_MidSpeed", mid);
@@ -171,9 +171,9 @@ public static partial class GameStart
 	// microphone's source and the two sliders (sensitivity 1: the level lifts the bottle as is),
 	// the scrolling backdrop, the janitor, the permission popup, the pipe and cat prefabs, and the
 	// pipe gaps by pattern digit.
-	static void Modes2Voice(GameMode_Voice voice)
+	static void ModesVoice(GameMode_Voice voice)
 	{
-		GameObject l_group = (GameObject)Modes2Get(s_bottle, "m_voiceCollidersParent");
+		GameObject l_group = (GameObject)ModesGet(s_bottle, "m_voiceCollidersParent");
 		Collider2D[] l_probes = new Collider2D[3];
 		Vector2[] l_offsets = { new Vector2(1.6f, 0f), new Vector2(0f, -2.6f), new Vector2(0f, 2.6f) };
 		Vector2[] l_sizes = { new Vector2(0.6f, 3.6f), new Vector2(1.6f, 0.6f), new Vector2(1.6f, 0.6f) };
@@ -242,7 +242,7 @@ public static partial class GameStart
 	// Shoot: the turret on the left at the ducks' height (its barrel turns from straight up to
 	// straight right), the bullet it loads and fires, the hit effect, the duck with its wing and
 	// the falling dead duck; the ducks' height and speed by pattern digit.
-	static void Modes2Shoot(GameMode_Shoot shoot)
+	static void ModesShoot(GameMode_Shoot shoot)
 	{
 		GameObject l_shooterObj = Obj("Shooter", shoot.transform);
 		l_shooterObj.transform.position = new Vector3(-17f, 10f, -5.58f);
@@ -289,7 +289,7 @@ public static partial class GameStart
 	// Trash: the start platform on the left, the can (open at the top: two rim walls that the
 	// bottle bounces off, and the score checker on its floor), its arrow, the score popup, and
 	// the bouncy material the bottle gets here. Camera places by zoom step (every 10 points).
-	static void Modes2Trash(GameMode_Trash trash)
+	static void ModesTrash(GameMode_Trash trash)
 	{
 		Set(trash, "m_platformObject", FixedPlatform("TrashStart", trash.transform, -14f, -7f, 6f));
 		Set(trash, "m_objSpawnPoint", Obj("SpawnPoint", trash.transform, -14f, -7f));
@@ -323,8 +323,8 @@ public static partial class GameStart
 		l_flash.SetActive(false);
 		Set(l_checker, "m_objWhiteFlash", l_flash);
 		Set(l_checker, "m_trashCan", l_canMesh);
-		Set(l_checker, "normalTrashTexture", Modes2Art<Texture>("trashCan"));
-		Set(l_checker, "goldenTrashTexture", Modes2Art<Texture>("trashCanGold"));
+		Set(l_checker, "normalTrashTexture", ModesArt<Texture>("trashCan"));
+		Set(l_checker, "goldenTrashTexture", ModesArt<Texture>("trashCanGold"));
 		Set(trash, "m_objScoreChecker", l_checker);
 
 		TargetSafe[] l_rims = new TargetSafe[2];
@@ -344,7 +344,7 @@ public static partial class GameStart
 
 	// Target: the range (TargetLevel stands the bottles on it, its wind arrow on the HUD), the gun
 	// at the near end of the range, and the bullet, explosion and bottle prefabs.
-	static void Modes2Target(GameMode_Target target)
+	static void ModesTarget(GameMode_Target target)
 	{
 		TargetLevel l_level = Comp<TargetLevel>("TargetRange", target.transform);
 		Image l_wind = Img("WindArrow", s_canvas);
@@ -371,7 +371,7 @@ public static partial class GameStart
 	// Kick: the arm on the left (its pivot turns; the hinge at its end holds the bottle), the
 	// arm's collider (a Die part: a throw that falls back on the arm ends the run), and the
 	// platform that bobs at a random spot.
-	static void Modes2Kick(GameMode_Throwy kick)
+	static void ModesKick(GameMode_Throwy kick)
 	{
 		GameObject l_arm = Obj("Arm", kick.transform, -14f, -10f);
 		GameObject l_armBody = Shape("ArmBody", l_arm.transform);
@@ -388,7 +388,7 @@ public static partial class GameStart
 		Box(l_platform, 6f, 1.3f);
 		PlatformObject l_platformObj = l_platform.AddComponent<PlatformObject>();
 		l_platformObj.currentNumber = 1000000;
-		l_platformObj.spawnArea = Obj("spawnArea", l_platform.transform, 0f, 0.65f + Modes2SpawnHeight);
+		l_platformObj.spawnArea = Obj("spawnArea", l_platform.transform, 0f, 0.65f + TableToMatrixSpawnHeight);
 		Shape("Mesh", l_platform.transform);
 		kick.m_platformObject = l_platform.transform;
 	}
@@ -400,7 +400,7 @@ public static partial class GameStart
 	// the platform's origin), the backdrop, the end wall that follows the camera, the camera's
 	// field of view by score step, and the levels (x: depth offset, y: gap to the next platform;
 	// the kind).
-	static void Modes2ThreeD(GameMode_3D threeD)
+	static void ModesThreeD(GameMode_3D threeD)
 	{
 		GameObject l_platformObj = Obj("Platform3D", threeD.transform);
 		l_platformObj.transform.position = new Vector3(0f, 0f, 14.9f);
@@ -457,15 +457,15 @@ public static partial class GameStart
 		Set(threeD, "m_LowEndLights", new GameObject[] { Comp<Light>("LowEndLight", threeD.transform).gameObject });
 		Set(threeD, "m_HighEndLights", new GameObject[] { Comp<Light>("HighEndLight", threeD.transform).gameObject });
 		Set(threeD, "m_levelTuning", new threeDimensionMode_Level[] {
-			Modes2Level3D(0f, 9f, threeDimensionMode_Objects.Box),
-			Modes2Level3D(2f, 10f, threeDimensionMode_Objects.Ladder),
-			Modes2Level3D(-2f, 9f, threeDimensionMode_Objects.Tree),
-			Modes2Level3D(0f, 11f, threeDimensionMode_Objects.RectGrass),
-			Modes2Level3D(1f, 10f, threeDimensionMode_Objects.Cart),
+			ModesLevel3D(0f, 9f, threeDimensionMode_Objects.Box),
+			ModesLevel3D(2f, 10f, threeDimensionMode_Objects.Ladder),
+			ModesLevel3D(-2f, 9f, threeDimensionMode_Objects.Tree),
+			ModesLevel3D(0f, 11f, threeDimensionMode_Objects.RectGrass),
+			ModesLevel3D(1f, 10f, threeDimensionMode_Objects.Cart),
 		});
 	}
 
-	static threeDimensionMode_Level Modes2Level3D(float depth, float gap, threeDimensionMode_Objects kind)
+	static threeDimensionMode_Level ModesLevel3D(float depth, float gap, threeDimensionMode_Objects kind)
 	{
 		threeDimensionMode_Level l_level = new threeDimensionMode_Level();
 		l_level.m_platformPos = new Vector2(depth, gap);
@@ -478,7 +478,7 @@ public static partial class GameStart
 	// the camera offsets, the platform spacing codes, and the Matrix platform prefab's launch pad:
 	// the bottle rides it, and a tap pops it to local height 7 (it rests just below, so the pop
 	// lifts the bottle a little before the launch).
-	static void Modes2Matrix(GameMode_Matrix matrix)
+	static void ModesMatrix(GameMode_Matrix matrix)
 	{
 		GameObject l_holder = Obj("MatrixHolder", s_gameScene.m_bottleHolder.transform);
 		Set(matrix, "bottleHolder", l_holder);
@@ -524,7 +524,7 @@ public static partial class GameStart
 	}
 
 	// A private serialized field's value.
-	static object Modes2Get(object target, string field)
+	static object ModesGet(object target, string field)
 	{
 		return target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(target);
 	}
