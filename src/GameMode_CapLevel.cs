@@ -25,7 +25,7 @@ public class GameMode_CapLevel : GameMode {
 
     public override void GameScene_UpdateCamera()
     {
-        GameMode_Level cap_level = ((GameMode_Level)ZSingleton<GameModesController>.Instance.m_gameModes[0]);
+        GameMode_Level cap_level = ((GameMode_Level)ZSingleton<GameModesController>.Instance.m_gameModes[(int)GameModes.Level]);
         int getCameraLevel = GameScene.instance.GetCameraLevel;
         m_refOrthoSize = cap_level.m_cameraSizes[getCameraLevel];
         Vector3 _getPos = Camera.main.transform.localPosition;
@@ -44,6 +44,6 @@ public class GameMode_CapLevel : GameMode {
     }
     public override void Gamescene_MoveCamera(Vector3 _getBottlePos)
     {
-        ((GameMode_Level)ZSingleton<GameModesController>.Instance.m_gameModes[0]).Gamescene_MoveCamera(_getBottlePos);
+        ((GameMode_Level)ZSingleton<GameModesController>.Instance.m_gameModes[(int)GameModes.Level]).Gamescene_MoveCamera(_getBottlePos);
     }
 }

@@ -26,7 +26,7 @@ public class GameMode_Space : GameMode
     /// </summary>
     public override void GameScene_UpdateCamera()
     {
-        GameMode_Level _getLevelMode = ((GameMode_Level)ZSingleton<GameModesController>.Instance.m_gameModes[0]);
+        GameMode_Level _getLevelMode = ((GameMode_Level)ZSingleton<GameModesController>.Instance.m_gameModes[(int)GameModes.Level]);
         GameScene _getGameScene = GameScene.instance;
 
         int _getCamLevel = _getGameScene.GetCameraLevel;
@@ -62,6 +62,6 @@ public class GameMode_Space : GameMode
     /// </summary>
     public override void Gamescene_MoveCamera(Vector3 _getBottlePos)
     {
-        ((GameMode_Level)ZSingleton<GameModesController>.Instance.m_gameModes[0]).Gamescene_MoveCamera(_getBottlePos);
+        ((GameMode_Level)ZSingleton<GameModesController>.Instance.m_gameModes[(int)GameModes.Level]).Gamescene_MoveCamera(_getBottlePos);
     }
 }

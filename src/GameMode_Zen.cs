@@ -10,7 +10,7 @@ public class GameMode_Zen : GameMode {
 
 	public override void GameScene_UpdateCamera()
 	{
-		GameMode_Level levelMode = (GameMode_Level)ZSingleton<GameModesController>.Instance.m_gameModes[0];
+		GameMode_Level levelMode = (GameMode_Level)ZSingleton<GameModesController>.Instance.m_gameModes[(int)GameModes.Level];
 		int camIndex = GameScene.instance.GetCameraLevel;
 		if (camIndex < 0) {
 			camIndex = 0;
@@ -70,7 +70,7 @@ public class GameMode_Zen : GameMode {
 
 	public override Vector3 Gamescene_GetPlatform(int _getLevel)
 	{		
-		Vector3[] levelArr = ((GameMode_Level)ZSingleton<GameModesController>.Instance.m_gameModes[0]).m_levelTuning;
+		Vector3[] levelArr = ((GameMode_Level)ZSingleton<GameModesController>.Instance.m_gameModes[(int)GameModes.Level]).m_levelTuning;
 
 		// from level 299 on the default sequence is used, from level 2 on the controlled one
 		Vector3 newValues = (_getLevel >= 299) ? levelArr[m_controlledRandomDefaultValues[(_getLevel - 299) % m_controlledRandomDefaultValues.Length]] : (_getLevel >= 2) ? levelArr[m_controlledRandomValues[(_getLevel - 2) % m_controlledRandomValues.Length]] : levelArr[_getLevel];

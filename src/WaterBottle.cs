@@ -166,7 +166,7 @@ public class WaterBottle : MonoBehaviour {
 
     void Update ()
     {
-        if ( GameScene.instance.GetMode() != 11 && GameScene.instance.GetMode() != 13 ) {
+        if ( GameScene.instance.GetMode() != (int)GameModes.Marker && GameScene.instance.GetMode() != (int)GameModes.Table ) {
 
             float velocityY = m_RigidBody2D.velocity.y;
 
@@ -176,7 +176,7 @@ public class WaterBottle : MonoBehaviour {
         }
 
         if ( isFlipped == 2 ) {
-            if (GameScene.instance.GetMode() == 7)
+            if (GameScene.instance.GetMode() == (int)GameModes.CapLevel)
             {
                 if (m_RigidBody2D.angularVelocity < 5f && m_RigidBody2D.angularVelocity > -5f)
                 {
@@ -184,7 +184,7 @@ public class WaterBottle : MonoBehaviour {
                         Land();
                 }
             }
-            else if ( GameScene.instance.GetMode() == 11 ) {
+            else if ( GameScene.instance.GetMode() == (int)GameModes.Marker ) {
 
                 if ( m_RigidBody2D.angularVelocity < 5f && m_RigidBody2D.angularVelocity > -5f ) {
 
@@ -197,20 +197,20 @@ public class WaterBottle : MonoBehaviour {
                     }
                 }
 
-            } else if ( GameScene.instance.GetMode() == 10 ) {
+            } else if ( GameScene.instance.GetMode() == (int)GameModes.City ) {
 
                 if ( transform.localEulerAngles.z < 20f || transform.localEulerAngles.z > 340f )
                     Land();
 
 
-            } else if ( GameScene.instance.GetMode() == 12 ) {
+            } else if ( GameScene.instance.GetMode() == (int)GameModes.Drone ) {
 
                 if ( m_RigidBody2D.angularVelocity < 100f && m_RigidBody2D.angularVelocity > -100f ) {
 
                     if ( transform.localEulerAngles.z < 20f || transform.localEulerAngles.z > 340f )
                         Land();
                 }
-            } else if ( GameScene.instance.GetMode() == 13 ) {
+            } else if ( GameScene.instance.GetMode() == (int)GameModes.Table ) {
 
                 if ( tableMode_isNotMoving ) {
                     if (Vector3.Angle(transform.right, Vector3.right) <= 0.5f)
@@ -222,13 +222,13 @@ public class WaterBottle : MonoBehaviour {
                 }
                   
 
-            } else if ( GameScene.instance.GetMode() == 24 ) {
+            } else if ( GameScene.instance.GetMode() == (int)GameModes.Matrix ) {
 
                 if ( transform.localEulerAngles.z < 10f || transform.localEulerAngles.z > 350f )
                     Land();
 
 
-            } else if ( GameScene.instance.GetMode() == 14 ) {
+            } else if ( GameScene.instance.GetMode() == (int)GameModes.Lava ) {
 
                 if ( m_RigidBody2D.angularVelocity < 100f && m_RigidBody2D.angularVelocity > -100f ) {
 
@@ -236,13 +236,13 @@ public class WaterBottle : MonoBehaviour {
                         Land();
                 }
 
-            } else if ( GameScene.instance.GetMode() == 1 || GameScene.instance.GetMode() == 17 ) {
+            } else if ( GameScene.instance.GetMode() == (int)GameModes.Endless || GameScene.instance.GetMode() == (int)GameModes.Stack ) {
 
                 if ( m_RigidBody2D.angularVelocity < 60f && m_RigidBody2D.angularVelocity > -60f ) {
                     if ( transform.localEulerAngles.z < 20f || transform.localEulerAngles.z > 340f )
                         Land();
                 }
-            } else if (GameScene.instance.GetMode() == 20){
+            } else if (GameScene.instance.GetMode() == (int)GameModes.Trash){
                 if (m_RigidBody2D.angularVelocity > -0.5f && m_RigidBody2D.angularVelocity < 0.5f){
                     isFlipped = 3;
                     GameScene.instance.Die();
@@ -266,14 +266,14 @@ public class WaterBottle : MonoBehaviour {
                         Land();
                 }
 
-                if ( ( GameScene.instance.GetMode() == 0 || GameScene.instance.GetMode() == 20 ) && m_RigidBody2D.angularVelocity > -0.5f && m_RigidBody2D.angularVelocity < 0.5f && Vector3.Angle(transform.right, Vector3.right) > 35f){
+                if ( ( GameScene.instance.GetMode() == (int)GameModes.Level || GameScene.instance.GetMode() == (int)GameModes.Trash ) && m_RigidBody2D.angularVelocity > -0.5f && m_RigidBody2D.angularVelocity < 0.5f && Vector3.Angle(transform.right, Vector3.right) > 35f){
                     isFlipped = 3;
                     GameScene.instance.Die();
                 }
             }
         }
 
-        if ( GameScene.instance.GetCurrentMode() == 17 || GameScene.instance.GetCurrentMode() == 18 ) {
+        if ( GameScene.instance.GetCurrentMode() == (int)GameModes.Stack || GameScene.instance.GetCurrentMode() == (int)GameModes.Voice ) {
 
             if ( isFlipped > 0 )
                 return;
@@ -285,7 +285,7 @@ public class WaterBottle : MonoBehaviour {
                     m_RigidBody2D.isKinematic = false;
                 }
             }
-        } else if ( GameScene.instance.GetCurrentMode() == 14) {
+        } else if ( GameScene.instance.GetCurrentMode() == (int)GameModes.Lava) {
 
             if ( !GameScene.instance.bottleDead && isNearLava() ) {
                 GameScene.instance.Die();
@@ -419,9 +419,9 @@ public class WaterBottle : MonoBehaviour {
 
         this.transform.localScale = Vector3.one;
 
-        if ( GameScene.instance.GetMode() == 17 ) {
+        if ( GameScene.instance.GetMode() == (int)GameModes.Stack ) {
             GameScene.instance.m_targetPlatform.tag = "Untagged";
-        } else if ( GameScene.instance.GetMode() == 14 ) {
+        } else if ( GameScene.instance.GetMode() == (int)GameModes.Lava ) {
             float _timeToTarget = (Vector2.Distance(transform.position, GameScene.instance.m_targetPlatform.transform.position)/27.5f);
 
             LeanTween.rotateAround(gameObject, Vector3.back, 360f * (_LavaModeToRight ? -1f : 1f), _timeToTarget).setEase(LeanTweenType.easeInOutSine);
@@ -451,8 +451,8 @@ public class WaterBottle : MonoBehaviour {
 
         LeanTween.cancel(gameObject);
         LeanTween.cancel(m_BottleHoldersTransform.gameObject);
-        if (GameScene.instance.GetMode() != 11 && GameScene.instance.GetMode() != 5 && GameScene.instance.GetMode() != 7
-            && GameScene.instance.GetMode() != 24)
+        if (GameScene.instance.GetMode() != (int)GameModes.Marker && GameScene.instance.GetMode() != (int)GameModes.BottleCap && GameScene.instance.GetMode() != (int)GameModes.CapLevel
+            && GameScene.instance.GetMode() != (int)GameModes.Matrix)
         {
             m_BottleHoldersTransform.transform.localEulerAngles = Vector3.zero;
         }
@@ -482,12 +482,12 @@ public class WaterBottle : MonoBehaviour {
         m_voiceCollidersParent.SetActive(GameScene.instance.GetCurrentMode() == (int)GameModes.Voice);
 
         switch ( GameScene.instance.GetCurrentMode() ) {
-            case 17: // Hero Mode
+            case (int)GameModes.Stack:
                 LeanTween.moveX( gameObject, 4.1f, 0.75f ).setEase(LeanTweenType.easeOutExpo);
                 doBottleTween();
                 break;
-            case 15: // Fidget mode
-            case 21: // MH Fidget mode
+            case (int)GameModes.Fidget:
+            case (int)GameModes.Target:
                 break;
             default:
                 doBottleTween ();
@@ -548,7 +548,7 @@ public class WaterBottle : MonoBehaviour {
         
 
 
-        if ( isFlipped == 2 && coll.gameObject.GetComponent<PlatformObject>() && GameScene.instance.GetCurrentMode() == 14 && coll.gameObject.GetComponent<PlatformObject>().currentNumber != GameScene.instance.GetScore ) {
+        if ( isFlipped == 2 && coll.gameObject.GetComponent<PlatformObject>() && GameScene.instance.GetCurrentMode() == (int)GameModes.Lava && coll.gameObject.GetComponent<PlatformObject>().currentNumber != GameScene.instance.GetScore ) {
             GameScene.instance.Die();
             isFlipped = 3;
         }
@@ -557,11 +557,11 @@ public class WaterBottle : MonoBehaviour {
 
             float _bottleSpeed = coll.relativeVelocity.y;
 
-            if (GameScene.instance.GetCurrentMode() == 8 && isFlipped != 3 && coll.gameObject.layer == LayerMask.NameToLayer("Casino")) {
+            if (GameScene.instance.GetCurrentMode() == (int)GameModes.Tower && isFlipped != 3 && coll.gameObject.layer == LayerMask.NameToLayer("Casino")) {
                 GameScene.instance.CheckHitAchievement();
             }
 
-            if (GameScene.instance.GetMode() != 11 && _bottleSpeed > 10.0f)
+            if (GameScene.instance.GetMode() != (int)GameModes.Marker && _bottleSpeed > 10.0f)
             {
                 ZSingleton<ZAudioMgr>.Instance.StopSFX(m_audioHit);
                 playHitSound();
@@ -579,7 +579,7 @@ public class WaterBottle : MonoBehaviour {
                 GameScene.instance.Die ();
                 isFlipped = 3;
 
-                if (GameScene.instance.GetMode() == 16){
+                if (GameScene.instance.GetMode() == (int)GameModes.Inferno){
                     StartCoroutine("removeCollidersSequence");
                 }
             }
@@ -616,7 +616,7 @@ public class WaterBottle : MonoBehaviour {
                             m_RigidBody2D.velocity /=2f;
                         }
 
-                        if ( GameScene.instance.GetCurrentMode() == 22) {
+                        if ( GameScene.instance.GetCurrentMode() == (int)GameModes.Kick) {
                             GameMode_Throwy _throwyModeLol;
                             _throwyModeLol = (GameMode_Throwy)ZSingleton<GameModesController>.Instance.GetCurrentMode;
 
@@ -633,10 +633,10 @@ public class WaterBottle : MonoBehaviour {
             }
         }
 
-        if ( GameScene.instance.GetCurrentMode() == 14 || GameScene.instance.GetCurrentMode() == 15 || ZSingleton<GameModesController>.Instance.m_currentMode == 22 ) {
+        if ( GameScene.instance.GetCurrentMode() == (int)GameModes.Lava || GameScene.instance.GetCurrentMode() == (int)GameModes.Fidget || ZSingleton<GameModesController>.Instance.m_currentMode == (int)GameModes.Kick ) {
             if (!GameScene.instance.bottleDead){
 
-                if(ZSingleton<GameModesController>.Instance.m_currentMode == 22){
+                if(ZSingleton<GameModesController>.Instance.m_currentMode == (int)GameModes.Kick){
                     if (transform.localEulerAngles.z < 100f || transform.localEulerAngles.z > 260f){
 
                         LeanTween.rotateZ(gameObject, 0f, 0.08f).setEase(LeanTweenType.easeOutCubic).setOnComplete(Score);
@@ -680,7 +680,7 @@ public class WaterBottle : MonoBehaviour {
 
     void playHitSound()
     {
-        if (GameScene.instance.GetMode() == 13)
+        if (GameScene.instance.GetMode() == (int)GameModes.Table)
         {
             ZSingleton<ZAudioMgr>.Instance.PlaySFX(AudioClips.tableHit, 1f);
         }

@@ -5,7 +5,7 @@ public class WaterBottleScoreChecker : MonoBehaviour
 
     void OnCollisionEnter2D(Collision2D coll)
     {
-        if ( GameScene.instance.GetCurrentMode() == 18 )
+        if ( GameScene.instance.GetCurrentMode() == (int)GameModes.Voice )
             return;
 
         if ( coll.gameObject.tag != "Safe" ){
