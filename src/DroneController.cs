@@ -130,13 +130,13 @@ public class DroneController : MonoBehaviour
         ZSingleton<ZAudioMgr>.Instance.PlaySFX(m_hitSfx);
         m_droneXMoveSpeed = GenRandVal;
         ChangeDirection();
-        ChangeHorizontalSpeed();
+        RandomizeVerticalDirection();
     }
 
-    void ChangeHorizontalSpeed()
+    void RandomizeVerticalDirection()
     {
-        float p_newDirVal = Random.Range(0, 100);
+        float newDirVal = Random.Range(0, 100);
 
-        m_droneYMoveSpeed *= (p_newDirVal < 50) ? 1 : -1;
+        m_droneYMoveSpeed *= (newDirVal < 50) ? 1 : -1;
     }
 }

@@ -77,8 +77,8 @@ public class FidgetSpinnerPlatform : MonoBehaviour
     public void BottleLanded(string p_currentPlatformName)
     {
         m_currentPlatform = p_currentPlatformName;
-        int m_getRnd = 0;
-        bool m_getId = (Random.Range(0, 100) > 50) ? true : false;
+        int targetIndex = 0;
+        bool pickLower = (Random.Range(0, 100) > 50) ? true : false;
 
         foreach (Transform m_objPlatform in m_Platforms)
         {
@@ -89,24 +89,24 @@ public class FidgetSpinnerPlatform : MonoBehaviour
         switch (p_currentPlatformName)
         {
             case "Shelf1":
-                m_getRnd = (m_getId) ? 1 : 2;
+                targetIndex = (pickLower) ? 1 : 2;
                 EnablePlatform(0, true, true);
                 m_Platforms[0].tag = "Die";
                 break;
             case "Shelf2":
-                m_getRnd = (m_getId) ? 0 : 2;
+                targetIndex = (pickLower) ? 0 : 2;
                 EnablePlatform(1, true, true);
                 m_Platforms[1].tag = "Die";
                 break;
             case "Shelf3":
-                m_getRnd = (m_getId) ? 0 : 1;
+                targetIndex = (pickLower) ? 0 : 1;
                 EnablePlatform(2, true, true);
                 m_Platforms[2].tag = "Die";
                 break;
         }
 
-        EnablePlatform(m_getRnd, true);
-        m_targetPlatform = m_Platforms[m_getRnd].gameObject;
+        EnablePlatform(targetIndex, true);
+        m_targetPlatform = m_Platforms[targetIndex].gameObject;
     }
 
     public void MoveVertical(bool p_isMoveVertical)

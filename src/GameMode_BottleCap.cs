@@ -3,14 +3,14 @@ using UnityEngine;
 public class GameMode_BottleCap : GameMode {
     public override void Gamescene_SetupLevel()
     {
-        GameScene _clone = GameScene.instance;
+        GameScene _gameScene = GameScene.instance;
         WaterBottle _water = WaterBottle.Instance;
         _water.transform.position = new Vector3(4.1f, -6.999f, -3.69f);
         _water.transform.localEulerAngles = Vector3.zero;
-        _clone.m_objectBottleHolder.transform.localEulerAngles = new Vector3(0, 0, 180);
+        _gameScene.m_objectBottleHolder.transform.localEulerAngles = new Vector3(0, 0, 180);
         _water.Reset();
         _water.SetGravity(8);
-        _clone.m_bottleCollider.size = new Vector2(0.87f, 0.61f);
+        _gameScene.m_bottleCollider.size = new Vector2(0.87f, 0.61f);
         ZSingleton<GameModesController>.Instance.m_parallaxObj.gameObject.SetActive(true);
         ZSingleton<GameModesController>.Instance.m_parallaxObj.InitBackground(_water.transform.position.x);
         GameScene.instance.currentScore = 0;

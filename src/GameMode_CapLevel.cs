@@ -25,11 +25,11 @@ public class GameMode_CapLevel : GameMode {
 
     public override void GameScene_UpdateCamera()
     {
-        GameMode_Level cap_level = ((GameMode_Level)ZSingleton<GameModesController>.Instance.m_gameModes[(int)GameModes.Level]);
+        GameMode_Level levelMode = ((GameMode_Level)ZSingleton<GameModesController>.Instance.m_gameModes[(int)GameModes.Level]);
         int getCameraLevel = GameScene.instance.GetCameraLevel;
-        m_refOrthoSize = cap_level.m_cameraSizes[getCameraLevel];
+        m_refOrthoSize = levelMode.m_cameraSizes[getCameraLevel];
         Vector3 _getPos = Camera.main.transform.localPosition;
-        _getPos.y = cap_level.m_cameraHeights[getCameraLevel];
+        _getPos.y = levelMode.m_cameraHeights[getCameraLevel];
         Camera.main.transform.localPosition = _getPos;
 
         Vector3 _floorPos = GameScene.instance.m_objectFloorObject.transform.position;

@@ -51,7 +51,7 @@ public class GameMode_Matrix : GameMode
     [SerializeField]
     private AudioClip audioDown;
     [SerializeField]
-    private AudioClip audioSource;
+    private AudioClip audioSpin;
     private float holdForce;
     [SerializeField]
     private CONTROL_TYPE curType;
@@ -173,7 +173,7 @@ public class GameMode_Matrix : GameMode
         GameScene.instance.m_textLevel.color = Color.black;
         GameScene.instance.m_textTries2.color = Color.black;
 
-        ZSingleton<ZAudioMgr>.Instance.StopSFX(audioSource);
+        ZSingleton<ZAudioMgr>.Instance.StopSFX(audioSpin);
 
         var camPos = Camera.main.transform.position;
         camPos.z = -38;
@@ -186,7 +186,7 @@ public class GameMode_Matrix : GameMode
 
     public override void Gamescene_Die()
     {
-        ZSingleton<ZAudioMgr>.Instance.StopSFX(audioSource);
+        ZSingleton<ZAudioMgr>.Instance.StopSFX(audioSpin);
         base.Gamescene_Die();
     }
 
@@ -385,7 +385,7 @@ public class GameMode_Matrix : GameMode
 
                 objBottleBottom.GetComponent<CoasterColorChanger>().Reset();
 
-                ZSingleton<ZAudioMgr>.Instance.PlaySFX(audioSource, true);
+                ZSingleton<ZAudioMgr>.Instance.PlaySFX(audioSpin, true);
             }
         }
 
@@ -398,7 +398,7 @@ public class GameMode_Matrix : GameMode
 
                 objBottleBottom.GetComponent<CoasterColorChanger>().Highlight();
 
-                ZSingleton<ZAudioMgr>.Instance.StopSFX(audioSource);
+                ZSingleton<ZAudioMgr>.Instance.StopSFX(audioSpin);
             }
         }
     }
@@ -440,7 +440,7 @@ public class GameMode_Matrix : GameMode
         bottleHolder.transform.localScale = new Vector3(1, 1, 1);
         startRotating = false;
 
-        ZSingleton<ZAudioMgr>.Instance.StopSFX(audioSource);
+        ZSingleton<ZAudioMgr>.Instance.StopSFX(audioSpin);
 
         if (GameScene.instance.GetScore >= 1 || GameScene.instance.m_objMainMenuScene.gameObject.activeSelf)
         {
@@ -484,7 +484,7 @@ public class GameMode_Matrix : GameMode
         Camera.main.fieldOfView = 73f;
         handTutorial.gameObject.SetActive(false);
         textTutorial.gameObject.SetActive(false);
-        ZSingleton<ZAudioMgr>.Instance.StopSFX(audioSource);
+        ZSingleton<ZAudioMgr>.Instance.StopSFX(audioSpin);
 
         return new PreviewCamSettings(WaterBottle.Instance.transform.position - new Vector3(19f, -8f, 20f), 87);
     }

@@ -170,23 +170,23 @@ public class GameMode_Voice : GameMode
 
         WaterBottle l_bottleObj = WaterBottle.Instance;
 
-        bool isSideLeftVisible = true, isBottomFree = true, isTopFree = true;
+        bool isSideRightEnabled = true, isBottomFree = true, isTopFree = true;
 
         // A Bounds overlap above or below blocks movement that way and turns off the right
         // collider; with a one-slot buffer, only the first overlap found is checked for the tag.
         if (m_bottleVoiceColliders[(int)bottleSideCollider.sideUp].enabled && m_bottleVoiceColliders[(int)bottleSideCollider.sideUp].OverlapCollider(m_bottleContactFilter, m_BottleUDCollided) > 0 && m_BottleUDCollided[0].CompareTag("Bounds"))
         {
-            isSideLeftVisible = false;
+            isSideRightEnabled = false;
             isTopFree = false;
         }
 
         if (m_bottleVoiceColliders[(int)bottleSideCollider.sideDown].enabled && m_bottleVoiceColliders[(int)bottleSideCollider.sideDown].OverlapCollider(m_bottleContactFilter, m_BottleUDCollided) > 0 && m_BottleUDCollided[0].CompareTag("Bounds"))
         {
-            isSideLeftVisible = false;
+            isSideRightEnabled = false;
             isBottomFree = false;
         }
 
-        m_bottleVoiceColliders[(int)bottleSideCollider.sideRight].enabled = isSideLeftVisible;
+        m_bottleVoiceColliders[(int)bottleSideCollider.sideRight].enabled = isSideRightEnabled;
 
         // Cleared every frame, so scrolling pauses only on frames where a blocked move is
         // reverted.

@@ -508,7 +508,7 @@ public static partial class GameStart
 		Set(matrix, "textLandingScore", Txt("Text", l_landing.transform));
 		Set(matrix, "colorText", Color.green);
 		Set(matrix, "audioDown", Clip("matrixDown"));
-		Set(matrix, "audioSource", Clip("matrixSpin"));
+		Set(matrix, "audioSpin", Clip("matrixSpin"));
 
 		matrix.cameraXOffset = 12f;
 		matrix.cameraYOffset = 4f;
