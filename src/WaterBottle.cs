@@ -617,11 +617,10 @@ public class WaterBottle : MonoBehaviour {
                         }
 
                         if ( GameScene.instance.GetCurrentMode() == (int)GameModes.Kick) {
-                            GameMode_Throwy _throwyModeLol;
-                            _throwyModeLol = (GameMode_Throwy)ZSingleton<GameModesController>.Instance.GetCurrentMode;
+                            GameMode_Throwy _throwyMode = (GameMode_Throwy)ZSingleton<GameModesController>.Instance.GetCurrentMode;
 
-                            if (!_throwyModeLol.m_isPlatformHit)
-                                _throwyModeLol.m_isPlatformHit = true;
+                            if (!_throwyMode.m_isPlatformHit)
+                                _throwyMode.m_isPlatformHit = true;
                         }
                     } else {
 
@@ -696,9 +695,9 @@ public class WaterBottle : MonoBehaviour {
         LeanTween.cancel(m_BottleHoldersTransform.gameObject);
         LeanTween.cancel(gameObject);
 
-        Vector3 _vectLol = m_BottleHoldersTransform.transform.eulerAngles;
+        Vector3 _holderAngles = m_BottleHoldersTransform.transform.eulerAngles;
         m_BottleHoldersTransform.transform.eulerAngles = Vector3.zero;
-        transform.eulerAngles = _vectLol;
+        transform.eulerAngles = _holderAngles;
     }
 
     #endregion

@@ -72,11 +72,7 @@ public class WindManager : MonoBehaviour {
 
     private float GetIntensity(float p_intensity)
     {
-        float _decideIntensityLol = 0f;
-
-        _decideIntensityLol =remapValue(p_intensity, 0, 5, 0, 100);
-
-        return _decideIntensityLol;
+        return remapValue(p_intensity, 0, 5, 0, 100);
     }
 
     float remapValue(float p_value, float p_from1, float p_to1, float p_from2, float p_to2){
