@@ -38,8 +38,8 @@ public class GameMode_City : GameMode {
         instance.m_materialGround.gameObject.SetActive(true);
         instance.RefreshPlatforms();
 
-        GameObject m_platform = instance.m_currentPlatform;
-        bottle.transform.position = m_platform.GetComponent<PlatformObject>().spawnArea.transform.position;
+        GameObject platform = instance.m_currentPlatform;
+        bottle.transform.position = platform.GetComponent<PlatformObject>().spawnArea.transform.position;
         bottle.transform.eulerAngles = Vector3.zero;
 
         instance.m_bottleSideCollider.size = new Vector2(2.41f, 2.56f);

@@ -47,8 +47,8 @@ public class GameMode_Impossible : GameMode
 		m_currentPlatformWidth = 0;
 		m_currentPlatformIndex = 0;
 
-		GameObject m_platform = SpawnPlatforms(true);
-		GameScene.instance.m_currentPlatform = m_platform;
+		GameObject platform = SpawnPlatforms(true);
+		GameScene.instance.m_currentPlatform = platform;
 
 		WaterBottle bottle = WaterBottle.Instance;
 		bottle.transform.position = GameScene.instance.m_currentPlatform.GetComponent<PlatformObject>().spawnArea.transform.position;
@@ -90,13 +90,13 @@ public class GameMode_Impossible : GameMode
 			new Vector2(m_currentPlatformWidth, level.y)
 		);
 
-		PlatformObject m_platformObject = nextRegisterObject.GetComponent<PlatformObject>();
+		PlatformObject platformObject = nextRegisterObject.GetComponent<PlatformObject>();
 
-		m_platformObject.currentNumber = m_currentPlatformIndex;
-		if (m_platformObject.isHeightLock) {
+		platformObject.currentNumber = m_currentPlatformIndex;
+		if (platformObject.isHeightLock) {
 			nextRegisterObject.transform.localPosition = new Vector3(
 				nextRegisterObject.transform.localPosition.x,
-				m_platformObject.defaultHeight,
+				platformObject.defaultHeight,
 				0
 			);
 		}
@@ -107,23 +107,23 @@ public class GameMode_Impossible : GameMode
 		{
 			Vector3 currentPos = WaterBottle.Instance.transform.position;
 			Vector3 posObj = nextRegisterObject.transform.position;
-			float m_gap = 0;
+			float gap = 0;
 
 			if (GameScene.instance.currentScore % m_impossibleModeModulo == 0) {
-				m_gap = Random.Range(15f, 27.85f);
+				gap = Random.Range(15f, 27.85f);
 			}
 			else if (GameScene.instance.currentScore % ( m_impossibleModeModulo + 4 ) == 0) {
-				m_gap = Random.Range(8f, 16.85f);
+				gap = Random.Range(8f, 16.85f);
 			} else if (GameScene.instance.currentScore % ( m_impossibleModeModulo + 1) == 0) {
-                m_gap = Random.Range(7.55f, 10.85f);
+                gap = Random.Range(7.55f, 10.85f);
             } else {
-				m_gap = Random.Range(10f, 22.85f);
+				gap = Random.Range(10f, 22.85f);
 			}
 
-			nextRegisterObject.transform.position = new Vector3(currentPos.x + m_gap, posObj.y, posObj.z);
+			nextRegisterObject.transform.position = new Vector3(currentPos.x + gap, posObj.y, posObj.z);
 
 			GameScene.instance.m_targetPlatform = nextRegisterObject;
-			m_platformObject.CheckForOverlap();
+			platformObject.CheckForOverlap();
 		}
 
 		return nextRegisterObject;

@@ -20,8 +20,8 @@ public class GameMode_Inferno : GameMode {
 
         instance.RefreshPlatforms();
 
-        GameObject m_platform = instance.m_currentPlatform;
-        bottle.transform.position = m_platform.GetComponent<PlatformObject>().spawnArea.transform.position;
+        GameObject platform = instance.m_currentPlatform;
+        bottle.transform.position = platform.GetComponent<PlatformObject>().spawnArea.transform.position;
         bottle.transform.localEulerAngles = Vector3.zero;
 
         bottle.Reset();

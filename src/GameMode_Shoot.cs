@@ -71,8 +71,8 @@ public class GameMode_Shoot : GameMode
     /// <param name="_getPos">Get position.</param>
     public void CreateDuckDeadObj(Vector3 _getPos)
     {
-        var m_getDeadObj = ZSingleton<ZObjectMgr>.Instance.SpawnRegisteredObject(m_DuckDeadObj.name, _getPos);
-        m_getDeadObj.GetComponent<shootDeadObj>().catchXScale(m_DuckBodyObj.transform.localScale.x);
+        var _deadObj = ZSingleton<ZObjectMgr>.Instance.SpawnRegisteredObject(m_DuckDeadObj.name, _getPos);
+        _deadObj.GetComponent<shootDeadObj>().catchXScale(m_DuckBodyObj.transform.localScale.x);
 
         m_HitFx.transform.position = _getPos;
         m_HitFx.gameObject.SetActive(true);
