@@ -139,9 +139,6 @@ public class Bottle3Dobject : MonoBehaviour {
             {
                 bounds.Encapsulate(item.bounds);
             }
-            var xExtent = bounds.extents.x;
-            var yExtent = bounds.extents.y;
-
             var leftExt = m_lastTouched.transform.parent.localPosition.x;
             var upExt = m_lastTouched.transform.parent.localPosition.y;
             var fntExt = m_lastTouched.transform.parent.localPosition.z;
@@ -198,7 +195,6 @@ public class Bottle3Dobject : MonoBehaviour {
             return;
         if (!isWithinBounds)
             return;
-        int curLevel = GameScene.instance.currentLevel;
         float angleAllowed = 90;
         float vecAllowed = 0.5f;
         if (m_rigidBody.angularVelocity.x < vecAllowed)

@@ -191,8 +191,6 @@ public class GameMode_3D : GameMode {
 
     void RefreshPlatforms(bool _isInit=false)
     {
-        GameScene gameScene = GameScene.instance;
-
         int getLevel = GameScene.instance.currentScore;
         float additivePos = 3;
         for (; getLevel > m_levelTuning.Length - 1; getLevel -= m_levelTuning.Length)
@@ -230,8 +228,7 @@ public class GameMode_3D : GameMode {
 
         m_objectBottle.NormalizeBottle();
         m_isMouseDown = false;
-        GameScene currentGamescene = GameScene.instance;
-        currentGamescene.ScoreTextTween();
+        GameScene.instance.ScoreTextTween();
         Debug.Log("UpdateScore");
         RefreshPlatforms();
 

@@ -54,7 +54,6 @@ public class GameMode_Inferno : GameMode {
 
     public override void Gamescene_MoveCamera(Vector3 _getBottlePos)
     {
-        Transform m_infernoObject = m_infernoObjectTransform;
         float xPos = _getBottlePos.x + 15f;
 
         if (GameScene.instance.isChangeModeFromButton) {
@@ -67,7 +66,7 @@ public class GameMode_Inferno : GameMode {
             LeanTween.moveX(Camera.main.gameObject, xPos, 0.6f);
         }
 
-        m_infernoObject.position = new Vector3(xPos, m_infernoObject.position.y, m_infernoObject.position.z);
+        m_infernoObjectTransform.position = new Vector3(xPos, m_infernoObjectTransform.position.y, m_infernoObjectTransform.position.z);
         base.Gamescene_MoveCamera(_getBottlePos);
     }
 

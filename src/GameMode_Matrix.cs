@@ -208,7 +208,7 @@ public class GameMode_Matrix : GameMode
         }
         else
         {
-            curTuning = (int)Mathf.Repeat(curTuning + 1, (float)ListOfTuning.Count);
+            curTuning = (int)Mathf.Repeat(curTuning + 1, ListOfTuning.Count);
             return ListOfTuning[curTuning];
         }
 

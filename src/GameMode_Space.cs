@@ -26,11 +26,6 @@ public class GameMode_Space : GameMode
     /// </summary>
     public override void GameScene_UpdateCamera()
     {
-        GameMode_Level _getLevelMode = ((GameMode_Level)ZSingleton<GameModesController>.Instance.m_gameModes[(int)GameModes.Level]);
-        GameScene _getGameScene = GameScene.instance;
-
-        int _getCamLevel = _getGameScene.GetCameraLevel;
-
         Vector3 _getCamPOs = Camera.main.transform.localPosition;
         _getCamPOs.y = 6.62f;
         Camera.main.transform.localPosition = _getCamPOs;

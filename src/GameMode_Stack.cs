@@ -104,7 +104,7 @@ public class GameMode_Stack : GameMode {
         // gives Repeat(-1, 4) = 3.
         if(m_stackMode_midBlocks < 1){   
             _setSpeed = m_tuningPatterns[m_currentPatternBlocks[m_currentPatternIndex]].EndSpeed;
-            m_currentPatternIndex = (int)Mathf.Repeat(m_currentPatternIndex + (m_patternToInverse?-1:1),(float)m_currentPatternBlocks.Count);
+            m_currentPatternIndex = (int)Mathf.Repeat(m_currentPatternIndex + (m_patternToInverse?-1:1),m_currentPatternBlocks.Count);
             normalizeBlocksTuning(false);
         }
 
@@ -160,7 +160,6 @@ public class GameMode_Stack : GameMode {
         // simulateMoveTween is started here.
         StopCoroutine("simulateMoveTween");
         if(_isNext) {
-            StopCoroutine("simulateMoveTween");
             StartCoroutine("simulateMoveTween");
             m_currentStackIdx++;
             _setBlockYpos.y += _setOffset;
@@ -182,7 +181,6 @@ public class GameMode_Stack : GameMode {
         _setBlockYpos.x -= 24.5f;
 
         if(m_getGameScene.m_targetPlatform !=  null){
-            LeanTween.cancel(m_getGameScene.m_targetPlatform);
             LeanTween.cancel(m_getGameScene.m_targetPlatform);
         }
       

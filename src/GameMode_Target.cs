@@ -45,8 +45,7 @@ public class GameMode_Target : GameMode {
         Camera.main.transform.localEulerAngles = new Vector3(50,0,0);
         Camera.main.transform.localPosition = new Vector3(0,39,0);
 
-        var m_getGameScene = GameScene.instance;
-        m_getGameScene.m_newTutorialPanels[1].SetActive(true);
+        GameScene.instance.m_newTutorialPanels[1].SetActive(true);
 
         TargetLevel.Instance.imageWindDirection.gameObject.SetActive(false);
         ReloadStage();

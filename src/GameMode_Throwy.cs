@@ -283,7 +283,6 @@ public class GameMode_Throwy : GameMode {
             // below apply.
             m_getWaterbottle.RigidBody2D.bodyType = RigidbodyType2D.Dynamic;
 
-            var _setXpower = Vector2.Distance(m_getWaterbottle.transform.position, m_platformObject.position);
             // Launch force scales with power: power 20 gives (1600, 6800), plus a fixed torque of
             // 1300 for the spin.
             m_getWaterbottle.RigidBody2D.AddForce(new Vector2(_setPower * 80, _setPower * 340));

@@ -147,7 +147,7 @@ public class WaterBottle : MonoBehaviour {
         GetComponent<Rigidbody2D>().velocity      = Vector3.zero;
         GetComponent<Rigidbody2D>().angularVelocity = 0f;
         GetComponent<Rigidbody2D>().AddForce      ( p_flipForce );
-        GetComponent<Rigidbody2D>().AddTorque     ( (float)Random.Range( 50, 100 ) );
+        GetComponent<Rigidbody2D>().AddTorque     ( Random.Range( 50, 100 ) );
         GetComponent<Rigidbody2D>().angularDrag   = 0f;
         GetComponent<Rigidbody2D>().gravityScale  = 6.8f;
 
@@ -248,8 +248,6 @@ public class WaterBottle : MonoBehaviour {
                     GameScene.instance.Die();
                 }
             } else {
-
-                int _ChosenBird = PlayerPrefs.GetInt("currentBird");
 
                 if ( GameScene.instance.GetLevel() > 40 && m_RigidBody2D.angularVelocity < 5f && m_RigidBody2D.angularVelocity > -5f ) {
 
@@ -598,9 +596,6 @@ public class WaterBottle : MonoBehaviour {
 
             if ( isFlipped == 1 ) { // is flying ...
                 if ( coll.gameObject.GetComponent<PlatformObject>() ) {
-
-                    int _collDeg = coll.gameObject.GetComponent<PlatformObject>().currentNumber;
-                    int _scorer = GameScene.instance.GetLevel();
 
                     if ( coll.gameObject.GetComponent<PlatformObject>().currentNumber > GameScene.instance.GetLevel() ) {
 
