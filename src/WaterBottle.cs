@@ -354,8 +354,8 @@ public class WaterBottle : MonoBehaviour {
         Instance.Reset();
 
         if (ZSingleton<GameModesController>.Instance.m_currentMode == (int)GameModes.Kick){
-            Transform _transformY = ((GameMode_Throwy)ZSingleton<GameModesController>.Instance.GetCurrentMode).m_platformObject;
-            Vector3 _setPosition = _transformY.position;
+            Transform _platform = ((GameMode_Throwy)ZSingleton<GameModesController>.Instance.GetCurrentMode).m_platformObject;
+            Vector3 _setPosition = _platform.position;
             _setPosition.y += 2.85f; // offset it from the middle of the platform.
 
             transform.position = new Vector3(transform.position.x, _setPosition.y, transform.position.z);
@@ -389,11 +389,11 @@ public class WaterBottle : MonoBehaviour {
 
         if (GameScene.instance.GetCurrentMode() == (int)GameModes.Fidget){
 
-            FidgetSpinnerPlatform _gameMode_fidget = ((GameMode_Fidget)ZSingleton<GameModesController>.Instance.m_gameModes[(int)GameModes.Fidget]).m_fidgetController;
-            GameObject _targetPlatform = _gameMode_fidget.targetPlatform;
+            FidgetSpinnerPlatform _spinner = ((GameMode_Fidget)ZSingleton<GameModesController>.Instance.m_gameModes[(int)GameModes.Fidget]).m_fidgetController;
+            GameObject _targetPlatform = _spinner.targetPlatform;
 
             transform.SetParent(_targetPlatform.transform);
-            _gameMode_fidget.BottleLanded(_targetPlatform.name);
+            _spinner.BottleLanded(_targetPlatform.name);
             
         }
 
