@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using System.IO;
 using System.Net;
@@ -103,17 +102,17 @@ public class ZGameMgr : MonoBehaviour
 	private void Start()
 	{
 		InitializeManagers();
-		string[] array = m_TrophiesTuningCsv.text.Split('\n');
-		var tmeMode =ZSingleton<GameModesController>.Instance.m_gameModes;
-		for (int j = 0; j < array.Length; j++)
+		string[] rows = m_TrophiesTuningCsv.text.Split('\n');
+		var gameModes = ZSingleton<GameModesController>.Instance.m_gameModes;
+		for (int j = 0; j < rows.Length; j++)
 		{
-			var getModeLIst = tmeMode[j].m_trophyScores;
-			string[] array2 = array[j].Split(',');
-			getModeLIst.Clear();
-			for (int k = 1; k < array2.Length; k++)
+			var trophyScores = gameModes[j].m_trophyScores;
+			string[] cells = rows[j].Split(',');
+			trophyScores.Clear();
+			for (int k = 1; k < cells.Length; k++)
 			{
 				
-				getModeLIst.Add(int.Parse(array2[k]));
+				trophyScores.Add(int.Parse(cells[k]));
 			}
 		}
 		RefreshInternet();
@@ -154,7 +153,7 @@ public class ZGameMgr : MonoBehaviour
 		}
 		else if (!m_startInterrupt)
 		{
-			LeanTween.delayedCall(0.01f, new Action(FocusRoutine));
+			LeanTween.delayedCall(0.01f, FocusRoutine);
 		}
 		else
 		{
@@ -191,12 +190,12 @@ public class ZGameMgr : MonoBehaviour
 
 	private IEnumerator CheckInternet()
 	{
-		string text = GetHtmlFromUri("http://google.com");
-		if (text == string.Empty)
+		string html = GetHtmlFromUri("http://google.com");
+		if (html == string.Empty)
 		{
 			isOnline = false;
 		}
-		else if (!text.Contains("schema.org/WebPage"))
+		else if (!html.Contains("schema.org/WebPage"))
 		{
 			isOnline = false;
 		}
@@ -209,7 +208,7 @@ public class ZGameMgr : MonoBehaviour
 
 	private string GetHtmlFromUri(string resource)
 	{
-		string text = string.Empty;
+		string html = string.Empty;
 		HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(resource);
 		httpWebRequest.Timeout = 5000;
 		try
@@ -220,12 +219,11 @@ public class ZGameMgr : MonoBehaviour
 				{
 					using (StreamReader streamReader = new StreamReader(httpWebResponse.GetResponseStream()))
 					{
-						char[] array = new char[80];
-						streamReader.Read(array, 0, array.Length);
-						char[] array2 = array;
-						foreach (char c in array2)
+						char[] buffer = new char[80];
+						streamReader.Read(buffer, 0, buffer.Length);
+						foreach (char c in buffer)
 						{
-							text += c;
+							html += c;
 						}
 					}
 				}
@@ -235,6 +233,6 @@ public class ZGameMgr : MonoBehaviour
 		{
 			return string.Empty;
 		}
-		return text;
+		return html;
 	}
 }
