@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using System.IO;
 using UnityEngine;
@@ -36,8 +35,8 @@ public class ZFollowUsMgr : ZSingleton<ZFollowUsMgr>
 
 	public void LikeFbPage()
 	{
-		string text = "YOUR_FACEBOOK_PAGE_ID";
-		Application.OpenURL("fb://page/" + text);
+		string pageId = "YOUR_FACEBOOK_PAGE_ID";
+		Application.OpenURL("fb://page/" + pageId);
 	}
 
 	public void FollowInstagram()
@@ -61,8 +60,8 @@ public class ZFollowUsMgr : ZSingleton<ZFollowUsMgr>
 
 	public void ShowFollowUs()
 	{
-		MobileNativeDialog obj = new MobileNativeDialog("Follow Us!", "Join the fun by posting with #makeprisaveleagle hashtag");
-		obj.OnComplete = (Action<MNDialogResult>)Delegate.Combine(obj.OnComplete, new Action<MNDialogResult>(OnShowFollowUsClose));
+		MobileNativeDialog dialog = new MobileNativeDialog("Follow Us!", "Join the fun by posting with #makeprisaveleagle hashtag");
+		dialog.OnComplete += OnShowFollowUsClose;
 	}
 
 	private void OnShowFollowUsClose(MNDialogResult result)
@@ -150,14 +149,14 @@ public class ZFollowUsMgr : ZSingleton<ZFollowUsMgr>
 		});
 		AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
-		AndroidJavaObject jobject = intentClass.CallStatic<AndroidJavaObject>("createChooser", new object[2]
+		AndroidJavaObject chooser = intentClass.CallStatic<AndroidJavaObject>("createChooser", new object[2]
 		{
 			intentObject,
 			subject
 		});
 		currentActivity.Call("startActivity", new object[1]
 		{
-			jobject
+			chooser
 		});
 		return null;
 	}
