@@ -55,14 +55,14 @@ public class ZAdsMgr : ZSingleton<ZAdsMgr>
 
         MobileNativeDialog dialog = new MobileNativeDialog("Make Support the Dev!", "Click yes to help the dev make more games!");
 
-        dialog.OnComplete += OnRatePopUpClose;
+        dialog.OnComplete += OnAdPopUpClose;
 
     }
 
     /// <summary>
     /// Only a yes plays the rewarded video, and only when Unity Ads reports it ready.
     /// </summary>
-    private void OnRatePopUpClose(MNDialogResult result)
+    private void OnAdPopUpClose(MNDialogResult result)
     {
         if (result == MNDialogResult.YES && Advertisement.IsReady())
         {

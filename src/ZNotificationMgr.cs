@@ -21,10 +21,10 @@ public class ZNotificationMgr : ZSingleton<ZNotificationMgr>
 
     public void ClearNotifications()
     {
-        AndroidJavaClass up = new AndroidJavaClass(fullClassName);
-        if (up != null)
+        AndroidJavaClass pluginClass = new AndroidJavaClass(fullClassName);
+        if (pluginClass != null)
         {
-            up.CallStatic("CancelNotification", ZGameMgr.instance.NOTIFICATION_ID);
+            pluginClass.CallStatic("CancelNotification", ZGameMgr.instance.NOTIFICATION_ID);
         }
     }
 
@@ -46,10 +46,10 @@ public class ZNotificationMgr : ZSingleton<ZNotificationMgr>
             string bigIcon = "",
             NotificationExecuteMode executeMode = NotificationExecuteMode.Inexact)
     {
-        AndroidJavaClass up = new AndroidJavaClass(fullClassName);
-        if (up != null)
+        AndroidJavaClass pluginClass = new AndroidJavaClass(fullClassName);
+        if (pluginClass != null)
         {
-            up.CallStatic("SetNotification", id, delay * 60000, title, message, message,
+            pluginClass.CallStatic("SetNotification", id, delay * 60000, title, message, message,
                     (sound == true) ? 1 : 0, (vibrate == true) ? 1 : 0,
                     (lights == true) ? 1 : 0, bigIcon, "notify_icon_small",
                     bgColor.r * 65536 + bgColor.g * 256 + bgColor.b, (int)executeMode,

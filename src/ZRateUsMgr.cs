@@ -26,12 +26,12 @@ public class ZRateUsMgr : ZSingleton<ZRateUsMgr>
 
 	public void ShowRateUs ()
 	{
-		MobileNativeRateUs ewq = new MobileNativeRateUs ("Like this game?", "Please rate to support future updates!");
-        ewq.SetAndroidAppUrl(ZGameMgr.instance.RATEUS_URL_ANDROID);
-        ewq.SetAppleId(ZGameMgr.instance.RATEUS_URL_IOS);
-        ewq.Start();
+		MobileNativeRateUs dialog = new MobileNativeRateUs ("Like this game?", "Please rate to support future updates!");
+        dialog.SetAndroidAppUrl(ZGameMgr.instance.RATEUS_URL_ANDROID);
+        dialog.SetAppleId(ZGameMgr.instance.RATEUS_URL_IOS);
+        dialog.Start();
 
-        ewq.OnComplete += OnRatePopUpClose;
+        dialog.OnComplete += OnRatePopUpClose;
 	}
 
     private void OnRatePopUpClose(MNDialogResult result)
