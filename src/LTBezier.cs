@@ -52,7 +52,7 @@ public class LTBezier {
 		int low = 0, high = (int)this.len, index = 0;
 		while (low < high)
 		{
-			index = low + (int)(((high - low) / 2) | 0);
+			index = low + (((high - low) / 2) | 0);
 			if (this.arcLengths[index] < targetLength)
 			{
 				low = index+1;

@@ -414,7 +414,6 @@ public class ZLootBoxUnlock : ZSingleton<ZLootBoxUnlock>
     public void LootUnlock_Seq6_1()
     {
         ZSingleton<ZAudioMgr>.Instance.StopSFX(m_audioLights);
-        GameObject s_camObj = Camera.main.gameObject;
         Camera.main.transform.position = new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y, -41.5f);
 
         m_objLootBox.GetComponent<ZRotator>().speed = Vector3.zero;

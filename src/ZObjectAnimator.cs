@@ -9,7 +9,6 @@ public class ZObjectAnimator : MonoBehaviour
 
     void OnEnable()
     {
-        Vector2 scale = this.transform.localScale;
         switch (animType)
         {
             case ANIM_TYPE.LOOP_ALPHA_INOUT:

@@ -39,7 +39,7 @@ public class ZObjectMgr : ZSingleton<ZObjectMgr>
 
         for (int i = 0; i < capacity; i++)
         {
-            GameObject objectSpawned = (GameObject)Instantiate(loadedPrefab);
+            GameObject objectSpawned = Instantiate(loadedPrefab);
             objectSpawned.gameObject.SetActive(false);
             objectSpawned.transform.name = objectSpawned.transform.name + i;
             if (parentObj != null)
@@ -83,7 +83,7 @@ public class ZObjectMgr : ZSingleton<ZObjectMgr>
 
         for (int i = 0; i < capacity; i++)
         {
-            GameObject objectSpawned = (GameObject)Instantiate(loadedPrefab);
+            GameObject objectSpawned = Instantiate(loadedPrefab);
             objectSpawned.gameObject.SetActive(false);
             objectSpawned.transform.name = objectSpawned.transform.name + i;
             if (parentObj != null)
@@ -98,7 +98,7 @@ public class ZObjectMgr : ZSingleton<ZObjectMgr>
     public GameObject CreateObject(string prefabName)
     {
         GameObject loadedPrefab = LoadPrefab("Prefabs/" + prefabName);
-        GameObject objectSpawned = (GameObject)Instantiate(loadedPrefab);
+        GameObject objectSpawned = Instantiate(loadedPrefab);
         objectSpawned.gameObject.SetActive(true);
         objectSpawned.transform.name = objectSpawned.transform.name;
         objectSpawned.transform.position = Vector3.zero;

@@ -26,8 +26,7 @@ public class ZPlatformCenterMgr : ZSingleton<ZPlatformCenterMgr>
 
     public void PostScore(int score, string leaderboardName)
     {
-        long param = score;
-        Social.ReportScore(param, leaderboardName, null);
+        Social.ReportScore(score, leaderboardName, null);
     }
 
     // Open Google Play Unlocked/Achievements 
@@ -64,7 +63,7 @@ public class ZPlatformCenterMgr : ZSingleton<ZPlatformCenterMgr>
         if (!m_isGooglePlayLoggedIn)
             return;
 
-        Social.ReportProgress(_GetAchievementID, Mathf.Clamp((float)_CurrentAmount / (float)_MaxAmount * 100, 0.0f, 100.0f), (bool _isSuccess) =>
+        Social.ReportProgress(_GetAchievementID, Mathf.Clamp((float)_CurrentAmount / _MaxAmount * 100, 0.0f, 100.0f), (bool _isSuccess) =>
         {
 
         });

@@ -510,8 +510,7 @@ public class ZRewardsMgr: MonoBehaviour {
             break;
          case REWARD_TYPES.DOWNLOADGAMEBOTTLE:
             if(ZGameMgr.instance.isOnline) {
-               string link = string.Empty;
-               link = m_currentDownloadGame.m_AndroidLink; // link for android
+               string link = m_currentDownloadGame.m_AndroidLink; // link for android
                PlayerPrefs.SetInt(m_gamesPref + m_selectedGameAdIndex.ToString(),1);
                Application.OpenURL(link);
             } else {
