@@ -106,8 +106,8 @@ public class ZCrossPromotionManager : ZSingleton<ZCrossPromotionManager> {
 		if(m_TDNativeAd == null)
 			return;
 
-		m_TDNativeAd.LoadTexture(obj => {
-			var _Texture = obj.texture;
+		m_TDNativeAd.LoadTexture(_NativeAd => {
+			var _Texture = _NativeAd.texture;
 			if(_Texture == null) 
 				return;
 			

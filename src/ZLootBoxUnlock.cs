@@ -205,8 +205,8 @@ public class ZLootBoxUnlock : ZSingleton<ZLootBoxUnlock>
         LeanTween.moveLocalY(s_camObj, m_objToUnlock.transform.position.y + 50, 0.3f);
         LeanTween.moveLocalY(m_objToUnlock, m_objToUnlock.transform.localPosition.y + 50, 0.3f).setOnComplete(MidAir);
 
-        float s_val = p_itemRarirty == "rare" ? 360 * 4 : 360;
-        LeanTween.rotateAroundLocal(m_objToUnlock, new Vector3(-1, 0, 0), s_val, 1.0f).setEase(LeanTweenType.easeInOutSine);
+        float s_spinAngle = p_itemRarirty == "rare" ? 360 * 4 : 360;
+        LeanTween.rotateAroundLocal(m_objToUnlock, new Vector3(-1, 0, 0), s_spinAngle, 1.0f).setEase(LeanTweenType.easeInOutSine);
         LeanTween.scale(m_objToUnlock, new Vector3(3, 3, 3), 0.7f).setEase(LeanTweenType.easeInOutQuad);
     }
 

@@ -209,18 +209,18 @@ public class ZRewardsMgr: MonoBehaviour {
       
 
       if(m_currentCrossPromoTime <= 0) {
-         List<int> ints = new List<int>();
+         List<int> unclickedGameAds = new List<int>();
          // chose a random game ad to show
          for (int i = 0; i < m_DownloadGamesList.Length; i++)
          {
             if (!PlayerPrefs.HasKey(m_gamesPref + i.ToString())) {
-               ints.Add(i);
+               unclickedGameAds.Add(i);
             }
          }
 
          // all downloads done, add some cooldown time
-         if(ints.Count > 0) {
-            m_currentGameAdIndex = ints[Random.Range(0, ints.Count)];
+         if(unclickedGameAds.Count > 0) {
+            m_currentGameAdIndex = unclickedGameAds[Random.Range(0, unclickedGameAds.Count)];
             m_selectedGameAdIndex = m_currentGameAdIndex;
             return true;
          } else {
