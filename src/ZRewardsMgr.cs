@@ -209,18 +209,18 @@ public class ZRewardsMgr: MonoBehaviour {
       
 
       if(m_currentCrossPromoTime <= 0) {
-         List<int> ints = new List<int>();
+         List<int> unclickedGameAds = new List<int>();
          // chose a random game ad to show
          for (int i = 0; i < m_DownloadGamesList.Length; i++)
          {
             if (!PlayerPrefs.HasKey(m_gamesPref + i.ToString())) {
-               ints.Add(i);
+               unclickedGameAds.Add(i);
             }
          }
 
          // all downloads done, add some cooldown time
-         if(ints.Count > 0) {
-            m_currentGameAdIndex = ints[Random.Range(0, ints.Count)];
+         if(unclickedGameAds.Count > 0) {
+            m_currentGameAdIndex = unclickedGameAds[Random.Range(0, unclickedGameAds.Count)];
             m_selectedGameAdIndex = m_currentGameAdIndex;
             return true;
          } else {
@@ -510,8 +510,7 @@ public class ZRewardsMgr: MonoBehaviour {
             break;
          case REWARD_TYPES.DOWNLOADGAMEBOTTLE:
             if(ZGameMgr.instance.isOnline) {
-               string link = string.Empty;
-               link = m_currentDownloadGame.m_AndroidLink; // link for android
+               string link = m_currentDownloadGame.m_AndroidLink; // link for android
                PlayerPrefs.SetInt(m_gamesPref + m_selectedGameAdIndex.ToString(),1);
                Application.OpenURL(link);
             } else {
