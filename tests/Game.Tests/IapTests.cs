@@ -1,6 +1,6 @@
-// Ads, in-app purchases and platform services (issue 13), each driven through the start's scene as
-// a player (or the phone) would. The billing stand-in answers every purchase as unpaid; the paid
-// path is checked with a store that this file puts in place and takes away again.
+// Ads, in-app purchases and platform services, each driven through the start's scene as a player
+// (or the phone) would. The billing stand-in answers every purchase as unpaid; the paid path is
+// checked with a store that this file puts in place and takes away again.
 using System;
 using System.IO;
 using UnityEngine;

@@ -1,6 +1,6 @@
-// Menus and screens (issue 12): mode select, the corner button, settings, credits, popups, the back
-// key, the update log, the cheats, the debug keys and the legacy unlock screen, each driven through
-// the start's scene as a player (or the phone) would.
+// Menus and screens: mode select, the corner button, settings, credits, popups, the back key, the
+// update log, the cheats, the debug keys and the legacy unlock screen, each driven through the
+// start's scene as a player (or the phone) would.
 using System.Globalization;
 using UnityEngine;
 using Xunit;

@@ -1,7 +1,6 @@
-// Trophies, badges, the rewards button and the daily reward (issue 11: jobs E2, E11 to E17, X7),
-// driven through the start's scene as a player would, then the rules they rest on: the trophy
-// index past the last threshold, a badge paid once, the offer order of the rewards button and the
-// daily reward due once a day.
+// Trophies, badges, the rewards button and the daily reward, driven through the start's scene as a
+// player would, then the rules they rest on: the trophy index past the last threshold, a badge paid
+// once, the offer order of the rewards button and the daily reward due once a day.
 using System;
 using UnityEngine;
 using UnityEngine.UI;

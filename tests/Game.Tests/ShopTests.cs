@@ -1,6 +1,6 @@
-// The bottle shop, the chest unlock and the bottle collection (issue 10, jobs E3 to E10), driven
-// through the start's scene as a player would, then the rules they rest on: the chest price, what
-// a purchase spends and marks, the daily ad allowance and the rare/common order of chests.
+// The bottle shop, the chest unlock and the bottle collection, driven through the start's scene as
+// a player would, then the rules they rest on: the chest price, what a purchase spends and marks,
+// the daily ad allowance and the rare/common order of chests.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
