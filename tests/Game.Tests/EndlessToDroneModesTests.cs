@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class ModesTests1 : GameTestBase
+public class EndlessToDroneModesTests : GameTestBase
 {
 	static GameScene Game { get { return GameScene.instance; } }
 	static WaterBottle Bottle { get { return WaterBottle.Instance; } }

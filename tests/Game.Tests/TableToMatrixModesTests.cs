@@ -1,7 +1,7 @@
-// Modes 13 to 24 (issue 9), each chosen as the example's `click GameScene.ForceChangeMode <i>`
-// does and played through the start's scene as a player would: a test a mode showing its own rule,
-// then the branches the rules rest on (Matrix's one turn against two, Trash's two scoring words,
-// Shoot's escaped duck). Where a target sits at a random spot, the input is aimed at it, as a player
+// Modes 13 to 24, each chosen as the example's `click GameScene.ForceChangeMode <i>` does and
+// played through the start's scene as a player would: a test a mode showing its own rule, then the
+// branches the rules rest on (Matrix's one turn against two, Trash's two scoring words, Shoot's
+// escaped duck). Where a target sits at a random spot, the input is aimed at it, as a player
 // watching the screen aims.
 using System;
 using System.Collections.Generic;
@@ -10,7 +10,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class ModesTests2 : GameTestBase
+public class TableToMatrixModesTests : GameTestBase
 {
 	static GameScene Game { get { return GameScene.instance; } }
 
