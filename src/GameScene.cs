@@ -307,7 +307,7 @@ public class GameScene : MonoBehaviour {
 		RefreshMode();
 		ResetModeText();
 
-		if (GetCurrentMode() == 24) {
+		if (GetCurrentMode() == (int)GameModes.Matrix) {
             m_textLevel.color = matrixModeColor;
         } else {
 			m_textLevel.color = Color.black;
@@ -426,7 +426,7 @@ public class GameScene : MonoBehaviour {
         if( WaterBottle.Instance.isFlipped == 0 ) {
             if (m_bottleDead) { return; }
 
-		if (m_currentMode == 18 || m_currentMode == 21 || m_currentMode == 23 || m_currentMode == 22 || m_currentMode == 24) {
+		if (m_currentMode == (int)GameModes.Voice || m_currentMode == (int)GameModes.Target || m_currentMode == (int)GameModes.ThreeDimension || m_currentMode == (int)GameModes.Kick || m_currentMode == (int)GameModes.Matrix) {
 			return;
 		}
 
@@ -641,7 +641,7 @@ public class GameScene : MonoBehaviour {
 
 
     private bool CanShowRewardInLevel() {
-        if (GetMode () == 0) {
+        if (GetMode () == (int)GameModes.Level) {
 			if (m_currentLevel > 2) { return true; }
 			else { return false; }
 		}
@@ -2023,7 +2023,7 @@ public class GameScene : MonoBehaviour {
 	}
 
 	private void ShowTutorial() {
-		if (m_currentLevel <= 2 && m_currentMode == 0 && m_eState == GAME_STATE.IDLE) {
+		if (m_currentLevel <= 2 && m_currentMode == (int)GameModes.Level && m_eState == GAME_STATE.IDLE) {
 			LeanTween.cancel (m_objectTutorialArrow);
 			m_objectTutorialArrow.SetActive(true);
 			m_objectTutorial.SetActive(true);

@@ -44,12 +44,12 @@ public class ParallaxBg : MonoBehaviour
 		m_currentCity.transform.position = new Vector3(p_bottlePosX, m_currentCity.transform.position.y, m_currentCity.transform.position.z);
 
 		int _getMode = ZSingleton<GameModesController>.Instance.m_currentMode;
-		if(_getMode == 10)
+		if(_getMode == (int)GameModes.City)
 		{
 			m_cityObjIndex = -1;
 			UpdateBackground(WaterBottle.Instance.transform.position.x);
 			if(GameScene.instance.m_eState != GAME_STATE.MODE_SELECT){
-				((GameMode_City)ZSingleton<GameModesController>.Instance.m_gameModes[10]).m_backgroundOn = true;
+				((GameMode_City)ZSingleton<GameModesController>.Instance.m_gameModes[(int)GameModes.City]).m_backgroundOn = true;
 			}
 		}
 
@@ -57,13 +57,13 @@ public class ParallaxBg : MonoBehaviour
 		{
 			obj.GetComponent<Renderer>().material.color = _getModeColors.brick;
 
-			if(_getMode == 15){
+			if(_getMode == (int)GameModes.Fidget){
 				obj.transform.localPosition = new Vector3(0f,0f,16.7f);
-			}else if(_getMode == 1 || _getMode == 5){
+			}else if(_getMode == (int)GameModes.Endless || _getMode == (int)GameModes.BottleCap){
 				obj.transform.localPosition = new Vector3(0f,0f,17.7f);
-			}else if(_getMode == 11){
+			}else if(_getMode == (int)GameModes.Marker){
 				obj.transform.localPosition = new Vector3(0f,0f,44f);
-			}else if(_getMode == 13){
+			}else if(_getMode == (int)GameModes.Table){
 				obj.transform.localPosition = new Vector3(0f,0f,50.03f);
 			}else{
 				obj.transform.localPosition = new Vector3(0f,0f,11.53f);
@@ -77,7 +77,7 @@ public class ParallaxBg : MonoBehaviour
 		{
 			obj.GetComponent<Renderer>().material.color = _getModeColors.topbar;
 
-			if(_getMode == 11 || _getMode == 13 || _getMode == 1 || _getMode == 5){
+			if(_getMode == (int)GameModes.Marker || _getMode == (int)GameModes.Table || _getMode == (int)GameModes.Endless || _getMode == (int)GameModes.BottleCap){
 				obj.SetActive(false);
 			}else{
 				obj.SetActive(true);
@@ -87,13 +87,13 @@ public class ParallaxBg : MonoBehaviour
 		{
 			obj.GetComponent<Renderer>().material.color = _getModeColors.background;
 
-			if(_getMode == 15){
+			if(_getMode == (int)GameModes.Fidget){
 				obj.transform.localPosition = new Vector3(0f,0f,16.8f);
-			}else if(_getMode == 1 || _getMode == 5){
+			}else if(_getMode == (int)GameModes.Endless || _getMode == (int)GameModes.BottleCap){
 				obj.transform.localPosition = new Vector3(0f,0f,17.8f);
-			}else if(_getMode == 11){
+			}else if(_getMode == (int)GameModes.Marker){
 				obj.transform.localPosition = new Vector3(0f,0f,44.1f);
-			}else if(_getMode == 13){
+			}else if(_getMode == (int)GameModes.Table){
 				obj.transform.localPosition = new Vector3(0f,0f,50.13f);
 			}else{
 				obj.transform.localPosition = new Vector3(0f,0f,11.63f);
@@ -109,7 +109,7 @@ public class ParallaxBg : MonoBehaviour
 	public void UpdateBackground(float p_bottlePosX){
 		ObjBounds _getObjBounds = GetObjectBounds(m_currentCity);
 
-		if(ZSingleton<GameModesController>.Instance.m_currentMode == 10)
+		if(ZSingleton<GameModesController>.Instance.m_currentMode == (int)GameModes.City)
 		{
 			if(m_cityObjIndex == -1){
 				m_cityObjIndex = 0;
