@@ -186,11 +186,11 @@ public class GameScene : MonoBehaviour {
 	void Start() {
 
 		// Check if new item should be added
-		foreach (GameMode ljLevel in ZSingleton<GameModesController>.Instance.m_gameModes) {
-			if (!PlayerPrefs.HasKey(ljLevel.m_saveName)) {
+		foreach (GameMode l_mode in ZSingleton<GameModesController>.Instance.m_gameModes) {
+			if (!PlayerPrefs.HasKey(l_mode.m_saveName)) {
 
-				string l_saveName = ljLevel.m_saveName;
-				int l_defaultValue = ljLevel.m_ModeType == ModeType.Level ? 1 : 0;
+				string l_saveName = l_mode.m_saveName;
+				int l_defaultValue = l_mode.m_ModeType == ModeType.Level ? 1 : 0;
 				PlayerPrefs.SetInt(l_saveName, l_defaultValue);
 			}
 		}
@@ -206,9 +206,9 @@ public class GameScene : MonoBehaviour {
 				PlayerPrefs.SetInt("Attempts" + i, 0);
 			}
 
-			string l_saveName2 = "ModePlays" + i.ToString();
-			if (!PlayerPrefs.HasKey(l_saveName2)) {
-				PlayerPrefs.SetInt(l_saveName2, 0);
+			string l_playsKey = "ModePlays" + i.ToString();
+			if (!PlayerPrefs.HasKey(l_playsKey)) {
+				PlayerPrefs.SetInt(l_playsKey, 0);
 			}
 		}
 
@@ -263,7 +263,7 @@ public class GameScene : MonoBehaviour {
 
 		normalizeBadgeUI();
 
-        NewCreateInstance_WildWildWest();
+        InitInterface();
 
 		m_eState = GAME_STATE.START;
 		m_currentAds = 2;
@@ -664,7 +664,7 @@ public class GameScene : MonoBehaviour {
 		m_objMasterFlipBanner.gameObject.SetActive(false);
 		m_objectMiss.SetActive(true);
 		ZSingleton<ZAnalytics>.Instance.SendLevelFail(ZSingleton<GameModesController>.Instance.GetCurrentMode.m_modeName.ToLower(), m_currentLevel, m_currentScore);
-		string[] array = new string[] {
+		string[] l_missWords = new string[] {
 			"Miss!",
 			"Woops!",
 			"Oh no!",
@@ -682,7 +682,7 @@ public class GameScene : MonoBehaviour {
 			"Miss!"
 		};
 
-		m_textMiss.text = array[Random.Range(0, array.Length)];
+		m_textMiss.text = l_missWords[Random.Range(0, l_missWords.Length)];
 		ShowInGameShareBtn(false);
 
 		m_currentCoinLevel = 0;
@@ -887,11 +887,11 @@ public class GameScene : MonoBehaviour {
 		}
         if (!l_foundTrophy || m_winTrophyNoInterrupt) {
             if (m_currentMode != (int)GameModes.Challenge) {
-                var _getDragonMode = (GameMode_Shoot )ZSingleton<GameModesController>.Instance.m_gameModes[(int)GameModes.Shoot];
+                var _getShootMode = (GameMode_Shoot)ZSingleton<GameModesController>.Instance.m_gameModes[(int)GameModes.Shoot];
 
                 m_textTries2.text = string.Empty;
                 if (m_currentMode == (int)GameModes.Shoot) {
-                    m_objectBottle.transform.position = _getDragonMode.m_DuckBodyObj.transform.position;
+                    m_objectBottle.transform.position = _getShootMode.m_DuckBodyObj.transform.position;
                 }
 
                 bool l_isTime = false;
@@ -924,7 +924,7 @@ public class GameScene : MonoBehaviour {
                 }
 
                 if (l_isTime) {
-                    ZSingleton<SingleCoinGroup>.Instance.ShowCoin (m_currentMode == ((int)GameModes.Shoot) ? _getDragonMode.transform.position : m_objectBottle.transform.position + new Vector3(1f, 3f, 0f));
+                    ZSingleton<SingleCoinGroup>.Instance.ShowCoin (m_currentMode == ((int)GameModes.Shoot) ? _getShootMode.transform.position : m_objectBottle.transform.position + new Vector3(1f, 3f, 0f));
                 }
             }
         }
@@ -982,8 +982,8 @@ public class GameScene : MonoBehaviour {
 			string l_key = "UniversalTotalFlips";
 			PlayerPrefs.SetInt(l_key, PlayerPrefs.GetInt(l_key) + 1);
 
-			int l_count2 = PlayerPrefs.GetInt(l_key);
-			if (l_count2 >= 1000000 && !PlayerPrefs.HasKey("specialBottle7")) {
+			int l_totalFlips = PlayerPrefs.GetInt(l_key);
+			if (l_totalFlips >= 1000000 && !PlayerPrefs.HasKey("specialBottle7")) {
 				PlayerPrefs.SetInt("specialBottle7", 1);
 			}
 		}
@@ -2494,7 +2494,7 @@ public class GameScene : MonoBehaviour {
 	[HideInInspector] public float m_refModeWidth;
     [HideInInspector] public bool m_hasNotch;
 
-    private void NewCreateInstance_WildWildWest() {
+    private void InitInterface() {
         // For Level Ups
         m_NextTrophyPanel.InitiateNextTrophy ();
 
@@ -2586,13 +2586,13 @@ public class GameScene : MonoBehaviour {
     }
 
     public void gameplayFixView() {
-	    bool m_isCameraFixModes = (m_currentMode ==(int)GameModes.Endless || m_currentMode ==(int)GameModes.BottleCap || m_currentMode ==(int)GameModes.Free || m_currentMode ==(int)GameModes.Tower
+	    bool l_isCameraFixMode = (m_currentMode ==(int)GameModes.Endless || m_currentMode ==(int)GameModes.BottleCap || m_currentMode ==(int)GameModes.Free || m_currentMode ==(int)GameModes.Tower
 		                       || m_currentMode ==(int)GameModes.Marker|| m_currentMode == (int)GameModes.Drone || m_currentMode == (int) GameModes.Table
 		                       || m_currentMode == (int) GameModes.Fidget || m_currentMode == (int) GameModes.Stack || m_currentMode == (int)GameModes.Voice
 		                       || m_currentMode == (int) GameModes.Shoot || m_currentMode == (int) GameModes.Kick || m_currentMode == (int) GameModes.Trash);
 
 	    float ogHeight = Screen.height / 3 + 700f;
-	    float fixedRatio = m_isCameraFixModes ? (float) Screen.width/(float) Screen.height : Mathf.Clamp(Screen.width, 500f, 650f) / ogHeight;
+	    float fixedRatio = l_isCameraFixMode ? (float) Screen.width/(float) Screen.height : Mathf.Clamp(Screen.width, 500f, 650f) / ogHeight;
 
 	    if (m_currentMode != (int)GameModes.Tower && m_currentMode != (int) GameModes.Endless && m_currentMode != (int) GameModes.Matrix) {
 		    Camera.main.orthographicSize = m_refModeWidth / fixedRatio / m_refOrthoSize;
