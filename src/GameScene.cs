@@ -483,9 +483,7 @@ public class GameScene : MonoBehaviour {
                     break;
             }
             if (m_currentMode == (int)GameModes.Lava) {
-                float rate = Vector2.Distance (m_objectBottle.transform.position, m_targetPlatform.transform.position);
                 float mult = Mathf.Clamp (m_targetPlatform.transform.position.y - m_currentPlatform.transform.position.y, 12, float.PositiveInfinity);
-                float mult2 = m_targetPlatform.transform.position.x - m_currentPlatform.transform.position.x;
                 WaterBottle.Instance.RigidBody2D.AddForce (new Vector2(finalDir.x / 250, finalDir.y / 750) * new Vector2(1, mult/3), ForceMode2D.Impulse);
             }
             else {
@@ -912,9 +910,8 @@ public class GameScene : MonoBehaviour {
                         break;
                     case ( (int)GameModes.Table ) : {break;}
                     case ( (int)GameModes.Matrix ) : {
-                        WaterBottle _getWaterBottle = WaterBottle.Instance;
-                        int _getTotalRotation = _getWaterBottle.gameObject.GetComponent<CheckTotalRotation>().finalRotation;
-                        l_isTime = _getTotalRotation > 1 ? true : false;
+                        int _getTotalRotation = WaterBottle.Instance.gameObject.GetComponent<CheckTotalRotation>().finalRotation;
+                        l_isTime = _getTotalRotation > 1;
                         break;
                     }
                     default :
@@ -968,8 +965,6 @@ public class GameScene : MonoBehaviour {
 			}
 
 			m_textTries2.text = l_message;
-
-			Vector3 l_prevPos = new Vector3(m_objectBottle.transform.position.x, m_objectBottle.transform.position.y, -25f);
 
 			m_textTries2.color = new Color32(255, 224, 57, 255);
 			PlayerPrefs.SetInt("Attempts" + m_currentMode, 0);
@@ -1655,7 +1650,6 @@ public class GameScene : MonoBehaviour {
 
 	public void DisplayCoins(bool p_willPlaySfx = false) {
 		string hitsString = m_currentHits + "/" + GetCurrentShopPrice() + m_stringSuffix;
-		int count = hitsString.Length;
 
 		m_textHit.text = hitsString;
 		if (hitsString.Length >= 12) {
@@ -2031,8 +2025,7 @@ public class GameScene : MonoBehaviour {
 			m_objectTutorialArrow.GetComponent<ZJumper>().Move();
 			m_scriptTutorialHand.gameObject.SetActive(true);
 			m_scriptTutorialHand.AnimateUpperRight (m_objectBottle.transform.position + new Vector3 (0, 2f, -15f));
-			bool setActive = (m_currentLevel == 1) ? true : false;
-			m_objectTextTutorial.SetActive (setActive);
+			m_objectTextTutorial.SetActive (m_currentLevel == 1);
 		} else {
 			m_objectTutorialArrow.SetActive(false);
 			m_scriptTutorialHand.gameObject.SetActive(false);
@@ -2202,8 +2195,6 @@ public class GameScene : MonoBehaviour {
 	private GameObject GetCurrentPlatform() {
 		float width = GetCurrentWidth ();
 
-		GameObject obj;
-
         int l_currLevel = m_currentLevel;
 
 		if (m_ModeSelectController.gameObject.activeInHierarchy) {
@@ -2212,7 +2203,7 @@ public class GameScene : MonoBehaviour {
 
         Vector3 posYScale = GetPlatform(l_currLevel);
 
-        obj = SpawnObject(Mathf.FloorToInt(posYScale.z), new Vector2(width, posYScale.y));
+        GameObject obj = SpawnObject(Mathf.FloorToInt(posYScale.z), new Vector2(width, posYScale.y));
         obj.GetComponent<PlatformObject>().currentNumber = l_currLevel;
 
         LeanTween.cancel(obj);
@@ -2237,12 +2228,10 @@ public class GameScene : MonoBehaviour {
 		float width = 0f;
 
 		for (int i = 0; i < 40; i++) {
-			GameObject obj;
-
             Vector3 posYScale = GetPlatform(i);
             width += posYScale.x;
 
-            obj = SpawnObject(Mathf.FloorToInt(posYScale.z), new Vector2(width, posYScale.y));
+            GameObject obj = SpawnObject(Mathf.FloorToInt(posYScale.z), new Vector2(width, posYScale.y));
             obj.GetComponent<PlatformObject>().currentNumber = m_currentLevel;
             LeanTween.cancel(obj);
 			if (obj.GetComponent<PlatformObject>().isHeightLock) {
@@ -2255,11 +2244,11 @@ public class GameScene : MonoBehaviour {
 
 		float width = GetCurrentWidth();
 
-        bool l_isCurrect = (m_currentPlatform != null) ? true : false;
+        bool l_hasCurrent = m_currentPlatform != null;
 		
 		// has to check if m_CurrentPlatform is null else a new current platform will be created
 		// if current platform has not been implemented, create first
-		if (!l_isCurrect) {
+		if (!l_hasCurrent) {
 			m_currentPlatform = GetCurrentPlatform();
 		} else {
 			
@@ -2322,9 +2311,7 @@ public class GameScene : MonoBehaviour {
 	}
 
     private GameObject ResetPlatforms() {
-        int count = 0;
         float maxWidth = 0f;
-        float topMostHeight = 0f;
 
         for (int i = 0; i < m_currentLevel; i++) {
             maxWidth += GetPlatform(i).x;
@@ -2332,25 +2319,22 @@ public class GameScene : MonoBehaviour {
 
 		ZSingleton<ZObjectMgr>.Instance.ResetAll();
 
-        GameObject obj;
         Vector3 posYScale = GetPlatform(m_currentLevel);
-        obj = SpawnObject( Mathf.FloorToInt(posYScale.z), new Vector2(maxWidth, posYScale.y));
+        GameObject obj = SpawnObject( Mathf.FloorToInt(posYScale.z), new Vector2(maxWidth, posYScale.y));
         obj.GetComponent<PlatformObject>().currentNumber = m_currentLevel;
         if (obj.GetComponent<PlatformObject>().isHeightLock) {
             obj.transform.localPosition = new Vector3(obj.transform.localPosition.x, obj.GetComponent<PlatformObject>().defaultHeight, 0f);
         }
 
         posYScale = GetPlatform(m_currentLevel + 1);
-        GameObject obj2 = null;
-        obj2 = SpawnObject(Mathf.FloorToInt(posYScale.z), new Vector3(maxWidth + GetPlatform(m_currentLevel).x, posYScale.y, 0f));
-        obj2.GetComponent<PlatformObject>().currentNumber = m_currentLevel + 1;
-        obj2.GetComponent<PlatformObject>().currentNumber = m_currentLevel + 1;
+        GameObject targetObj = SpawnObject(Mathf.FloorToInt(posYScale.z), new Vector3(maxWidth + GetPlatform(m_currentLevel).x, posYScale.y, 0f));
+        targetObj.GetComponent<PlatformObject>().currentNumber = m_currentLevel + 1;
 
-        if (obj2.GetComponent<PlatformObject>().isHeightLock) {
-            obj2.transform.localPosition = new Vector3(obj2.transform.localPosition.x, obj2.GetComponent<PlatformObject>().defaultHeight, 0f);
+        if (targetObj.GetComponent<PlatformObject>().isHeightLock) {
+            targetObj.transform.localPosition = new Vector3(targetObj.transform.localPosition.x, targetObj.GetComponent<PlatformObject>().defaultHeight, 0f);
         }
 
-        m_targetPlatform = obj2;
+        m_targetPlatform = targetObj;
 
         if( obj.GetComponent<PlatformObject>().isMoving == MOVESTATES.STATIC && 
 			obj.GetComponent<PlatformObject>().isHeightLock && 
@@ -2359,7 +2343,7 @@ public class GameScene : MonoBehaviour {
             m_objectBottle.transform.parent = obj.transform;
             WaterBottle.Instance.RigidBody2D.isKinematic = false;
             LeanTween.cancel(obj);
-            LeanTween.moveLocalY(obj.gameObject, obj2.transform.localPosition.y - 10f, 5f);
+            LeanTween.moveLocalY(obj.gameObject, targetObj.transform.localPosition.y - 10f, 5f);
         }
 
         if( obj.GetComponent<PlatformObject>().isMoving == MOVESTATES.MOVELEFTRIGHT ){
@@ -2367,9 +2351,9 @@ public class GameScene : MonoBehaviour {
 			m_objectBottle.transform.position = obj.GetComponent<PlatformObject>().spawnArea.transform.position;
         }
 
-		if( obj2.GetComponent<PlatformObject>().isMoving == MOVESTATES.MOVELEFTRIGHT ){
-			LeanTween.cancel(obj2);
-        	LeanTween.moveLocalX(obj2, obj2.transform.localPosition.x - 8f, Random.Range(2f, 5f)).setLoopPingPong();
+		if( targetObj.GetComponent<PlatformObject>().isMoving == MOVESTATES.MOVELEFTRIGHT ){
+			LeanTween.cancel(targetObj);
+        	LeanTween.moveLocalX(targetObj, targetObj.transform.localPosition.x - 8f, Random.Range(2f, 5f)).setLoopPingPong();
 		}
 
 		if( obj.GetComponent<PlatformObject>().isMoving == MOVESTATES.MOVEUPDOWN ){
@@ -2377,9 +2361,9 @@ public class GameScene : MonoBehaviour {
 			m_objectBottle.transform.position = obj.GetComponent<PlatformObject>().spawnArea.transform.position;
 		}
 
-		if( obj2.GetComponent<PlatformObject>().isMoving == MOVESTATES.MOVEUPDOWN ){
-			LeanTween.cancel(obj2);
-			LeanTween.moveLocalY(obj2, obj2.transform.localPosition.y - 8f, Random.Range(2f, 5f)).setLoopPingPong();
+		if( targetObj.GetComponent<PlatformObject>().isMoving == MOVESTATES.MOVEUPDOWN ){
+			LeanTween.cancel(targetObj);
+			LeanTween.moveLocalY(targetObj, targetObj.transform.localPosition.y - 8f, Random.Range(2f, 5f)).setLoopPingPong();
 		}
 
         return obj;
@@ -2465,10 +2449,9 @@ public class GameScene : MonoBehaviour {
 
     public UnityEngine.Color getHexColor(string _getColor)
     {
-        bool success;
         UnityEngine.Color rgbaColor;
 
-        success = UnityEngine.ColorUtility.TryParseHtmlString("#" + _getColor, out rgbaColor);
+        UnityEngine.ColorUtility.TryParseHtmlString("#" + _getColor, out rgbaColor);
         return rgbaColor;
     }
 
