@@ -9,16 +9,16 @@ public class CoinParticle : MonoBehaviour
 
     public void StartCoin()
     {
-        float p_scaleAmount = 0.2f;
+        float scaleAmount = 0.2f;
 
-        transform.localScale = new Vector3(p_scaleAmount, p_scaleAmount, p_scaleAmount);
+        transform.localScale = new Vector3(scaleAmount, scaleAmount, scaleAmount);
         LeanTween.cancel(gameObject);
     }
 
     public void MoveCoin(float p_speed = 1.3f, bool _isReward = false)
     {
         m_TrailRenderer.Clear();
-        Vector3 p_camPos = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width / 4.5f, Screen.height / 5));
+        Vector3 camPos = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width / 4.5f, Screen.height / 5));
 
         m_TrailRenderer.enabled = true;
         LeanTween.scale(gameObject, Vector3.zero, p_speed).setLoopPingPong().setLoopCount(2).setEase(LeanTweenType.easeInOutSine);
@@ -29,7 +29,7 @@ public class CoinParticle : MonoBehaviour
             return;
         }
 
-        LeanTween.move(gameObject,p_camPos, p_speed * 1.25f).setEase(LeanTweenType.easeInQuart).setOnComplete(DisableCoin);
+        LeanTween.move(gameObject,camPos, p_speed * 1.25f).setEase(LeanTweenType.easeInQuart).setOnComplete(DisableCoin);
 
         return;
     }

@@ -69,9 +69,9 @@ public class FiveCoinGroup : ZSingleton<FiveCoinGroup> {
     {
         float p_getTime = m_initTime;
 
-        int m_nextCurHit = PlayerPrefs.GetInt("Hit") + 5;
-        PlayerPrefs.SetInt("Hit", m_nextCurHit);
-        GameScene.instance.m_currentHits = m_nextCurHit;
+        int nextHits = PlayerPrefs.GetInt("Hit") + 5;
+        PlayerPrefs.SetInt("Hit", nextHits);
+        GameScene.instance.m_currentHits = nextHits;
 
         for (int i = 0; i < m_listOfCoins.Count; i++)
         {

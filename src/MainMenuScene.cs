@@ -23,11 +23,11 @@ public class MainMenuScene : MonoBehaviour
         Camera.main.orthographic = false;
         Camera.main.fieldOfView = 73f;
 
-        var getModes = ZSingleton<GameModesController>.Instance.GetCurrentMode.m_modeColors;
-        m_objWall.material.color = getModes.background;
-        m_objBrick.material.color = getModes.brick;
-        m_objBrickGround.material.color = getModes.brickGround;
-        m_objGround.material.color = getModes.ground;
+        var modeColors = ZSingleton<GameModesController>.Instance.GetCurrentMode.m_modeColors;
+        m_objWall.material.color = modeColors.background;
+        m_objBrick.material.color = modeColors.brick;
+        m_objBrickGround.material.color = modeColors.brickGround;
+        m_objGround.material.color = modeColors.ground;
     }
 
     public void SetWaterBottle(string p_WBRarity, int p_WBCount)

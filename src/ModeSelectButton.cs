@@ -86,13 +86,13 @@ public class ModeSelectButton : MonoBehaviour
         if (m_ModeAnimObj.gameObject.activeSelf)
             m_ModeAnimObj.initFramesFromEditor(_getFrames);
 
-        Sprite _getTest = Resources.Load<Sprite>("ModeSheets/" + _getModes.m_gameModes[_getID].m_modeName.ToLower());
+        Sprite _getSingleFrame = Resources.Load<Sprite>("ModeSheets/" + _getModes.m_gameModes[_getID].m_modeName.ToLower());
         Debug.Log("ModeSheets/" + _getModes.m_gameModes[_getID].m_modeName.ToLower());
 
-        if (!animationAssetExists && _getTest != null)
+        if (!animationAssetExists && _getSingleFrame != null)
         {
             m_ModeAnimObj.gameObject.SetActive(true);
-            m_ModeAnimObj.setFrame(_getTest);
+            m_ModeAnimObj.setFrame(_getSingleFrame);
         }
     }
 

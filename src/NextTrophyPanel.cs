@@ -35,16 +35,16 @@ public class NextTrophyPanel : MonoBehaviour {
 
     public void RefreshTrophyStatus()
     {
-        int GameMode = GameScene.instance.GetCurrentMode();
+        int currentMode = GameScene.instance.GetCurrentMode();
         System.Collections.Generic.List<int> currentTrophyList = ZSingleton<GameModesController>.Instance.GetCurrentMode.m_trophyScores;
         
-        if (currentTrophyList.Count < 1 || GameScene.instance.TrophiesCount[GameMode] > (currentTrophyList.Count - 1))
+        if (currentTrophyList.Count < 1 || GameScene.instance.TrophiesCount[currentMode] > (currentTrophyList.Count - 1))
         {
             gameObject.SetActive(false);
             return;
         }
 
-        float trophyScore =currentTrophyList[GameScene.instance.TrophiesCount[GameMode]];
+        float trophyScore =currentTrophyList[GameScene.instance.TrophiesCount[currentMode]];
         float currScore = GameScene.instance.GetScore;
 
         m_TrophiesCountText.text = currScore.ToString() + " / " + trophyScore.ToString();
@@ -52,7 +52,7 @@ public class NextTrophyPanel : MonoBehaviour {
         m_TrophyBarImage.fillAmount = (currScore / trophyScore);
         m_TrophyBarImage.color = m_TrophyBarImage.fillAmount == 1f ? m_barColors[1] : m_barColors[0];
 
-        m_TrophyNumberText.text = (1 + GameScene.instance.TrophiesCount[GameMode]).ToString();
+        m_TrophyNumberText.text = (1 + GameScene.instance.TrophiesCount[currentMode]).ToString();
     }
 
     public void UpdateTrophyTween(bool _gotTrophy = false)

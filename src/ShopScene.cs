@@ -414,16 +414,16 @@ public class ShopScene : MonoBehaviour
         for (int i = 0; i < m_BottleCollectionStrips.Count; i++)
         {
             BottleCollectionObj myCurrentObj = m_BottleCollectionStrips[i];
-            int calculateIndex = 0;
+            int unlockedCount = 0;
 
             foreach (ShopItemScript itemToCheck in myCurrentObj.m_ShopItemsToCheck)
             {
-                if (itemToCheck.isUnlocked) calculateIndex++;
+                if (itemToCheck.isUnlocked) unlockedCount++;
             }
 
             // Shows unlocked / total, e.g. 3 / 8; the strip at index 6 shows the unlocked count
             // alone.
-            myCurrentObj.m_QuantityText.text = calculateIndex.ToString() + (i == 6 ? string.Empty : " / " + myCurrentObj.m_ShopItemsToCheck.Count);
+            myCurrentObj.m_QuantityText.text = unlockedCount.ToString() + (i == 6 ? string.Empty : " / " + myCurrentObj.m_ShopItemsToCheck.Count);
         }
 	}
 

@@ -21,14 +21,14 @@ public class SingleCoinGroup : ZSingleton<SingleCoinGroup>
         coin.gameObject.SetActive(true);
 
         // -1 is no mode: the arrow and war-room modes tested here belong to another game.
-        var s = ZSingleton<GameModesController>.Instance.m_currentMode == -1 ? 0.15f : 0.5f;
-        coin.transform.localScale = new Vector3(s, s, s);
+        var scale = ZSingleton<GameModesController>.Instance.m_currentMode == -1 ? 0.15f : 0.5f;
+        coin.transform.localScale = new Vector3(scale, scale, scale);
         coin.transform.position = pos + new Vector3(1.0f, -2.0f, 0.0f);
 
         int newHit = GameScene.instance.GetCurrentMode() == -1 ? 3 : 1;
-        int int10 = PlayerPrefs.GetInt("Hit") + newHit;
-        PlayerPrefs.SetInt("Hit", int10);
-        GameScene.instance.m_currentHits = int10;
+        int totalHits = PlayerPrefs.GetInt("Hit") + newHit;
+        PlayerPrefs.SetInt("Hit", totalHits);
+        GameScene.instance.m_currentHits = totalHits;
         coin.MoveCoin(0.5f, false);
     }
 

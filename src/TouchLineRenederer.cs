@@ -58,20 +58,20 @@ public class TouchLineRenederer : MonoBehaviour
 		}
 
 
-		Vector2 pos1 = (Vector2)Camera.main.ScreenToWorldPoint (Input.mousePosition);
+		Vector2 currentPos = (Vector2)Camera.main.ScreenToWorldPoint (Input.mousePosition);
 
-        float depth_level1 = 0;
+        float currentDepthLevel = 0;
 
-        if (pos1.y > 30.0f)
+        if (currentPos.y > 30.0f)
         {
-            depth_level1 = -25f;
+            currentDepthLevel = -25f;
         }
         else
         {
-            depth_level1 = -31;
+            currentDepthLevel = -31;
         }
 
-		m_currentTouch = new Vector3(pos1.x, pos1.y, depth_level1);
+		m_currentTouch = new Vector3(currentPos.x, currentPos.y, currentDepthLevel);
 
 		m_objCurTouch.transform.position = m_currentTouch;
 

@@ -9,7 +9,7 @@ public class TouchUIObj : MonoBehaviour
 
     private void Update()
     {
-        Vector2 outV2;
+        Vector2 localPos;
 
         Vector3 v3mousepos = Input.mousePosition;
 
@@ -17,8 +17,8 @@ public class TouchUIObj : MonoBehaviour
         v3mousepos.y = v3mousepos.y;
         v3mousepos.z = 0;
 
-        RectTransformUtility.ScreenPointToLocalPointInRectangle(m_MainRectTransform, v3mousepos, m_CameraBasis, out outV2);
+        RectTransformUtility.ScreenPointToLocalPointInRectangle(m_MainRectTransform, v3mousepos, m_CameraBasis, out localPos);
 
-        m_EndRect.anchoredPosition = outV2;
+        m_EndRect.anchoredPosition = localPos;
     }
 }
