@@ -9,8 +9,6 @@ public class AdaptingEventSystemDragThreshold : MonoBehaviour
 
     private void Start()
     {
-        int MY_PIXEL_THRESHOLD = m_baseThreshold * (int)Screen.dpi / m_basePPI;
-
-        m_EventSystem.pixelDragThreshold = MY_PIXEL_THRESHOLD;
+        m_EventSystem.pixelDragThreshold = m_baseThreshold * (int)Screen.dpi / m_basePPI;
     }
 }

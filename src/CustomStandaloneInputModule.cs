@@ -5,7 +5,6 @@ public class CustomStandaloneInputModule : StandaloneInputModule
 {
     public PointerEventData GetPointerData()
     {
-        int id = kMouseLeftId;
-        return m_PointerData[id];
+        return m_PointerData[kMouseLeftId];
     }
 }

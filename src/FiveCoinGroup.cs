@@ -67,8 +67,6 @@ public class FiveCoinGroup : ZSingleton<FiveCoinGroup> {
 
     public void StartCoinMovement()
     {
-        float p_getTime = m_initTime;
-
         int nextHits = PlayerPrefs.GetInt("Hit") + 5;
         PlayerPrefs.SetInt("Hit", nextHits);
         GameScene.instance.m_currentHits = nextHits;

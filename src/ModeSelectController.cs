@@ -53,7 +53,7 @@ public class ModeSelectController : MonoBehaviour
         // Example with 6 buttons and current mode 2: (6 - 2 + 1) / 2 is 2 in integer division,
         // toDecimal is 2 / 3 ≈ 0.667 and Lerp(0.15, 0, 0.667) ≈ 0.05, so the list scrolls to about
         // 0.617.
-        int currentStep = (int)Mathf.Round((float)((totalCount - (GameScene.instance.GetCurrentMode()) + 1) / 2));
+        int currentStep = (int)Mathf.Round((totalCount - GameScene.instance.GetCurrentMode() + 1) / 2);
         float toDecimal = (float)currentStep / roundedStepsCount;
 
         m_ScrollRect.verticalNormalizedPosition = Mathf.Clamp(toDecimal - Mathf.Lerp(0.15f, 0f, toDecimal), 0, 1);

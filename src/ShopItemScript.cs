@@ -200,9 +200,7 @@ public class ShopItemScript : MonoBehaviour
         {
             if (m_lockedSymbol.activeInHierarchy && m_CrossPromoImg.sprite != null)
             {
-                string _getLink = string.Empty;
-                _getLink = m_GameLinks[0];
-                Application.OpenURL(_getLink);
+                Application.OpenURL(m_GameLinks[0]);
 
                 // Keyed by the database id, so CheckIfUnlocked sees it only when the part of the
                 // item code after the underscore equals that id.

@@ -535,8 +535,8 @@ public class ShopScene : MonoBehaviour
         // bottom; their ratio sets the scroll. With 40 items rowSize is 9; sortedId 3 gives (40 −
         // 0) / 4 − 1 = 9, which scrolls to the top, and sortedId 39 gives 4 / 4 − 1 = 0, the
         // bottom.
-        int rowSize = Mathf.RoundToInt((float)(m_FlippyStyleShopButtons.Count / 4)) - 1;
-        int inRowIdx = (int)Mathf.Round((float)(m_FlippyStyleShopButtons.Count - (_getSortedId - 3))) / 4 - 1;
+        int rowSize = Mathf.RoundToInt(m_FlippyStyleShopButtons.Count / 4) - 1;
+        int inRowIdx = (int)Mathf.Round(m_FlippyStyleShopButtons.Count - (_getSortedId - 3)) / 4 - 1;
 
         m_ItemsScrollRect.verticalNormalizedPosition = Mathf.Lerp(0f, 1f, inRowIdx / (float)rowSize);
 

@@ -13,8 +13,6 @@ public class TouchUIObj : MonoBehaviour
 
         Vector3 v3mousepos = Input.mousePosition;
 
-        v3mousepos.x= v3mousepos.x;
-        v3mousepos.y = v3mousepos.y;
         v3mousepos.z = 0;
 
         RectTransformUtility.ScreenPointToLocalPointInRectangle(m_MainRectTransform, v3mousepos, m_CameraBasis, out localPos);
