@@ -30,7 +30,7 @@ public class TouchLineRenederer : MonoBehaviour
 		{
 			line.enabled=true;
 
-            Vector2 pos = (Vector2)Camera.main.ScreenToWorldPoint (Input.mousePosition);
+            Vector2 pos = Camera.main.ScreenToWorldPoint (Input.mousePosition);
 
             float depth_level = 0;
 
@@ -58,7 +58,7 @@ public class TouchLineRenederer : MonoBehaviour
 		}
 
 
-		Vector2 currentPos = (Vector2)Camera.main.ScreenToWorldPoint (Input.mousePosition);
+		Vector2 currentPos = Camera.main.ScreenToWorldPoint (Input.mousePosition);
 
         float currentDepthLevel = 0;
 
