@@ -1698,13 +1698,13 @@ public class GameScene : MonoBehaviour {
     public void UseBird (string p_itemId) {
         string[] splitString = p_itemId.Split(new string[]{"_"}, System.StringSplitOptions.None);
 
-        string p_rarity = splitString[0];
-        int idCount = int.Parse (splitString[1]);
+        string rarity = splitString[0];
+        int bottleId = int.Parse (splitString[1]);
 
         ZSingleton<ZAudioMgr>.Instance.PlaySFX(m_audioButton);
 
-        m_currentItemRarity = p_rarity;
-        m_currentBird = idCount;
+        m_currentItemRarity = rarity;
+        m_currentBird = bottleId;
 
         PlayerPrefs.SetInt("currentBird", m_currentBird);
         PlayerPrefs.SetString("currentRarity", m_currentItemRarity);
