@@ -186,11 +186,11 @@ public class GameScene : MonoBehaviour {
 	void Start() {
 
 		// Check if new item should be added
-		foreach (GameMode ljLevel in ZSingleton<GameModesController>.Instance.m_gameModes) {
-			if (!PlayerPrefs.HasKey(ljLevel.m_saveName)) {
+		foreach (GameMode l_mode in ZSingleton<GameModesController>.Instance.m_gameModes) {
+			if (!PlayerPrefs.HasKey(l_mode.m_saveName)) {
 
-				string l_saveName = ljLevel.m_saveName;
-				int l_defaultValue = ljLevel.m_ModeType == ModeType.Level ? 1 : 0;
+				string l_saveName = l_mode.m_saveName;
+				int l_defaultValue = l_mode.m_ModeType == ModeType.Level ? 1 : 0;
 				PlayerPrefs.SetInt(l_saveName, l_defaultValue);
 			}
 		}
@@ -206,9 +206,9 @@ public class GameScene : MonoBehaviour {
 				PlayerPrefs.SetInt("Attempts" + i, 0);
 			}
 
-			string l_saveName2 = "ModePlays" + i.ToString();
-			if (!PlayerPrefs.HasKey(l_saveName2)) {
-				PlayerPrefs.SetInt(l_saveName2, 0);
+			string l_playsKey = "ModePlays" + i.ToString();
+			if (!PlayerPrefs.HasKey(l_playsKey)) {
+				PlayerPrefs.SetInt(l_playsKey, 0);
 			}
 		}
 
@@ -263,7 +263,7 @@ public class GameScene : MonoBehaviour {
 
 		normalizeBadgeUI();
 
-        NewCreateInstance_WildWildWest();
+        InitInterface();
 
 		m_eState = GAME_STATE.START;
 		m_currentAds = 2;
@@ -307,7 +307,7 @@ public class GameScene : MonoBehaviour {
 		RefreshMode();
 		ResetModeText();
 
-		if (GetCurrentMode() == 24) {
+		if (GetCurrentMode() == (int)GameModes.Matrix) {
             m_textLevel.color = matrixModeColor;
         } else {
 			m_textLevel.color = Color.black;
@@ -426,7 +426,7 @@ public class GameScene : MonoBehaviour {
         if( WaterBottle.Instance.isFlipped == 0 ) {
             if (m_bottleDead) { return; }
 
-		if (m_currentMode == 18 || m_currentMode == 21 || m_currentMode == 23 || m_currentMode == 22 || m_currentMode == 24) {
+		if (m_currentMode == (int)GameModes.Voice || m_currentMode == (int)GameModes.Target || m_currentMode == (int)GameModes.ThreeDimension || m_currentMode == (int)GameModes.Kick || m_currentMode == (int)GameModes.Matrix) {
 			return;
 		}
 
@@ -483,9 +483,7 @@ public class GameScene : MonoBehaviour {
                     break;
             }
             if (m_currentMode == (int)GameModes.Lava) {
-                float rate = Vector2.Distance (m_objectBottle.transform.position, m_targetPlatform.transform.position);
                 float mult = Mathf.Clamp (m_targetPlatform.transform.position.y - m_currentPlatform.transform.position.y, 12, float.PositiveInfinity);
-                float mult2 = m_targetPlatform.transform.position.x - m_currentPlatform.transform.position.x;
                 WaterBottle.Instance.RigidBody2D.AddForce (new Vector2(finalDir.x / 250, finalDir.y / 750) * new Vector2(1, mult/3), ForceMode2D.Impulse);
             }
             else {
@@ -641,7 +639,7 @@ public class GameScene : MonoBehaviour {
 
 
     private bool CanShowRewardInLevel() {
-        if (GetMode () == 0) {
+        if (GetMode () == (int)GameModes.Level) {
 			if (m_currentLevel > 2) { return true; }
 			else { return false; }
 		}
@@ -664,7 +662,7 @@ public class GameScene : MonoBehaviour {
 		m_objMasterFlipBanner.gameObject.SetActive(false);
 		m_objectMiss.SetActive(true);
 		ZSingleton<ZAnalytics>.Instance.SendLevelFail(ZSingleton<GameModesController>.Instance.GetCurrentMode.m_modeName.ToLower(), m_currentLevel, m_currentScore);
-		string[] array = new string[] {
+		string[] l_missWords = new string[] {
 			"Miss!",
 			"Woops!",
 			"Oh no!",
@@ -682,7 +680,7 @@ public class GameScene : MonoBehaviour {
 			"Miss!"
 		};
 
-		m_textMiss.text = array[Random.Range(0, array.Length)];
+		m_textMiss.text = l_missWords[Random.Range(0, l_missWords.Length)];
 		ShowInGameShareBtn(false);
 
 		m_currentCoinLevel = 0;
@@ -887,11 +885,11 @@ public class GameScene : MonoBehaviour {
 		}
         if (!l_foundTrophy || m_winTrophyNoInterrupt) {
             if (m_currentMode != (int)GameModes.Challenge) {
-                var _getDragonMode = (GameMode_Shoot )ZSingleton<GameModesController>.Instance.m_gameModes[(int)GameModes.Shoot];
+                var _getShootMode = (GameMode_Shoot)ZSingleton<GameModesController>.Instance.m_gameModes[(int)GameModes.Shoot];
 
                 m_textTries2.text = string.Empty;
                 if (m_currentMode == (int)GameModes.Shoot) {
-                    m_objectBottle.transform.position = _getDragonMode.m_DuckBodyObj.transform.position;
+                    m_objectBottle.transform.position = _getShootMode.m_DuckBodyObj.transform.position;
                 }
 
                 bool l_isTime = false;
@@ -912,9 +910,8 @@ public class GameScene : MonoBehaviour {
                         break;
                     case ( (int)GameModes.Table ) : {break;}
                     case ( (int)GameModes.Matrix ) : {
-                        WaterBottle _getWaterBottle = WaterBottle.Instance;
-                        int _getTotalRotation = _getWaterBottle.gameObject.GetComponent<CheckTotalRotation>().finalRotation;
-                        l_isTime = _getTotalRotation > 1 ? true : false;
+                        int _getTotalRotation = WaterBottle.Instance.gameObject.GetComponent<CheckTotalRotation>().finalRotation;
+                        l_isTime = _getTotalRotation > 1;
                         break;
                     }
                     default :
@@ -924,7 +921,7 @@ public class GameScene : MonoBehaviour {
                 }
 
                 if (l_isTime) {
-                    ZSingleton<SingleCoinGroup>.Instance.ShowCoin (m_currentMode == ((int)GameModes.Shoot) ? _getDragonMode.transform.position : m_objectBottle.transform.position + new Vector3(1f, 3f, 0f));
+                    ZSingleton<SingleCoinGroup>.Instance.ShowCoin (m_currentMode == ((int)GameModes.Shoot) ? _getShootMode.transform.position : m_objectBottle.transform.position + new Vector3(1f, 3f, 0f));
                 }
             }
         }
@@ -969,8 +966,6 @@ public class GameScene : MonoBehaviour {
 
 			m_textTries2.text = l_message;
 
-			Vector3 l_prevPos = new Vector3(m_objectBottle.transform.position.x, m_objectBottle.transform.position.y, -25f);
-
 			m_textTries2.color = new Color32(255, 224, 57, 255);
 			PlayerPrefs.SetInt("Attempts" + m_currentMode, 0);
 			AnimateTriesText(l_attempt);
@@ -982,8 +977,8 @@ public class GameScene : MonoBehaviour {
 			string l_key = "UniversalTotalFlips";
 			PlayerPrefs.SetInt(l_key, PlayerPrefs.GetInt(l_key) + 1);
 
-			int l_count2 = PlayerPrefs.GetInt(l_key);
-			if (l_count2 >= 1000000 && !PlayerPrefs.HasKey("specialBottle7")) {
+			int l_totalFlips = PlayerPrefs.GetInt(l_key);
+			if (l_totalFlips >= 1000000 && !PlayerPrefs.HasKey("specialBottle7")) {
 				PlayerPrefs.SetInt("specialBottle7", 1);
 			}
 		}
@@ -1655,7 +1650,6 @@ public class GameScene : MonoBehaviour {
 
 	public void DisplayCoins(bool p_willPlaySfx = false) {
 		string hitsString = m_currentHits + "/" + GetCurrentShopPrice() + m_stringSuffix;
-		int count = hitsString.Length;
 
 		m_textHit.text = hitsString;
 		if (hitsString.Length >= 12) {
@@ -1704,13 +1698,13 @@ public class GameScene : MonoBehaviour {
     public void UseBird (string p_itemId) {
         string[] splitString = p_itemId.Split(new string[]{"_"}, System.StringSplitOptions.None);
 
-        string p_rarity = splitString[0];
-        int idCount = int.Parse (splitString[1]);
+        string rarity = splitString[0];
+        int bottleId = int.Parse (splitString[1]);
 
         ZSingleton<ZAudioMgr>.Instance.PlaySFX(m_audioButton);
 
-        m_currentItemRarity = p_rarity;
-        m_currentBird = idCount;
+        m_currentItemRarity = rarity;
+        m_currentBird = bottleId;
 
         PlayerPrefs.SetInt("currentBird", m_currentBird);
         PlayerPrefs.SetString("currentRarity", m_currentItemRarity);
@@ -2023,7 +2017,7 @@ public class GameScene : MonoBehaviour {
 	}
 
 	private void ShowTutorial() {
-		if (m_currentLevel <= 2 && m_currentMode == 0 && m_eState == GAME_STATE.IDLE) {
+		if (m_currentLevel <= 2 && m_currentMode == (int)GameModes.Level && m_eState == GAME_STATE.IDLE) {
 			LeanTween.cancel (m_objectTutorialArrow);
 			m_objectTutorialArrow.SetActive(true);
 			m_objectTutorial.SetActive(true);
@@ -2031,8 +2025,7 @@ public class GameScene : MonoBehaviour {
 			m_objectTutorialArrow.GetComponent<ZJumper>().Move();
 			m_scriptTutorialHand.gameObject.SetActive(true);
 			m_scriptTutorialHand.AnimateUpperRight (m_objectBottle.transform.position + new Vector3 (0, 2f, -15f));
-			bool setActive = (m_currentLevel == 1) ? true : false;
-			m_objectTextTutorial.SetActive (setActive);
+			m_objectTextTutorial.SetActive (m_currentLevel == 1);
 		} else {
 			m_objectTutorialArrow.SetActive(false);
 			m_scriptTutorialHand.gameObject.SetActive(false);
@@ -2202,8 +2195,6 @@ public class GameScene : MonoBehaviour {
 	private GameObject GetCurrentPlatform() {
 		float width = GetCurrentWidth ();
 
-		GameObject obj;
-
         int l_currLevel = m_currentLevel;
 
 		if (m_ModeSelectController.gameObject.activeInHierarchy) {
@@ -2212,7 +2203,7 @@ public class GameScene : MonoBehaviour {
 
         Vector3 posYScale = GetPlatform(l_currLevel);
 
-        obj = SpawnObject(Mathf.FloorToInt(posYScale.z), new Vector2(width, posYScale.y));
+        GameObject obj = SpawnObject(Mathf.FloorToInt(posYScale.z), new Vector2(width, posYScale.y));
         obj.GetComponent<PlatformObject>().currentNumber = l_currLevel;
 
         LeanTween.cancel(obj);
@@ -2237,12 +2228,10 @@ public class GameScene : MonoBehaviour {
 		float width = 0f;
 
 		for (int i = 0; i < 40; i++) {
-			GameObject obj;
-
             Vector3 posYScale = GetPlatform(i);
             width += posYScale.x;
 
-            obj = SpawnObject(Mathf.FloorToInt(posYScale.z), new Vector2(width, posYScale.y));
+            GameObject obj = SpawnObject(Mathf.FloorToInt(posYScale.z), new Vector2(width, posYScale.y));
             obj.GetComponent<PlatformObject>().currentNumber = m_currentLevel;
             LeanTween.cancel(obj);
 			if (obj.GetComponent<PlatformObject>().isHeightLock) {
@@ -2255,11 +2244,11 @@ public class GameScene : MonoBehaviour {
 
 		float width = GetCurrentWidth();
 
-        bool l_isCurrect = (m_currentPlatform != null) ? true : false;
+        bool l_hasCurrent = m_currentPlatform != null;
 		
 		// has to check if m_CurrentPlatform is null else a new current platform will be created
 		// if current platform has not been implemented, create first
-		if (!l_isCurrect) {
+		if (!l_hasCurrent) {
 			m_currentPlatform = GetCurrentPlatform();
 		} else {
 			
@@ -2322,9 +2311,7 @@ public class GameScene : MonoBehaviour {
 	}
 
     private GameObject ResetPlatforms() {
-        int count = 0;
         float maxWidth = 0f;
-        float topMostHeight = 0f;
 
         for (int i = 0; i < m_currentLevel; i++) {
             maxWidth += GetPlatform(i).x;
@@ -2332,25 +2319,22 @@ public class GameScene : MonoBehaviour {
 
 		ZSingleton<ZObjectMgr>.Instance.ResetAll();
 
-        GameObject obj;
         Vector3 posYScale = GetPlatform(m_currentLevel);
-        obj = SpawnObject( Mathf.FloorToInt(posYScale.z), new Vector2(maxWidth, posYScale.y));
+        GameObject obj = SpawnObject( Mathf.FloorToInt(posYScale.z), new Vector2(maxWidth, posYScale.y));
         obj.GetComponent<PlatformObject>().currentNumber = m_currentLevel;
         if (obj.GetComponent<PlatformObject>().isHeightLock) {
             obj.transform.localPosition = new Vector3(obj.transform.localPosition.x, obj.GetComponent<PlatformObject>().defaultHeight, 0f);
         }
 
         posYScale = GetPlatform(m_currentLevel + 1);
-        GameObject obj2 = null;
-        obj2 = SpawnObject(Mathf.FloorToInt(posYScale.z), new Vector3(maxWidth + GetPlatform(m_currentLevel).x, posYScale.y, 0f));
-        obj2.GetComponent<PlatformObject>().currentNumber = m_currentLevel + 1;
-        obj2.GetComponent<PlatformObject>().currentNumber = m_currentLevel + 1;
+        GameObject targetObj = SpawnObject(Mathf.FloorToInt(posYScale.z), new Vector3(maxWidth + GetPlatform(m_currentLevel).x, posYScale.y, 0f));
+        targetObj.GetComponent<PlatformObject>().currentNumber = m_currentLevel + 1;
 
-        if (obj2.GetComponent<PlatformObject>().isHeightLock) {
-            obj2.transform.localPosition = new Vector3(obj2.transform.localPosition.x, obj2.GetComponent<PlatformObject>().defaultHeight, 0f);
+        if (targetObj.GetComponent<PlatformObject>().isHeightLock) {
+            targetObj.transform.localPosition = new Vector3(targetObj.transform.localPosition.x, targetObj.GetComponent<PlatformObject>().defaultHeight, 0f);
         }
 
-        m_targetPlatform = obj2;
+        m_targetPlatform = targetObj;
 
         if( obj.GetComponent<PlatformObject>().isMoving == MOVESTATES.STATIC && 
 			obj.GetComponent<PlatformObject>().isHeightLock && 
@@ -2359,7 +2343,7 @@ public class GameScene : MonoBehaviour {
             m_objectBottle.transform.parent = obj.transform;
             WaterBottle.Instance.RigidBody2D.isKinematic = false;
             LeanTween.cancel(obj);
-            LeanTween.moveLocalY(obj.gameObject, obj2.transform.localPosition.y - 10f, 5f);
+            LeanTween.moveLocalY(obj.gameObject, targetObj.transform.localPosition.y - 10f, 5f);
         }
 
         if( obj.GetComponent<PlatformObject>().isMoving == MOVESTATES.MOVELEFTRIGHT ){
@@ -2367,9 +2351,9 @@ public class GameScene : MonoBehaviour {
 			m_objectBottle.transform.position = obj.GetComponent<PlatformObject>().spawnArea.transform.position;
         }
 
-		if( obj2.GetComponent<PlatformObject>().isMoving == MOVESTATES.MOVELEFTRIGHT ){
-			LeanTween.cancel(obj2);
-        	LeanTween.moveLocalX(obj2, obj2.transform.localPosition.x - 8f, Random.Range(2f, 5f)).setLoopPingPong();
+		if( targetObj.GetComponent<PlatformObject>().isMoving == MOVESTATES.MOVELEFTRIGHT ){
+			LeanTween.cancel(targetObj);
+        	LeanTween.moveLocalX(targetObj, targetObj.transform.localPosition.x - 8f, Random.Range(2f, 5f)).setLoopPingPong();
 		}
 
 		if( obj.GetComponent<PlatformObject>().isMoving == MOVESTATES.MOVEUPDOWN ){
@@ -2377,9 +2361,9 @@ public class GameScene : MonoBehaviour {
 			m_objectBottle.transform.position = obj.GetComponent<PlatformObject>().spawnArea.transform.position;
 		}
 
-		if( obj2.GetComponent<PlatformObject>().isMoving == MOVESTATES.MOVEUPDOWN ){
-			LeanTween.cancel(obj2);
-			LeanTween.moveLocalY(obj2, obj2.transform.localPosition.y - 8f, Random.Range(2f, 5f)).setLoopPingPong();
+		if( targetObj.GetComponent<PlatformObject>().isMoving == MOVESTATES.MOVEUPDOWN ){
+			LeanTween.cancel(targetObj);
+			LeanTween.moveLocalY(targetObj, targetObj.transform.localPosition.y - 8f, Random.Range(2f, 5f)).setLoopPingPong();
 		}
 
         return obj;
@@ -2465,10 +2449,9 @@ public class GameScene : MonoBehaviour {
 
     public UnityEngine.Color getHexColor(string _getColor)
     {
-        bool success;
         UnityEngine.Color rgbaColor;
 
-        success = UnityEngine.ColorUtility.TryParseHtmlString("#" + _getColor, out rgbaColor);
+        UnityEngine.ColorUtility.TryParseHtmlString("#" + _getColor, out rgbaColor);
         return rgbaColor;
     }
 
@@ -2494,7 +2477,7 @@ public class GameScene : MonoBehaviour {
 	[HideInInspector] public float m_refModeWidth;
     [HideInInspector] public bool m_hasNotch;
 
-    private void NewCreateInstance_WildWildWest() {
+    private void InitInterface() {
         // For Level Ups
         m_NextTrophyPanel.InitiateNextTrophy ();
 
@@ -2586,13 +2569,13 @@ public class GameScene : MonoBehaviour {
     }
 
     public void gameplayFixView() {
-	    bool m_isCameraFixModes = (m_currentMode ==(int)GameModes.Endless || m_currentMode ==(int)GameModes.BottleCap || m_currentMode ==(int)GameModes.Free || m_currentMode ==(int)GameModes.Tower
+	    bool l_isCameraFixMode = (m_currentMode ==(int)GameModes.Endless || m_currentMode ==(int)GameModes.BottleCap || m_currentMode ==(int)GameModes.Free || m_currentMode ==(int)GameModes.Tower
 		                       || m_currentMode ==(int)GameModes.Marker|| m_currentMode == (int)GameModes.Drone || m_currentMode == (int) GameModes.Table
 		                       || m_currentMode == (int) GameModes.Fidget || m_currentMode == (int) GameModes.Stack || m_currentMode == (int)GameModes.Voice
 		                       || m_currentMode == (int) GameModes.Shoot || m_currentMode == (int) GameModes.Kick || m_currentMode == (int) GameModes.Trash);
 
 	    float ogHeight = Screen.height / 3 + 700f;
-	    float fixedRatio = m_isCameraFixModes ? (float) Screen.width/(float) Screen.height : Mathf.Clamp(Screen.width, 500f, 650f) / ogHeight;
+	    float fixedRatio = l_isCameraFixMode ? (float) Screen.width/(float) Screen.height : Mathf.Clamp(Screen.width, 500f, 650f) / ogHeight;
 
 	    if (m_currentMode != (int)GameModes.Tower && m_currentMode != (int) GameModes.Endless && m_currentMode != (int) GameModes.Matrix) {
 		    Camera.main.orthographicSize = m_refModeWidth / fixedRatio / m_refOrthoSize;
